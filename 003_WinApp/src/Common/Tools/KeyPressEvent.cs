@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+
+namespace WinApp.Common.Tools
+{
+    public enum KeyActions
+    {
+        Down,
+        Up
+    }
+
+    /// <summary>
+    /// Raised for each key down and up; the bool result goes back to the code raising it.
+    /// </summary>
+    public delegate bool KeyPressEvent(KeyActions action, Keys key);
+}

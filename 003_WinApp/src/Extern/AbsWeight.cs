@@ -1,0 +1,60 @@
+using Interop.hhdspmcLib;
+using NORVANOR.Common.Enums;
+
+namespace WinApp.Extern;
+
+/// <summary>
+/// Shared base for the scale drivers; the defaults do nothing and fail, and each driver overrides
+/// only what its device supports.
+/// </summary>
+public abstract class AbsWeight : IWeight
+{
+    /// <summary>
+    /// Last parsed weight in grams, with _state as its status; it is updated by the receive paths
+    /// and read by Read or the event.
+    /// </summary>
+    public int WeightValue;
+    public WeightStatus _state;
+
+    #region IWeigh接口声明
+
+    public abstract event WeightDelegate WeightEvent;
+
+    public virtual WeightType GetWeightType()
+    {
+        return WeightType.Single;
+    }
+
+    public virtual bool Connect(SerialMonitor sm, Device device)
+    {
+        return false;
+    }
+
+    public virtual bool Connect(string Port, int Baudrate)
+    {
+        return false;
+    }
+
+    public virtual bool Read(ref WeightStatus stable, ref int g)
+    {
+        return false;
+    }
+
+    public virtual void Exit()
+    {
+    }
+
+    public virtual void Zero()
+    {
+    }
+
+    public virtual void Tare()
+    {
+    }
+
+    public virtual void Clear()
+    {
+    }
+
+    #endregion
+}

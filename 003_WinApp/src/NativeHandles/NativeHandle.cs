@@ -1,0 +1,67 @@
+namespace NativeHandles
+{
+    /// <summary>
+    /// Wraps a raw handle number so it is not mixed up with plain integers. Equality, hashing and
+    /// display use only Value, so two instances holding the same number are equal. Converting from
+    /// nint needs an explicit cast, while converting back to nint is implicit.
+    /// </summary>
+    [global::System.Diagnostics.DebuggerDisplayAttribute("{Value}")]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Windows.CsWin32", "0.3.106+a37a0b4b70")]
+    internal readonly struct NativeHandle : global::System.IEquatable<global::NativeHandles.NativeHandle>
+    {
+        /// <summary>
+        /// This is the only field, so the struct carries nothing but the nint itself.
+        /// </summary>
+        internal readonly nint Value;
+
+        internal NativeHandle(nint value) => Value = value;
+
+        /// <summary>
+        /// This is the same as default(NativeHandle), with Value equal to zero.
+        /// </summary>
+        internal static NativeHandle Null() => default;
+
+        /// <summary>
+        /// Only zero counts as null; any other number, negative ones included, does not.
+        /// </summary>
+        internal bool IsNull() => Value == default;
+
+        /// <summary>Gets the value as a <see cref="nint"/> value.</summary>
+        /// <param name="value">The value to convert.</param>
+        public static implicit operator nint(NativeHandles.NativeHandle value) => value.Value;
+
+        /// <summary>Gets the value as a <see cref="global::NativeHandles.NativeHandle"/> value.</summary>
+        /// <param name="value">The value to convert.</param>
+        public static explicit operator NativeHandles.NativeHandle(nint value) => new NativeHandles.NativeHandle(value);
+
+        /// <summary>
+        /// Implements the operator ==.
+        /// </summary>
+        /// <param name="left">The value on the left of the operator.</param>
+        /// <param name="right">The value on the right of the operator.</param>
+        /// <returns><see langword="true"/> if the values are equal; <see langword="false"/>.</returns>
+        public static bool operator ==(NativeHandles.NativeHandle left, NativeHandles.NativeHandle right) => left.Value == right.Value;
+
+        /// <summary>
+        /// Implements the operator !=.
+        /// </summary>
+        /// <param name="left">The value on the left of the operator.</param>
+        /// <param name="right">The value on the right of the operator.</param>
+        /// <returns><see langword="true"/> if the values are not equal; <see langword="false"/>.</returns>
+        public static bool operator !=(NativeHandles.NativeHandle left, NativeHandles.NativeHandle right) => !(left == right);
+
+        /// <inheritdoc/>
+        public bool Equals(NativeHandles.NativeHandle other) => this.Value == other.Value;
+
+        /// <inheritdoc/>
+        public override bool Equals(object? obj) => obj is NativeHandles.NativeHandle other && this.Equals(other);
+
+        /// <inheritdoc/>
+        public override int GetHashCode() => this.Value.GetHashCode();
+
+        /// <summary>
+        /// Returns the string representation of the value of this instance.
+        /// </summary>
+        public override string ToString() => $"0x{this.Value:X}";
+    }
+}

@@ -1,0 +1,53 @@
+using WinApp.Common;
+using WinApp.Common.Tools;
+using WinApp.ViewModels;
+using CommunityToolkit.Mvvm.Messaging;
+using System.Windows;
+using System.Windows.Input;
+
+namespace WinApp.View {
+    /// <summary>
+    /// SettingWindow.xaml 的交互逻辑
+    /// </summary>
+    public partial class SettingWindow : Window {
+        int _DevModeChangeCount = 0;
+
+        public SettingWindow() {
+            InitializeComponent();
+            this.Top = 0;
+            this.Left = 0;
+            this.Width = SystemParameters.PrimaryScreenWidth;
+            this.Height = SystemParameters.PrimaryScreenHeight;
+        }
+
+        /// <summary>
+        /// Tapping outside the settings content closes the window and also resets the tap counter
+        /// and hides the developer tab.
+        /// </summary>
+        private void Grid_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
+            _DevModeChangeCount = 0;
+            ViewModelLocator.SettingViewModel.IsShowDevelopMode = false;
+            CloseWindow();
+        }
+
+        private void CloseWindow() {
+            if (AppVariables.IsWin10) Utils.EnableDesktopModeAutoInvoke(0);
+
+            ViewModelLocator.PosWindowViewModel.IsPause = false;
+            WeakReferenceMessenger.Default.Send("", "PosUpdateLanguage");//重新检测内部语言设置
+            this.Close();
+            Application.Current.MainWindow.Activate();
+        }
+
+        private void border_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
+            _DevModeChangeCount++;
+            // The seventh tap toggles the developer tab and resets the count; showing the tab
+            // selects the last tab, hiding it returns to the first.
+            if (_DevModeChangeCount > 6) {
+                _DevModeChangeCount = 0;
+                ViewModelLocator.SettingViewModel.IsShowDevelopMode = !ViewModelLocator.SettingViewModel.IsShowDevelopMode;
+                SettingTabControl.SelectedIndex = ViewModelLocator.SettingViewModel.IsShowDevelopMode ? SettingTabControl.Items.Count - 1 : 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,501 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using WinApp.Class;
+using WinApp.Common;
+using WinApp.Common.Enums;
+using WinApp.Common.Tools;
+using NORVANOR.Common.Enums;
+using WinApp.Service;
+using CommunityToolkit.Mvvm.Messaging;
+using WinApp.Controls;
+using WinApp.Extern;
+using WinApp.Models;
+
+namespace WinApp.ViewModels
+{
+    public partial class SettingViewModel : ObservableObject
+    {
+        #region data fields
+
+        /// <summary>
+        /// Screen width and height are read once when the object is constructed; monitor changes
+        /// later are not reflected.
+        /// </summary>
+        private int zoomLevel = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Width;
+
+        private int offsetX = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height;
+
+        /// <summary>
+        /// Sits 200 pixels above the bottom of the primary screen, for example 880 on a
+        /// 1080-pixel-high monitor.
+        /// </summary>
+        private int offsetY = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height - 200;
+
+        /// <summary>
+        /// 存储所有波特率的变量
+        /// </summary>
+        private List<string> availablePorts = new()
+        {
+            "9600",
+            "19200",
+            "38400",
+            "57600",
+            "115200",
+            "128000",
+            "14400",
+            "4800"
+        };
+
+        private bool isDebugMode = true;
+
+        private bool isAlarmEnabled = true;
+
+        private bool isWeightStable = true;
+
+        private List<SegType> activeSegTypes = new();
+
+        /// <summary>
+        /// 称重数据校验
+        /// </summary>
+        private List<ComBoxItemViewModel> checkDigitItems = new()
+        {
+            new() { ID = "0", Name = "不校验 (推荐)" },
+            new() { ID = "1", Name = "增量校验" },
+            new() { ID = "2", Name = "变量+增量校验" }
+        };
+
+        private List<ComBoxItemViewModel> weightOffsetItems = new()
+        {
+            new ComBoxItemViewModel { ID = $"{(int)BarcodeOutputMode.U批量U}", Name = "批量" },
+            new ComBoxItemViewModel { ID = $"{(int)BarcodeOutputMode.逐个}", Name = "逐个" },
+            new ComBoxItemViewModel { ID = $"{(int)BarcodeOutputMode.U以下批量U}", Name = "U以下批量" },
+            new ComBoxItemViewModel { ID = "", Name = "" },
+        };
+
+        private List<ComBoxItemViewModel> amountOffsetItems = new()
+        {
+            new ComBoxItemViewModel { ID = $"{(int)WeightUnit.EN_KG}", Name = "kg" },
+            new ComBoxItemViewModel { ID = $"{(int)WeightUnit.EN_G}", Name = "g" },
+            new ComBoxItemViewModel { ID = $"{(int)WeightUnit.EN_JIN}", Name = "斤" },
+        };
+
+        private List<ComBoxItemViewModel> countOffsetItems = new()
+        {
+            new ComBoxItemViewModel { ID = $"{(int)TransferWeightUnit.Default}", Name = "默认" },
+            new ComBoxItemViewModel { ID = $"{(int)TransferWeightUnit.g}", Name = "g" },
+            new ComBoxItemViewModel { ID = $"{(int)TransferWeightUnit.kg}", Name = "kg" },
+            new ComBoxItemViewModel { ID = "斤", Name = "斤" },
+        };
+
+        /// <summary>
+        /// 称重单位
+        /// </summary>
+        private WeightUnit weightUnit = WeightUnit.EN_KG;
+
+        /// <summary>
+        /// ERP传输使用的重量单位类型
+        /// </summary>
+        private TransferWeightUnit transferWeightUnit = TransferWeightUnit.Default;
+
+        private string lastValue = string.Empty;
+
+        private ObservableCollection<ComboBoxData> weightUnitItems = new();
+
+        private ObservableCollection<FpsComboBoxData> fpsItems = new();
+
+        private ObservableCollection<ComboBoxData> resolutionItems = new()
+        {
+            new ComboBoxData { ID = "150B2A01", Name = "温州电子秤" },
+        };
+
+        private bool isPrinting = true;
+
+        private bool isTicketPrinted = true;
+
+        private MarkLine alignmentGuide = new MarkLine();
+
+        /// <summary>
+        /// Interval is in milliseconds, so the refresh handler fires about five times a second once
+        /// started.
+        /// </summary>
+        System.Timers.Timer autoSyncTimer = new System.Timers.Timer()
+        {
+            Interval = 200,
+        };
+
+        System.Threading.CancellationTokenSource cancellationTokenSource = new System.Threading.CancellationTokenSource();
+
+        private uint connectTimeoutMs = 700;
+
+        private uint readTimeoutMs = 500;
+
+        private string scanCode = RegularJudgmentRespon.supportedFlowerNum;
+
+        private string _strValue3 = ">";
+
+        [ObservableProperty]
+        private ObservableCollection<ComBoxItemViewModel> erpHandlerTypeList = new(Settings.Instance.ErpInfoList.Select(p => new ComBoxItemViewModel { ID = p.ID, Name = p.Name }));
+
+        private ObservableCollection<AlgorithmModel> algorithmItems = new();
+
+        private List<ComBoxItemViewModel> languageOptions = new()
+        {
+            new() { ID = "", Name = "" },
+            new() { ID = "", Name = "" }
+        };
+
+        private int failedFileCount = 3;
+
+        private InstallStepState copyStepState = InstallStepState.AlreadySet;
+
+        private InstallStepState extractStepState = InstallStepState.AlreadySet;
+
+        private InstallStepState registerStepState = InstallStepState.AlreadySet;
+
+        private InstallStepState configStepState = InstallStepState.Active;
+
+        private InstallStepState finishStepState = InstallStepState.NotSet;
+
+        private string installPath = string.Empty;
+
+        private string installLog = string.Empty;
+
+        private Dictionary<RemType, string> roundingModeLabels = new()
+        {
+            { RemType.QIANGSHE, "" },
+            { RemType.QIANGRU, "" },
+            { RemType.SISHEWURU, "" }
+        };
+
+        private Dictionary<NumPointType, string> decimalPointLabels = new()
+        {
+            { NumPointType.Y, "" },
+            { NumPointType.YX, "" },
+            { NumPointType.YXX, "" }
+        };
+
+        private string lastScannedValue = string.Empty;
+
+        /// <summary>
+        /// Same rates as availablePorts, here as integers in ascending order.
+        /// </summary>
+        private int[] baudRates = new int[] { 4800, 9600, 14400, 19200, 38400, 57600, 115200, 128000 };
+
+        private bool isSyncRunning = true;
+
+        private bool isSyncCompleted = true;
+
+        private bool isSyncPaused = true;
+
+        private bool isAutoSyncEnabled = true;
+
+        public string KeboardInputString { get; set; } = string.Empty;
+
+        private SkuService skuService;
+
+        private bool hasUnsavedChanges;
+
+        private string comPortName;
+
+        private string baudRateText;
+
+        private string skuCode;
+
+        #endregion data fields
+
+        #region ComboBox
+
+        #region ComboBox--EN_称重类型选择框
+
+        /// <summary>
+        /// 获取重量类型数组
+        /// </summary>
+        public static IEnumerable<ComBoxItemViewModel> Weights => Enum.GetValues<WeightEnums>().Select(p => new ComBoxItemViewModel { ID = ((int)p).ToString(), Name = Utils.GetDescription(p) }).OrderBy(m => m.Name);
+
+        /// <summary>
+        /// 选中的称重类型
+        /// </summary>
+        public string WeightSelected
+        {
+            get
+            {
+                // The backing field is filled lazily from settings on first read; an empty value
+                // counts as not yet loaded.
+                if (string.IsNullOrEmpty(comPortName))
+                {
+                    comPortName = ((int)Settings.Instance.WeightData.Type).ToString();
+                    // A stored type of 0 is treated as unset and shown as Toledo; this fallback is
+                    // not written back to settings.
+                    if ((int)Settings.Instance.WeightData.Type == 0)
+                    {
+                        comPortName = ((int)WeightEnums.Toledo).ToString();
+                    }
+                }
+                return comPortName;
+            }
+            set
+            {
+                // SetProperty raises change notification first; the settings copy is then updated
+                // and reassigned so the settings setter sees the change.
+                SetProperty(ref comPortName, value);
+                var model = Settings.Instance.WeightData;
+                // int.Parse throws on an empty or non-numeric ID, so only IDs taken from the
+                // Weights list are valid here.
+                model.Type = (WeightEnums)int.Parse(comPortName = value);
+                Settings.Instance.WeightData = model;
+                // Each change re-initialises the scale at once with the new type, port or baud
+                // rate.
+                InitializeScale();
+            }
+        }
+
+        #endregion ComboBox--EN_称重类型选择框
+
+        #region ComboBox--串口号
+
+        /// <summary>
+        /// 获取所有串口号
+        /// </summary>
+        public static IEnumerable<ComBoxItemViewModel> SerialPorts => WinUtil.GetPortNames()
+            .Select(p => new ComBoxItemViewModel
+            {
+                ID = p,
+            });
+
+        /// <summary>
+        /// 选中的串口号
+        /// </summary>
+        public string SerialPortSelected
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(baudRateText))
+                {
+                    baudRateText = Settings.Instance.WeightData.SerialPort;
+                    // With no stored port the first detected port is used; FirstOrDefault returns
+                    // null when no ports exist, so reading .ID then throws.
+                    if (string.IsNullOrEmpty(baudRateText))
+                    {
+                        baudRateText = SerialPorts.FirstOrDefault().ID;
+                    }
+                }
+                return baudRateText;
+            }
+            set
+            {
+                SetProperty(ref baudRateText, value);
+                var model = Settings.Instance.WeightData;
+                model.SerialPort = (baudRateText = value);
+                Settings.Instance.WeightData = model;
+                InitializeScale();
+            }
+        }
+
+        #endregion ComboBox--串口号
+
+        #region ComboBox--波特率
+
+        /// <summary>
+        /// 获取所有波特率
+        /// </summary>
+        public IEnumerable<ComBoxItemViewModel> BaudRates => availablePorts.Select(p => new ComBoxItemViewModel
+        {
+            ID = p,
+        });
+
+        /// <summary>
+        /// 选中的波特率
+        /// </summary>
+        public string BaudRateSelected
+        {
+            get
+            {
+                // No default is applied when the stored baud rate is empty, so the selection can
+                // stay empty.
+                if (string.IsNullOrEmpty(skuCode))
+                {
+                    skuCode = Settings.Instance.WeightData.BaudRate;
+                }
+                return skuCode;
+            }
+            set
+            {
+                SetProperty(ref skuCode, value);
+                var model = Settings.Instance.WeightData;
+                model.BaudRate = skuCode = value;
+                Settings.Instance.WeightData = model;
+                InitializeScale();
+            }
+        }
+
+        #endregion ComboBox--波特率
+
+        #region ComboBox--邮牌格式
+
+        /// <summary>
+        /// 获取邮牌格式
+        /// </summary>
+        public static IEnumerable<ComBoxItemViewModel> Encodes => Enum.GetValues<Eancode>().Select(p => new ComBoxItemViewModel { ID = ((int)p).ToString(), Name = Utils.GetDescription(p) });
+
+        #endregion ComboBox--邮牌格式
+
+        #region ComboBox--卖场类型
+
+        /// <summary>
+        /// 获取卖场类型
+        /// </summary>
+        public static IEnumerable<ComBoxItemViewModel> SegTypes => Enum.GetValues<SegType>().Select(p => new ComBoxItemViewModel { ID = ((int)p).ToString(), Name = Utils.GetDescription(p) });
+
+        #endregion ComboBox--卖场类型
+
+        #endregion ComboBox
+
+        public SettingViewModel()
+        {
+            // Runs the auto-sync loop on a dedicated long-running thread so it does not hold a
+            // thread-pool worker; every constructor overload goes through here.
+            Task.Factory.StartNew(StartAutoSyncAsync, TaskCreationOptions.LongRunning);
+        }
+
+        public SettingViewModel(SkuService skuService) : this()
+        {
+            // Subscribes to the shared scale events; CloseWindow does not remove this handler, so
+            // the static Weight instance keeps this view model reachable.
+            Weight.Instance.WeightEvent += Weight_Listener;
+            this.skuService = skuService;
+            // Registers under the WINDOW_FROM_LOGIN_TO_MAIN channel so the login-to-main
+            // transition triggers cleanup of the sync loop and timer.
+            WeakReferenceMessenger.Default.Register<string, string>(this, ConstEvents.WINDOW_FROM_LOGIN_TO_MAIN, CloseWindow);
+        }
+
+        private void Weight_Listener(int weight, WeightStatus weightState)
+        {
+            // Statuses ordered after Standstill are not measurements, so the screen shows 0 and
+            // names the status in the unit slot instead of a unit.
+            if (weightState > WeightStatus.Standstill)
+            {
+                // Writes through the locator's shared instance rather than this object, so the
+                // readings appear on whichever SettingViewModel the locator holds.
+                ViewModelLocator.SettingViewModel.CurWeight = "0";
+                ViewModelLocator.SettingViewModel.CurWeightUnit =
+                    Utils.GetDescription(weightState);
+            }
+            else
+            {
+                // Formatted to three decimals, for example a converted value of 1.5 displays as
+                // "1.500".
+                ViewModelLocator.SettingViewModel.CurWeight =
+                    Utils.GetWeight(weight).ToString("0.000");
+                ViewModelLocator.SettingViewModel.CurWeightUnit =
+                    Utils.GetDescription(Settings.Instance.WeightUnit);
+            }
+        }
+
+        private void CloseWindow(object recipient, string message)
+        {
+            // Cancelling first stops the background sync before the detection range is sent and
+            // the timer handler is detached.
+            cancellationTokenSource.Cancel();
+            SendDetectionRange();
+            // Only the timer handler is detached; the timer itself and the token source are not
+            // disposed here.
+            autoSyncTimer.Elapsed -= OnRefreshTimerElapsed;
+        }
+
+        /// <summary>
+        /// 页面加载
+        /// </summary>
+        [RelayCommand]
+        private void Loaded()
+        {
+            // Guards against re-running on every Loaded event, since WPF raises Loaded again when
+            // the view is re-attached; the flag is set before any setting is read, so a failure
+            // below still blocks a later retry.
+            if (hasUnsavedChanges)
+            {
+                return;
+            }
+            hasUnsavedChanges = true;
+            IsWindowLocked = Settings.Instance.IsWindowLocked;
+            //初始化ERP数据同步列表相关信息
+            ErpHandlerType = (string)$"{Settings.Instance.ErpHandlerType}";
+            // Sync type always starts as Manual on load, whatever was used before.
+            SyncDataType = Common.SyncDataType.Manual;
+            LearnDataServerIPAddress = Settings.Instance.LearnDataServerIPAddress;
+            //设置按秤类型
+            SelectedWeightVerifyMode = Settings.Instance.WeightVerifyMode;
+            //设置测试延迟时间
+            WeightDetectCameraDelay = Settings.Instance.WeightDetectCameraDelay;
+            //设置最小重量
+            MinWeight = Settings.Instance.MinWeight;
+            //追加最小检重增量
+            AppendMinDetectWeight = Settings.Instance.AppendMinDetectWeight;
+
+            //设置输出数量限制
+            MinInputNum = Settings.Instance.OutputNum;
+            IsClickVoiceChecked = Settings.Instance.IsKeySoundEnabled;
+            IsNameVoiceChecked = Settings.Instance.VoicePlayName;
+            IsPriceVoiceChecked = Settings.Instance.VoicePlayPrice;
+            InputBoxSecondClick = Settings.Instance.BarcodeOutputDoubleClick;
+            OutputDelayMilliseconds = Settings.Instance.BarcodeOutputBeforeDelay;
+            IsDatabaseChecked = Settings.Instance.SyncEnable;
+            IsCodeRemoveZeroChecked = Settings.Instance.IsZeroRemovedCode;
+            IsGetNumTipChecked = Settings.Instance.IsTipShow;
+            IsBootStartChecked = Settings.Instance.IsBootStartEnabled;
+            SelectedActiveModeValue = ((int)Settings.Instance.ActiveMode).ToString();
+            SelectedPosPrintTypeValue = ((int)Settings.Instance.BarcodeOutputMode).ToString();
+            WeightUnitType = Settings.Instance.WeightUnit;
+            TransUnitType = Settings.Instance.TransferWeightUnit;
+
+            SelectedNumPoint = Settings.Instance.NumPointType;
+            SelectedRem = Settings.Instance.RemType;
+            PresetPeelWeight = Settings.Instance.PresetPeelWeight;
+            IsShowEditButton = Settings.Instance.IsShowEditButton;
+            IsShowPriceButton = Settings.Instance.IsShowPriceButton;
+            IsShowPeeledButton = Settings.Instance.IsShowPeeledButton;
+            IsMarkEnabled = Settings.Instance.IsMarkEnabled;
+            IsZeroPrint = Settings.Instance.IsZeroPrint;
+            IsShowBarcode=Settings.Instance.IsShowBarcode;
+            CurrentTemplate = Settings.Instance.CurrentTemplate;
+            DisplayCountUnit = Settings.Instance.DisplayCountUnit;
+            // AutoSyncInfo may be null before any sync group exists; the three group fields then
+            // keep their previous values.
+            if (AppVariables.AutoSyncInfo != null)
+            {
+                IsAutoSyncEnable = AppVariables.AutoSyncInfo.DataSyncRule != SyncRule.None;
+                // Group editing is allowed only when the stored group ID equals this device's
+                // serial number.
+                IsEditGroupEnable = Settings.Instance.SyncGroupID == AppVariables.AutoSyncInfo.DeviceSN;
+                SyncGroupName = AppVariables.AutoSyncInfo.GroupName;
+            }
+            // A null or empty AutoSyncDeviceInfo makes DeserializeObject return null, so
+            // AutoSyncDevices can be null.
+            AutoSyncDevices = JsonConvert.DeserializeObject<ObservableCollection<AutoSyncDevice>>(Settings.Instance.AutoSyncDeviceInfo);
+            IsHaveSyncGroup = Settings.Instance.IsHaveSyncGroup;
+            SelectedAutoSyncFrequencyValue = ((int)Settings.Instance.AutoSyncCycle).ToString();
+
+            // The pre-learn switch is hidden for the Snack product version but its stored value is
+            // still loaded.
+            var isSnackVersion = AppVariables.ProductVersion == ProductVersion.Snack;
+            IsShowPreLearnSwitch = !isSnackVersion;
+            IsPreLearnSwitch = Settings.Instance.PreLearnSwitch;
+            ErpIpAddress = Settings.Instance.ErpIpAddress;
+            IsPriceTagOpened = Settings.Instance.IsPriceTagOpened;
+            IsEnableLablePrint = Settings.Instance.IsLablePrint;
+            CurPrinter = (int)Settings.Instance.CurPrinter;
+            IsEnableErpWirelessTrans = Settings.Instance.IsEnableErpWirelessTrans;
+            ErpWirelessTransAddress = Settings.Instance.ErpWirelessTransAddress;
+            IsShowPrice = Settings.Instance.IsShowPrice;
+            IsFixedOutputInKG = Settings.Instance.IsFixedOutputInKG;
+            SelectedStableNumValue = Settings.Instance.PrintAtStableNum;
+            IsShowDeleteButton= Settings.Instance.IsShowDeleteButton;
+        }
+    }
+}
