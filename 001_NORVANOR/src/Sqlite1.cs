@@ -109,7 +109,7 @@ public class Sqlite1 {
             }
 
             //接口回调
-            var asyncResultHttp = Utils.HttpPost(Settings.Url + "/" + uri[command], null, responseStr ?? "");
+            var asyncResultHttp = Utils.HttpPost(Settings.Url + uri[command], null, responseStr ?? "");
             Log.Information(" responseStr: " + asyncResultHttp);
             Log.Information($"done....");
         }, command, port, setting);
