@@ -15,11 +15,16 @@ public sealed class TestApi : IDisposable {
     public string SettingJson { get; set; } = "";
     public ConcurrentDictionary<string, string> Posts { get; } = new();
 
-    public TestApi() {
+    public static int FreePort() {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
-        Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
+        return port;
+    }
+
+    public TestApi() {
+        Port = FreePort();
         listener.Prefixes.Add($"http://127.0.0.1:{Port}/");
         listener.Start();
         _ = Task.Run(Serve);
