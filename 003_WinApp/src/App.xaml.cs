@@ -21,20 +21,12 @@ using WinApp.Class;
 using WinApp.Common;
 using WinApp.Common.Extensions;
 using WinApp.Common.Tools;
-using WinApp.Common.Tools.Log;
 using WinApp.DBDataAccess;
 using WinApp.Models;
 using WinApp.Service;
 using WinApp.Extern;
-using WinApp.Extern.FridgeApi.GovApi;
-using WinApp.Extern.FridgeApi.OutApi;
-using WinApp.Extern.Transaction;
 using WinApp.Extern.Transfer;
-using WinApp.ScaleTransfer;
 using WinApp.View;
-using WinApp.Models.Business;
-using WinApp.Effect;
-using WinApp.ViewModel;
 using WinApp.Common.AOP;
 
 namespace WinApp;
@@ -317,23 +309,23 @@ public partial class App : Application
             }).Msg);
 
             // 监听SDK
-            AiGrpc.Instance.AiListenResult();
+            AiGrpc.Instance.AiListenResult(CancellationToken.None);
 
             // 更新SDK配置
-            AiGrpc.Instance.AdvancedConfigSet<uint>(Solvinix.JalsaDexPb.AdvancedConfigKey.KeyFruitVegtableWeightLimitMin, (uint)Settings.Instance.MinWeight);
+            AiGrpc.Instance.AdvancedConfigSet<uint>(Solvinix.JalsaDexPb.AdvancedConfigKey.WeightDetectMinValue, (uint)Settings.Instance.MinWeight);
             // The numeric settings are cast straight to uint, so a negative value wraps to a very
             // large number rather than failing.
-            AiGrpc.Instance.AdvancedConfigSet<uint>(Solvinix.JalsaDexPb.AdvancedConfigKey.KeyFruitVegtableWeightLimitAppend, (uint)Settings.Instance.AppendMinDetectWeight);
+            AiGrpc.Instance.AdvancedConfigSet<uint>(Solvinix.JalsaDexPb.AdvancedConfigKey.WeightDetectAppendMinValue, (uint)Settings.Instance.AppendMinDetectWeight);
 
-            AiGrpc.Instance.AdvancedConfigSet<uint>(Solvinix.JalsaDexPb.AdvancedConfigKey.KeyDemoModelFruitVegtableWeightLimitMin, (uint)Settings.Instance.WeightVerifyMode);
+            AiGrpc.Instance.AdvancedConfigSet<uint>(Solvinix.JalsaDexPb.AdvancedConfigKey.WeightDetectStatusJudgment, (uint)Settings.Instance.WeightVerifyMode);
 
-            AiGrpc.Instance.AdvancedConfigSet<uint>(Solvinix.JalsaDexPb.AdvancedConfigKey.KeyCategoryResultScoreLimit, (uint)Settings.Instance.OutputNum);
+            AiGrpc.Instance.AdvancedConfigSet<uint>(Solvinix.JalsaDexPb.AdvancedConfigKey.MaxOutputNum, (uint)Settings.Instance.OutputNum);
 
-            AiGrpc.Instance.AdvancedConfigSet<uint>(Solvinix.JalsaDexPb.AdvancedConfigKey.KeyFruitVegtableWeightSwitch, (uint)Settings.Instance.WeightDetectCameraDelay);
+            AiGrpc.Instance.AdvancedConfigSet<uint>(Solvinix.JalsaDexPb.AdvancedConfigKey.WeightDetectCameraDelay, (uint)Settings.Instance.WeightDetectCameraDelay);
             // 学习开关
-            AiGrpc.Instance.AdvancedConfigSet<bool>(Solvinix.JalsaDexPb.AdvancedConfigKey.KeyReportStatus, Settings.Instance.PreLearnSwitch);
+            AiGrpc.Instance.AdvancedConfigSet<bool>(Solvinix.JalsaDexPb.AdvancedConfigKey.PreLearnSwitch, Settings.Instance.PreLearnSwitch);
             // 演示模式
-            AiGrpc.Instance.AdvancedConfigSet<bool>(Solvinix.JalsaDexPb.AdvancedConfigKey.KeyDemoModelSwitch, Settings.Instance.DemoModeSwitch);
+            AiGrpc.Instance.AdvancedConfigSet<bool>(Solvinix.JalsaDexPb.AdvancedConfigKey.DemoModeSwitch, Settings.Instance.DemoModeSwitch);
 
             Log.Information($"SDK启动完成");
 
@@ -404,8 +396,6 @@ public partial class App : Application
 
             //设置开启启动
             App.EnableAutoStartOnFirstRun();
-
-            Ioc.Default.GetRequiredService<ScaleTransferService>();
 
             Utils.ChangeLinkIcon();
             SpeechAnnouncer.SpeechService.StartSpeechLoop();

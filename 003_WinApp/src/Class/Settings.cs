@@ -424,7 +424,7 @@ namespace WinApp.Class
             {
                 // The stored integer is cast straight to the enum. Numbers outside the defined
                 // members are accepted as they are.
-                syncCycle ??= (SyncCycle)IniFile.ReadFromSection(SyncSection, nameof(SyncCycle), (int)SyncCycle.每日一次);
+                syncCycle ??= (SyncCycle)IniFile.ReadFromSection(SyncSection, nameof(SyncCycle), (int)SyncCycle.Start);
                 return syncCycle.Value;
             }
             set
@@ -626,7 +626,7 @@ namespace WinApp.Class
             get
             {
                 // An unknown stored number is cast to the enum as it is. The default is KeyBoard.
-                activeMode ??= (ActiveMode)IniFile.ReadIntOrDefault(nameof(ActiveMode), (int)ActiveMode.KeyBoard);
+                activeMode ??= (ActiveMode)IniFile.ReadIntOrDefault(nameof(ActiveMode), (int)ActiveMode.MouseClick);
                 return activeMode.Value;
             }
             set
@@ -643,7 +643,7 @@ namespace WinApp.Class
         {
             get
             {
-                barcodeOutputMode ??= (BarcodeOutputModeEnums)IniFile.ReadIntOrDefault(nameof(BarcodeOutputMode), (int)BarcodeOutputModeEnums.键盘);
+                barcodeOutputMode ??= (BarcodeOutputModeEnums)IniFile.ReadIntOrDefault(nameof(BarcodeOutputMode), (int)BarcodeOutputModeEnums.Simulate);
                 return barcodeOutputMode.Value;
             }
             set
@@ -804,7 +804,7 @@ namespace WinApp.Class
         {
             get
             {
-                weightUnit ??= (WeightUnit)IniFile.ReadIntOrDefault(nameof(WeightUnit), (int)WeightUnit.Kg);
+                weightUnit ??= (WeightUnit)IniFile.ReadIntOrDefault(nameof(WeightUnit), (int)WeightUnit.EN_KG);
                 return weightUnit.Value;
             }
             set
@@ -821,7 +821,7 @@ namespace WinApp.Class
             get
             {
                 // Truncated to a byte before the enum cast. For example, a stored 257 reads as 1.
-                return (TransferWeightUnit)(byte)IniFile.ReadIntOrDefault(nameof(TransferWeightUnit), (byte)TransferWeightUnit.Kg);
+                return (TransferWeightUnit)(byte)IniFile.ReadIntOrDefault(nameof(TransferWeightUnit), (byte)TransferWeightUnit.EN_KG);
             }
             set
             {
@@ -882,7 +882,7 @@ namespace WinApp.Class
                     var value = IniFile.ReadString(nameof(NumPointType));
                     // Parsed by enum name. Enum.TryParse also accepts numeric text, including
                     // numbers outside the enum. Unparsable text falls back to two decimals.
-                    priceType = Enum.TryParse<NumPointType>(value, out var result) ? result : NumPointType.两位小数;
+                    priceType = Enum.TryParse<NumPointType>(value, out var result) ? result : NumPointType.YXX;
                 }
                 return priceType.Value;
             }
@@ -906,7 +906,7 @@ namespace WinApp.Class
                 {
                     var value = IniFile.ReadString(nameof(RemType));
                     // Unparsable text falls back to rounding half up.
-                    remType = Enum.TryParse<RemType>(value, out var result) ? result : RemType.四舍五入;
+                    remType = Enum.TryParse<RemType>(value, out var result) ? result : RemType.SISHEWURU;
                 }
                 return remType.Value;
             }
@@ -1196,7 +1196,7 @@ namespace WinApp.Class
             get
             {
                 // Not cached. The default is compatibility mode.
-                return (UpdateType)IniFile.ReadIntOrDefault(nameof(UpdateType), (int)UpdateType.兼容模式);
+                return (UpdateType)IniFile.ReadIntOrDefault(nameof(UpdateType), (int)UpdateType.PopupUpdate);
             }
             set
             {
@@ -1576,7 +1576,7 @@ namespace WinApp.Class
             get
             {
                 // Default unit Kg, stored as an integer.
-                displayCountUnit ??= (CountPriceUnit)IniFile.ReadCallerInt((int)CountPriceUnit.Kg, nameof(DisplayCountUnit));
+                displayCountUnit ??= (CountPriceUnit)IniFile.ReadCallerInt((int)CountPriceUnit.Default, nameof(DisplayCountUnit));
                 return displayCountUnit.Value;
             }
             set
@@ -1660,7 +1660,7 @@ namespace WinApp.Class
         public AutoSyncCycle AutoSyncCycle { 
             get
             {
-                autoSyncCycle ??= (AutoSyncCycle)IniFile.ReadFromSection(SyncSection, nameof(AutoSyncCycle), (int)AutoSyncCycle.待机同步);
+                autoSyncCycle ??= (AutoSyncCycle)IniFile.ReadFromSection(SyncSection, nameof(AutoSyncCycle), (int)AutoSyncCycle.Every24H);
                 return autoSyncCycle.Value;
             }
             set
@@ -1820,7 +1820,7 @@ namespace WinApp.Class
         {
             get
             {
-                curPrinter ??= (PrinterType)IniFile.ReadIntOrDefault(nameof(CurPrinter), (int)PrinterType.标准ZPL);
+                curPrinter ??= (PrinterType)IniFile.ReadIntOrDefault(nameof(CurPrinter), (int)PrinterType.PaiDa);
                 return curPrinter.Value;
             }
             set
@@ -2153,5 +2153,66 @@ namespace WinApp.Class
             }
         }
 
+        /// <summary>
+        /// 重量显示的小数位数
+        /// </summary>
+        private int? weightDecimalDigits;
+        public int WeightDecimalDigits
+        {
+            get
+            {
+                weightDecimalDigits ??= IniFile.ReadValue(nameof(WeightDecimalDigits), 2);
+                return weightDecimalDigits.Value;
+            }
+            set
+            {
+                IniFile.WriteValue(nameof(WeightDecimalDigits), (weightDecimalDigits = value).Value);
+            }
+        }
+
+        /// <summary>
+        /// F1-F3 快捷键对应的商品编码
+        /// </summary>
+        private string productShortcutKeyF1;
+        public string ProductShortcutKeyF1
+        {
+            get
+            {
+                productShortcutKeyF1 ??= IniFile.ReadValue(nameof(ProductShortcutKeyF1), string.Empty);
+                return productShortcutKeyF1;
+            }
+            set
+            {
+                IniFile.WriteString(nameof(ProductShortcutKeyF1), productShortcutKeyF1 = value);
+            }
+        }
+
+        private string productShortcutKeyF2;
+        public string ProductShortcutKeyF2
+        {
+            get
+            {
+                productShortcutKeyF2 ??= IniFile.ReadValue(nameof(ProductShortcutKeyF2), string.Empty);
+                return productShortcutKeyF2;
+            }
+            set
+            {
+                IniFile.WriteString(nameof(ProductShortcutKeyF2), productShortcutKeyF2 = value);
+            }
+        }
+
+        private string productShortcutKeyF3;
+        public string ProductShortcutKeyF3
+        {
+            get
+            {
+                productShortcutKeyF3 ??= IniFile.ReadValue(nameof(ProductShortcutKeyF3), string.Empty);
+                return productShortcutKeyF3;
+            }
+            set
+            {
+                IniFile.WriteString(nameof(ProductShortcutKeyF3), productShortcutKeyF3 = value);
+            }
+        }
     }
 }

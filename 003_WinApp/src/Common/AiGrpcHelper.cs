@@ -1,10 +1,7 @@
 using NORVANOR.SDK;
-using NORVANOR.SDK.AiGrpc;
 using Serilog;
 using Solvinix.JalsaDexPb;
 using System.IO;
-using WinApp.Helper;
-using static OfflineModelTool.Services.ModelService;
 using WinApp.Models;
 using WinApp.Service;
 

@@ -1,10 +1,7 @@
 using NORVANOR.SDK;
 using System.Windows;
 using Serilog;
-using NORVANOR.SDK.NorvanorClient;
-using WinApp.Helper;
 using WinApp.Models;
-using WinApp.Views.Controls;
 using Ai = Solvinix.JalsaDexPb;
 namespace WinApp.Common
 {

@@ -19,5 +19,11 @@ namespace WinApp.Common
         Firebird = 50,
         Firebird_utf = 51,
         Server = 90,
+
+        Access = 60,
+
+        CbsHand = 70,
+
+        CbsDisk = 71,
     }
 }

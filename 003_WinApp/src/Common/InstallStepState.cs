@@ -11,4 +11,6 @@ public enum InstallStepState
     NotSet = 1,
     Active = 2,
     AlreadySet = 3,
+    Error = 4,
+    Cancel = 5,
 }

@@ -7,7 +7,6 @@ using Microsoft.Data.Sqlite;
 using Serilog;
 using SqlSugar;
 using WinApp.Common;
-using WinApp.Common.Rules.Interfaces;
 using WinApp.Models;
 
 namespace WinApp.DBDataAccess

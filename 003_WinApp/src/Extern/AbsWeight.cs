@@ -15,6 +15,7 @@ public abstract class AbsWeight : IWeight
     /// </summary>
     public int WeightValue;
     public WeightStatus _state;
+    public int _g;
 
     #region IWeigh接口声明
 

@@ -209,7 +209,7 @@ namespace WinApp.Extern
                 switch (s)
                 {
                     case 'F':
-                        weightStatus = c == '-' ? WeightStatus.Negative : WeightStatus.Positive;
+                        weightStatus = c == '-' ? WeightStatus.Under : WeightStatus.Stable;
                         break;
                     case 'U':
                         weightStatus = WeightStatus.Unstable;
@@ -411,7 +411,7 @@ namespace WinApp.Extern
                 switch (s)
                 {
                     case 'F':
-                        weightStatus = c == '-' ? WeightStatus.Negative : WeightStatus.Positive;
+                        weightStatus = c == '-' ? WeightStatus.Under : WeightStatus.Stable;
                         break;
                     case 'U':
                         weightStatus = WeightStatus.Unstable;

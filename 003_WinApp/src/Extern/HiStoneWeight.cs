@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using Serilog;
+using NORVANOR.Common.Enums;
 
 namespace WinApp.Extern;
 

@@ -5,6 +5,7 @@ using System.Threading;
 using NORVANOR.Common.Enums;
 using NORVANOR.Common.Utils;
 using WinApp.Common;
+using WeightMessages;
 
 namespace WinApp.Extern;
 
@@ -97,11 +98,11 @@ public class QiHuaImpl : AbsWeight
                 switch (j)
                 {
                     case 1:
-                        weightInfo.v2TD2LdUWE(s2);
+                        weightInfo.SetCode(s2);
                         break;
                     case 2:
-                        weightInfo.a3yDnRhfTc(s2);
-                        string str = weightInfo.NmkDZcmkRu().Replace("kg", "");
+                        weightInfo.SetReading(s2);
+                        string str = weightInfo.GetReading().Replace("kg", "");
                         // Kilograms to grams, truncated; a weight that does not parse throws here,
                         // out of this handler.
                         _g = (int)(double.Parse(str) * 1000);
@@ -111,22 +112,22 @@ public class QiHuaImpl : AbsWeight
                         weightInfo.Unit = s2;
                         break;
                     case 4:
-                        weightInfo.UqGDISrg8P(s2);
+                        weightInfo.SetTimestamp(s2);
                         break;
                     case 5:
-                        weightInfo.SmGDcDuN30(s2);
+                        weightInfo.SetDeviceId(s2);
                         break;
                     case 6:
-                        weightInfo.YjwDjdMlhS(s2);
+                        weightInfo.SetDescription(s2);
 
 
                         // Only "US" and "ST" change the state; any other code keeps the previous
                         // one.
-                        if ( weightInfo.UZGDVFRft7() == "US")
+                        if ( weightInfo.GetDescription() == "US")
                         {
                               _state =  WeightStatus.Unstable;
                         }
-                        else if (weightInfo.UZGDVFRft7() == "ST")
+                        else if (weightInfo.GetDescription() == "ST")
                         {
                               _state =  WeightStatus.Stable;
                         }

@@ -167,9 +167,9 @@ public class Weight
                 // The timer starts whatever Connect returns. Read failures are then logged on each
                 // tick.
                 _readWeightTimer.Start();
-                var success = Scale.Connect(portId: curPort, boundRate: baudRate);
+                var success = Scale.Connect(Port: curPort, Baudrate: baudRate);
                 Log.Information(
-                    message:
+                    messageTemplate:
                     $"电子称：制式---{electronScaleTypeName}，串口---{curPort}，波特率---{baudRate}，连接结果---{success}");
             }
             else
@@ -181,9 +181,9 @@ public class Weight
                     if (device.Port == WinApp.Class.Settings.Instance.WeightData.SerialPort)
                     {
                         _readWeightTimer.Stop();
-                        var success = Scale.Connect(monitor: _serialMonitor, device: device);
+                        var success = Scale.Connect(sm: _serialMonitor, device: device);
                         Log.Information(
-                            message:
+                            messageTemplate:
                             $"双屏设备：制式---{electronScaleTypeName}，串口---{curPort}，波特率---{WinApp.Class.Settings.Instance.WeightData.BaudRate}，连接结果---{success}");
                         break;
                     }
@@ -191,7 +191,7 @@ public class Weight
         }
         catch (Exception e)
         {
-            Log.Error(message: $"电子称---初始化失败---{e}");
+            Log.Error(messageTemplate: $"电子称---初始化失败---{e}");
         }
     }
 
@@ -290,12 +290,12 @@ public class Weight
         {
             // The status is carried across ticks. ProgressWeightData may replace it with Overflow
             // or Under, and that value is passed to the next Read.
-            if (Scale.Read(weightStatus: ref _mWeightStatus, weight: ref _weightDataValue))
+            if (Scale.Read(stable: ref _mWeightStatus, g: ref _weightDataValue))
                 _mWeightStatus = ProgressWeightData(weightData: _weightDataValue, itemStatus: _mWeightStatus);
         }
         catch (Exception postException)
         {
-            Log.Warning(message: "读取秤重数据出错！" + postException.Message);
+            Log.Warning(messageTemplate: "读取秤重数据出错！" + postException.Message);
         }
         finally
         {
@@ -322,7 +322,7 @@ public class Weight
         }
         catch (Exception e)
         {
-            Log.Error(message: $"DoReadWeight error: {e}");
+            Log.Error(messageTemplate: $"DoReadWeight error: {e}");
         }
     }
 
@@ -353,7 +353,7 @@ public class Weight
 
             if (weightData < 0) itemStatus = WeightStatus.Under;
 
-            WeightEvent(arg1: weightData, arg2: itemStatus);
+            WeightEvent(weight: weightData, weightState: itemStatus);
         }
 
         return itemStatus;

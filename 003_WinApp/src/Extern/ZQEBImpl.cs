@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using NORVANOR.Common.Enums;
-using WinApp.Common.Models;
 
 namespace WinApp.Extern
 {

@@ -12,7 +12,7 @@ namespace WinApp.Extern
     /// </summary>
     public class ZQEBImplV2Double : AbsWeight
     {
-        private AbsWeight.WeightDelegate WeightEvent0;
+        private WeightDelegate WeightEvent0;
 
         private List<Byte> _bys = new List<Byte>();
 

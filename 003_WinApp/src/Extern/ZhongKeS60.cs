@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using NORVANOR.Common.Enums;
 using System.IO.Ports; // 引用串口操作命名空间
-using WinApp.Common.IO;
 using WinApp.Common.Tools;
 using Interop.hhdspmcLib;
 using WinApp.Common;

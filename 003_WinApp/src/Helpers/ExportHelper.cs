@@ -34,7 +34,7 @@ namespace WinApp.Helpers
                 Solvinix.JalsaDexPb.LearnDataExportReply learnDataExportReply;
                 Solvinix.JalsaDexPb.StatusCode statusCode;
                 string errorMessage;
-                (learnDataExportReply, statusCode, errorMessage) = await AiGrpc.Instance.LearnDataExportAsync(Solvinix.JalsaDexPb.LearnDataExportMode.Move);
+                (learnDataExportReply, statusCode, errorMessage) = await AiGrpc.Instance.LearnDataExportAsync(Solvinix.JalsaDexPb.LearnDataExportMode.Full);
                 if (statusCode == Solvinix.JalsaDexPb.StatusCode.Success && learnDataExportReply != null)
                 {
                     byte[] bytes = learnDataExportReply.Data.Data_.ToByteArray();

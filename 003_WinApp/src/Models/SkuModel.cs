@@ -1,7 +1,6 @@
 using Solvinix.JalsaDexPb;
 using SqlSugar;
 using WinApp.Common;
-using WinApp.Helper.ExtensionMethod;
 
 namespace WinApp.Models;
 

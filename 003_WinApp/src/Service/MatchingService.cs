@@ -3,7 +3,6 @@ using Solvinix.JalsaDexPb;
 using System.Security.Cryptography;
 using System.Text;
 using NORVANOR.Common.Enums;
-using NORVANOR.CommunicationSetting.AI;
 using NORVANOR.SDK;
 using WinApp.Class;
 using WinApp.Common;
@@ -12,8 +11,8 @@ using WinApp.Common.Extensions;
 using WinApp.Common.Setting;
 using WinApp.Common.Tools;
 using WinApp.Models;
-using static WinApp.Common.Delegate.AppDelegate;
 using RetrievalMode = Solvinix.JalsaDexPb.LearningMode;
+using WeightStatus = NORVANOR.Common.Enums.WeightStatus;
 
 namespace WinApp.Service
 {
@@ -51,7 +50,7 @@ namespace WinApp.Service
             if (!Device.Instance.IsActivated)
             {
                 Log.Information("机器为激活终止匹配");
-                return StatusCode.NoValidFloatBar;
+                return StatusCode.ErrDeviceNotActivate;
             }
 
             try
@@ -64,7 +63,7 @@ namespace WinApp.Service
                 // Any failure pushing to the recogniser is logged and reported as InvalidParameter
                 // rather than thrown to the scale loop.
                 Log.Error($"{e}");
-                return StatusCode.InvalidParameter;
+                return StatusCode.ErrInputParam;
             }
         }
 
@@ -83,20 +82,20 @@ namespace WinApp.Service
         {
             // 设备未激活
             if (!Device.Instance.IsActivated)
-                return (StatusCode.NoValidFloatBar, "设备未激活");
+                return (StatusCode.ErrDeviceNotActivate, "设备未激活");
             // The SKU is marked locally before the recogniser is told to learn, so the local mark
             // stays even if the AI call fails.
             await _service.MarkSku(skuInfo.Code);
             // 碎菜按钮
             if (Utils.ContainsAnyKeyword(skuInfo.Name))
             {
-                mode = RetrievalMode.CreateSingleSample;
+                mode = RetrievalMode.Shortcut;
                 AppVariables.App.Tip("标注成功,标注模式设置为加入单意图", MsgType.Success);
             }
 
             // 是全局标注模式,使用加入单意图模式标注
             if (Settings.Instance.IsMarkEnabled)
-                mode = RetrievalMode.CreateSingleSample;
+                mode = RetrievalMode.Shortcut;
             // Forced to single-sample mode when the name matches a keyword or when global marking
             // is on; the global setting is checked last, so it wins either way.
             return await AiGrpc.Instance.AiLearningAsync(identifyID, mode, skuInfo, skuSaleInfo);

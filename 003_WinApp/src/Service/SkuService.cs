@@ -131,7 +131,7 @@ public class SkuService
             {
                 if (sku.IsDeleted == DeleteState.ISDELETED)
                 {
-                    if (sku.Status == SkuStatus.Disabled)
+                    if (sku.Status == SkuStatus.TemporaryLock)
                     {
                         var updateTime = DateTimeOffset.FromUnixTimeSeconds(sku.UpdateTime);
                         var now = DateTimeOffset.UtcNow;
@@ -180,7 +180,7 @@ public class SkuService
             Log.Information("删除服务器标记 " + removeSkus.Count);
             foreach (var item in removeSkus)
             {
-                item.Status = SkuStatus.Deleted;
+                item.Status = SkuStatus.PermanentLock;
                 item.MainVersion = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 SkuSyncToDB(item,AppDataSourceType.Database);
             }
@@ -228,7 +228,7 @@ public class SkuService
             model.IconVersion = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             // An empty icon name means the picture is local only; a name means it came from the
             // server.
-            model.SourceType = string.IsNullOrEmpty(iconName) ? SourceType.Local : SourceType.Server;
+            model.SourceType = string.IsNullOrEmpty(iconName) ? SourceType.Manual : SourceType.Cloud;
             await PushSkuIcon(model);
             _skuIconDone.Add(model);
         }
@@ -589,7 +589,7 @@ public class SkuService
                 ViewModelLocator.PosWindowViewModel.IsDemoType = demoModeType; //不同模式切换，以便刷新状态
             Settings.Instance.DemoModeSwitch = demoModeType;
             // The recognition side is told about the mode too, so both ends stay in the same mode.
-            AiGrpc.Instance.AdvancedConfigSet<bool>(AdvancedConfigKey.DemoModeCurrent, demoModeType);
+            AiGrpc.Instance.AdvancedConfigSet<bool>(AdvancedConfigKey.DemoModeSwitch, demoModeType);
         }
         catch (Exception e)
         {

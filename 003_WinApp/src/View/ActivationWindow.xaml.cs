@@ -40,7 +40,7 @@ public partial class ActivationWindow
     private async void OpenCamera(object sender, MouseButtonEventArgs e)
     {
         Close();
-        if (await ViewModelLocator.SettingViewModel.OpenCamera())
+        if (await ViewModelLocator.SettingViewModel.OpenCameraAsync())
         {
             ViewModelLocator.PosWindowViewModel.IsShowCamera = true;
         }

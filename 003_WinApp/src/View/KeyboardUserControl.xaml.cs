@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Serilog;
 using WinApp.Common.Tools;
-using WinApp.ViewModel;
 
 namespace WinApp.View;
 

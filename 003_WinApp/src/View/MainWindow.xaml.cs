@@ -38,6 +38,7 @@ using NORVANOR.Common.Enums;
 using NORVANOR.SDK;
 
 using Solvinix.JalsaDexPb;
+using WeightStatus = NORVANOR.Common.Enums.WeightStatus;
 
 namespace WinApp.View
 {
@@ -377,7 +378,7 @@ namespace WinApp.View
             // cards are cleared and the window hides after HideWindowTime.
             if (this.lastweight_g > Settings.Instance.MinWeight && weight_g <= Settings.Instance.MinWeight)
             {
-                this.posWindowViewModel.CurLearningMode = LearningMode.Recognition;
+                this.posWindowViewModel.learningMode = LearningMode.Search;
                 if (this.posWindowViewModel.CurProductCards.Count > 0)
                 {
                     this.closeAction();
@@ -426,7 +427,7 @@ namespace WinApp.View
             {
                 // Anything other than C02, or a reply without data, is shown as a warning, and the
                 // current cards are left unchanged.
-                if (code != StatusCode.C02 || reply.Data is null)
+                if (code != StatusCode.Success || reply.Data is null)
                 {
                     string? eMsg = AiGrpc.GetErrorPrompt(code);
                     var str = $"{eMsg}{Environment.NewLine}{msg}";
@@ -439,7 +440,7 @@ namespace WinApp.View
 
                 //录入后  
                 this.posWindowViewModel.IsEditChecked = false;
-                Log.Information("ListenAiResultReplyDelegate_Listener:" + reply.Data.SkuList.Join(","));
+                Log.Information("ListenAiResultReplyDelegate_Listener:" + string.Join(",", reply.Data.SkuList));
                 if (CashService.Instance.IsCashing)
                 {
                     Log.Information("当前正在收银不进行匹配搜索");
@@ -512,7 +513,7 @@ namespace WinApp.View
                         if (skuModel is not null && skuModel.IsDeleted != DeleteState.ISDELETED
                             && !Utils.ContainsAnyKeyword(skuModel.SkuName))
                         {
-                            var productionCardmodel = this.posWindowViewModel.FormatProductionCard(card.Code, false);
+                            var productionCardmodel = this.posWindowViewModel.CreateProductCard(card.Code, false);
                             if (productionCardmodel != null)
                             {
                                 this.posWindowViewModel.ProductCards.Add(productionCardmodel);
@@ -523,7 +524,7 @@ namespace WinApp.View
 
 
                     //修改页码
-                    this.posWindowViewModel.CurLearningMode = LearningMode.Recognition;
+                    this.posWindowViewModel.learningMode = LearningMode.Search;
                     // Page count is rounded up. Example: 7 cards at 3 per page gives 3 pages; 0
                     // cards gives 0.
                     var totalpage = (int)Math.Ceiling((double)this.posWindowViewModel.ProductCards.Count / this.posWindowViewModel.NumPerPage);
@@ -956,7 +957,6 @@ namespace WinApp.View
             // Toggles the keyboard and stores the choice; ShowKeyboard then resizes the window to
             // match.
             Settings.Instance.IsKeyboardOpen = !Settings.Instance.IsKeyboardOpen;
-            this.posWindowViewModel.IsOpenKeyWindowChanged();
             this.posWindowViewModel.IsOpenKeyWindow = Settings.Instance.IsKeyboardOpen;
             this.ShowKeyboard();
         }
@@ -1046,10 +1046,10 @@ namespace WinApp.View
             if (model is not null)
             {
                 this.posWindowViewModel.SelectedProductCard = model;
-                this.posWindowViewModel.AvailableState = this.posWindowViewModel.SelectedProductCard.State == SkuStatus.Abled ? "禁用" : "勾选";
+                this.posWindowViewModel.AvailableState = this.posWindowViewModel.SelectedProductCard.State == SkuStatus.Normal ? "禁用" : "勾选";
                 // Deleted products cannot be toggled; the button text offers the opposite of the
                 // current state.
-                this.posWindowViewModel.IsAvailableEnabled = this.posWindowViewModel.SelectedProductCard.State != SkuStatus.Deleted;
+                this.posWindowViewModel.IsAvailableEnabled = this.posWindowViewModel.SelectedProductCard.State != SkuStatus.PermanentLock;
                 this.posWindowViewModel.IsShowEditProduct = true;
 
                 this.posWindowViewModel.SubWindowType = SubWindowType.SpecifyProduct;
@@ -1169,7 +1169,6 @@ namespace WinApp.View
 
             this._mainWindowBase.MarkSelectedSku(skuModel, quantity, count);     //标记选中数量或计重
 
-            this._mainWindowBase.RefreshCheckedItemSum();             //刷新选中合计标签
 
         }
 
@@ -1317,9 +1316,9 @@ namespace WinApp.View
             // The push is forced as Stable with the training flag set. Any code other than C02 is
             // reported as a training failure.
             var result = MatchingService.PushWeight(this.curWeightNumber, WeightStatus.Stable, true);
-            if (result == StatusCode.C02)
+            if (result == StatusCode.Success)
             {
-                this.posWindowViewModel.CurLearningMode = LearningMode.Recognition;
+                this.posWindowViewModel.learningMode = LearningMode.Search;
                 return;
             }
             AppVariables.App.Tip("训练失败：" + AiGrpc.GetErrorPrompt(result), MsgType.Error);
@@ -1436,7 +1435,7 @@ namespace WinApp.View
             if (!this.posWindowViewModel.IsPause)
             {
                 if (AppVariables.IsWin10)
-                    _ = Utils.EnableDesktopModeAutoInvoke();
+                    Utils.EnableDesktopModeAutoInvoke(1);
                 this.posWindowViewModel.IsPause = true;
                 Log.Information("打开商品搜索窗口");
                 InstallWindow dialog = new() { Owner = this };
@@ -1534,7 +1533,7 @@ namespace WinApp.View
             if (!this.posWindowViewModel.IsPause)
             {
                 if (AppVariables.IsWin10)
-                    _ = Utils.EnableDesktopModeAutoInvoke();
+                    Utils.EnableDesktopModeAutoInvoke(1);
 
                 this.posWindowViewModel.IsPause = true;
 
@@ -1640,9 +1639,9 @@ namespace WinApp.View
             {
                 // Toggles between enabled and disabled. The version stamp is set after the local
                 // save and before the upload.
-                skuModel.Status = this.posWindowViewModel.SelectedProductCard.State == SkuStatus.Abled ? SkuStatus.Disabled : SkuStatus.Abled;
+                skuModel.Status = this.posWindowViewModel.SelectedProductCard.State == SkuStatus.Normal ? SkuStatus.TemporaryLock : SkuStatus.Normal;
 
-                await SkuService.SetSkuAvailable([skuModel], SkuDataImportMode.Incremental);
+                await SkuService.SetSkuAvailable([skuModel], SkuDataImportMode.Incr);
                 skuModel.MainVersion = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 await Ioc.Default.GetRequiredService<SkuService>().UploadSkuToServer(skuModel);
 

@@ -194,7 +194,7 @@ public class MainWindowBase
             Log.Error($"{IdentifyID} 失败  {code}   {errMsg}   重量 {timer.ElapsedMilliseconds}ms");
         }
         // Reset after every Mark, success or not, so a learning mode applies to one sale only.
-        _posWindowViewModel2.learningMode = LearningMode.NotRecord;
+        _posWindowViewModel2.learningMode = LearningMode.Skip;
     }
 
     private void AddLable(SkuLableInfo skuLableInfo)

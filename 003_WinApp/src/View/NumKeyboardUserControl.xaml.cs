@@ -34,7 +34,7 @@ public partial class NumKeyboardUserControl
         // The button's caption is the key value passed to the price view model.
         var random = b.Content.ToString();
         Log.Information("number keyboard input:" + random);
-        ViewModelLocator.ChangePriceViewModel.NumberInput(random);
+        ViewModelLocator.ChangePriceViewModel.HandleKeyboardInput(random);
     }
 
     private void OK_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

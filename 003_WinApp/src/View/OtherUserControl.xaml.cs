@@ -10,8 +10,6 @@ using Solvinix.JalsaDexPb;
 using WinApp.Class;
 using WinApp.Common;
 using WinApp.Common.Tools;
-using WinApp.Data;
-using WinApp.Data.Sqlite;
 using WinApp.DBDataAccess;
 using WinApp.Helpers;
 using WinApp.Models;
@@ -72,7 +70,7 @@ namespace WinApp.View
             {
                 // The data clear is awaited but not wrapped in try/catch, so a failure there
                 // escapes this async void handler.
-                await ViewModelLocator.SettingViewModel.ClearData();
+                ViewModelLocator.SettingViewModel.ClearDataAsync();
             }
         }
 
@@ -220,7 +218,7 @@ namespace WinApp.View
                 try
                 {
                     // 覆盖模式导入
-                    await ServiceLocator.GetRequiredService<ImportHelper>().ImportDataAsync(saveFileDialog.FileName, LearnDataImportMode.Overwrite);
+                    await ServiceLocator.GetRequiredService<ImportHelper>().ImportDataAsync(saveFileDialog.FileName, LearnDataImportMode.Full);
                     AppVariables.App.Tip(AppResources.SuccessfulSettings, MsgType.Success);
                     Log.Information("一键导入数据成功");
                 }

@@ -40,7 +40,7 @@ namespace WinApp.View
         /// </summary>
         private void Button_OnPreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            showUpdateTemplateViewModel.InsertTemplate();
+            showUpdateTemplateViewModel.Apply();
 
             Close();
         }

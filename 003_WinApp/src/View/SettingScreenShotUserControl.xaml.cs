@@ -1,5 +1,6 @@
 using AduSkin.Controls.Metro;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -47,8 +47,8 @@ namespace WinApp.View
                 }
                 else
                 {
-                    item.PriceStr = $"{(double)item.Price / 100}元/{EnumHelper.GetDescription(item.PriceUnit)}";
-                    item.WeightStr = $"{item.Weight}{EnumHelper.GetDescription(item.PriceUnit)}";
+                    item.PriceStr = $"{(double)item.Price / 100}元/{Utils.GetDescription(item.PriceUnit)}";
+                    item.WeightStr = $"{item.Weight}{Utils.GetDescription(item.PriceUnit)}";
 
                     // Other units multiply price by quantity directly, so 300 × 2 gives 600 cents.
                     item.TotalPrice = Utils.GetAmount(item.Price * item.Weight);

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Serilog;
-using SystemController.Common;
 using WinApp.Common.Tools;
 using WinApp.ViewModels;
 

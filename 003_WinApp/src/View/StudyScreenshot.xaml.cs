@@ -105,7 +105,7 @@ public partial class StudyScreenshot
 
         // Any non-success code, or a reply without frame data, shows a warning and leaves the
         // previous image and crop box untouched.
-        if (code is not StatusCode.SUCCESS || reply is null || reply.Data is null)
+        if (code is not StatusCode.Success || reply is null || reply.Data is null)
         {
             var warning = AiGrpc.GetErrorPrompt(code);
 

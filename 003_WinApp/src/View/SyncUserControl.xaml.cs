@@ -79,7 +79,7 @@ public partial class SyncUserControl
         // reopened with the All rule; otherwise turning the flag on is left to the view model.
         if (ViewModel.IsAutoSyncEnable)
         {
-            SettingViewModel.OpenDataSync(AutoSyncDataSyncRule.All);
+            SettingViewModel.OpenDataSync(AutoSyncDataSyncRule.Duplex);
         }
         else
         {
@@ -104,7 +104,7 @@ public partial class SyncUserControl
         
         if (ViewModel.IsAutoSyncEnable)
         {
-            SettingViewModel.OpenDataSync(AutoSyncDataSyncRule.All);
+            SettingViewModel.OpenDataSync(AutoSyncDataSyncRule.Duplex);
         }
         else
         {
@@ -197,7 +197,7 @@ public partial class SyncUserControl
         {
             var t = await AiGrpc.Instance.AutoSyncRemoveDeviceAsync(Settings.Instance.SyncGroupID, deviceID);
             // The reply message is shown with the Success style, whatever the reply says.
-            AppVariables.App.Tip(t.Msg, MsgType.Success);
+            AppVariables.App.Tip(t.msg, MsgType.Success);
         }
     }
 }

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;
 using NORVANOR.Common.Enums;
-using NORVANOR.SDKLib.Extern;
 using WinApp.Class;
 using WinApp.Common;
 using WinApp.Common.Enums;

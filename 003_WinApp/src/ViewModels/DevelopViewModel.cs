@@ -1,7 +1,6 @@
 using WinApp.Class;
 using WinApp.Common;
 using WinApp.Service;
-using WinApp.Utils;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 

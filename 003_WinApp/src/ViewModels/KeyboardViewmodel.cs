@@ -50,7 +50,7 @@ namespace WinApp.ViewModels
                     // In grid mode Enter sends an empty text to the grid. It never runs a search,
                     // and for other types it does nothing.
                     case Constants.EnterKey:
-                        if (ShowKeyboardType == ShowKeyboardType.ShowGrid)
+                        if (ShowKeyboardType == ShowKeyboardType.StudyProductListWindow)
                             WeakReferenceMessenger.Default.Send(string.Empty, Constants.KeyboardInput);//发送搜索消息
                         return;
                     default:
@@ -62,7 +62,7 @@ namespace WinApp.ViewModels
                 }
 
                 // The grid receives the raw text before the product search runs.
-                if (ShowKeyboardType == ShowKeyboardType.ShowGrid)
+                if (ShowKeyboardType == ShowKeyboardType.StudyProductListWindow)
                     WeakReferenceMessenger.Default.Send(KeboardInputString, Constants.KeyboardInput);//发送搜索消息
                 SearchProducts(cts);
             }
@@ -85,7 +85,7 @@ namespace WinApp.ViewModels
                 // receiver clears its results.
                 if (string.IsNullOrWhiteSpace(KeboardInputString))
                 {
-                    if (ShowKeyboardType == ShowKeyboardType.ShowGrid)
+                    if (ShowKeyboardType == ShowKeyboardType.StudyProductListWindow)
                         WeakReferenceMessenger.Default.Send(products, Constants.KeyboardSelectionChanged);
                     else
                         WeakReferenceMessenger.Default.Send(products, Constants.KeyboardSearchProductsMessage);
@@ -104,7 +104,7 @@ namespace WinApp.ViewModels
                 Serilog.Log.Information("查询数据完成");
                 if (cts.IsCancellationRequested)
                     return;
-                if (ShowKeyboardType == ShowKeyboardType.ShowGrid)
+                if (ShowKeyboardType == ShowKeyboardType.StudyProductListWindow)
                     WeakReferenceMessenger.Default.Send(products, Constants.KeyboardSelectionChanged);
                 else
                     WeakReferenceMessenger.Default.Send(products, Constants.KeyboardSearchProductsMessage);

@@ -21,20 +21,18 @@ namespace WinApp.ViewModels
         /// Not readonly so it can be replaced. A cancelled CancellationTokenSource cannot be reset,
         /// so each new run that should be cancellable needs a fresh instance.
         /// </summary>
-        private CancellationTokenSource cancellationTokenSource;
-
+        private CancellationTokenSource cancellationTokenSource = new System.Threading.CancellationTokenSource();
         /// <summary>
         /// Each [ObservableProperty] field produces a public property with the PascalCase name and
         /// change notifications (ZoomLevel here). Bindings and code should go through that
         /// property; assigning the field directly raises no notification.
         /// </summary>
         [ObservableProperty]
-        private double zoomLevel;
+        private double zoomLevel = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Width;
         [ObservableProperty]
-        private double offsetX;
+        private double offsetX = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height;
         [ObservableProperty]
-        private double offsetY;
-
+        private double offsetY = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height - 200;
         [ObservableProperty]
         private bool isAutoSaveEnabled;
         [ObservableProperty]
@@ -54,7 +52,17 @@ namespace WinApp.ViewModels
         /// </summary>
         private string comPortName;
         private string baudRateText;
-        private List<string> availablePorts;
+        private List<string> availablePorts = new()
+        {
+            "9600",
+            "19200",
+            "38400",
+            "57600",
+            "115200",
+            "128000",
+            "14400",
+            "4800"
+        };
         private string skuCode;
         private string encodeSelection;
         private string batchNumber;
@@ -71,26 +79,41 @@ namespace WinApp.ViewModels
         private static readonly List<string> ResourceKeys;
 
         [ObservableProperty]
-        private bool isDebugMode;
+        private bool isDebugMode = true;
         [ObservableProperty]
-        private bool isAlarmEnabled;
+        private bool isAlarmEnabled = true;
         [ObservableProperty]
-        private bool isWeightStable;
-
+        private bool isWeightStable = true;
         /// <summary>
         /// Readonly fixes only the list reference, set once during construction. The items inside
         /// these lists can still change after that.
         /// </summary>
-        private readonly List<SegType> activeSegTypes;
+        private readonly List<SegType> activeSegTypes = new();
         private string segmentLabel;
         private string countPrefixValue;
-        private readonly List<ComBoxItemViewModel> checkDigitItems;
+        private readonly List<ComBoxItemViewModel> checkDigitItems = new()
+        {
+            new() { ID = "0", Name = "不校验 (推荐)" },
+            new() { ID = "1", Name = "增量校验" },
+            new() { ID = "2", Name = "变量+增量校验" }
+        };
         private string checkDigitSelection;
         private readonly List<ComBoxItemViewModel> weightOffsetItems;
         private string weightOffsetSelection;
-        private readonly List<ComBoxItemViewModel> amountOffsetItems;
+        private readonly List<ComBoxItemViewModel> amountOffsetItems = new()
+        {
+            new ComBoxItemViewModel { ID = $"{(int)WeightUnit.EN_KG}", Name = "kg" },
+            new ComBoxItemViewModel { ID = $"{(int)WeightUnit.EN_G}", Name = "g" },
+            new ComBoxItemViewModel { ID = $"{(int)WeightUnit.CN_500G}", Name = "斤" },
+        };
         private string amountOffsetSelection;
-        private readonly List<ComBoxItemViewModel> countOffsetItems;
+        private readonly List<ComBoxItemViewModel> countOffsetItems = new()
+        {
+            new ComBoxItemViewModel { ID = $"{(int)TransferWeightUnit.Default}", Name = "默认" },
+            new ComBoxItemViewModel { ID = $"{(int)TransferWeightUnit.EN_G}", Name = "g" },
+            new ComBoxItemViewModel { ID = $"{(int)TransferWeightUnit.EN_KG}", Name = "kg" },
+            new ComBoxItemViewModel { ID = "斤", Name = "斤" },
+        };
         private string countOffsetSelection;
 
         [ObservableProperty]
@@ -99,23 +122,25 @@ namespace WinApp.ViewModels
         private string cameraIp;
 
         [ObservableProperty]
-        private WeightUnit weightUnit;
+        private WeightUnit weightUnit = WeightUnit.EN_KG;
         [ObservableProperty]
-        private TransferWeightUnit transferWeightUnit;
-
-        private string lastValue;
+        private TransferWeightUnit transferWeightUnit = TransferWeightUnit.Default;
+        private string lastValue = string.Empty;
         [ObservableProperty]
-        private ObservableCollection<ComboBoxData> weightUnitItems;
+        private ObservableCollection<ComboBoxData> weightUnitItems = new();
         [ObservableProperty]
         private string selectedFpsText;
         [ObservableProperty]
-        private ObservableCollection<FpsComboBoxData> fpsItems;
+        private ObservableCollection<FpsComboBoxData> fpsItems = new();
         [ObservableProperty]
         private string fpsLabel;
         [ObservableProperty]
         private FpsComboBoxData selectedFps;
         [ObservableProperty]
-        private ObservableCollection<ComboBoxData> resolutionItems;
+        private ObservableCollection<ComboBoxData> resolutionItems = new()
+        {
+            new ComboBoxData { ID = "150B2A01", Name = "温州电子秤" },
+        };
         [ObservableProperty]
         private string selectedResolution;
 
@@ -124,7 +149,7 @@ namespace WinApp.ViewModels
         [ObservableProperty]
         private double markOffsetY;
         [ObservableProperty]
-        private MarkLine alignmentGuide;
+        private MarkLine alignmentGuide = new MarkLine();
         [ObservableProperty]
         private ImageSource previewImage;
 
@@ -138,7 +163,10 @@ namespace WinApp.ViewModels
         /// thread. Work in that handler that touches UI-bound collections must be marshalled back
         /// to the UI thread.
         /// </summary>
-        private readonly System.Timers.Timer autoSyncTimer;
+        private readonly System.Timers.Timer autoSyncTimer = new System.Timers.Timer()
+        {
+            Interval = 200,
+        };
         private int decodePixelWidth;
         private int decodePixelHeight;
 
@@ -146,9 +174,8 @@ namespace WinApp.ViewModels
         /// Unsigned and readonly, so these timeouts cannot be negative and are fixed once the
         /// instance is built.
         /// </summary>
-        private readonly uint connectTimeoutMs;
-        private readonly uint readTimeoutMs;
-
+        private readonly uint connectTimeoutMs = 700;
+        private readonly uint readTimeoutMs = 500;
         private bool isConnected;
         /// <summary>
         /// WPF points use double coordinates in device-independent units, not raw pixels. Drag
@@ -171,10 +198,9 @@ namespace WinApp.ViewModels
         private bool? isConfirmed;
 
         [ObservableProperty]
-        private bool isPrinting;
+        private bool isPrinting = true;
         [ObservableProperty]
-        private bool isTicketPrinted;
-
+        private bool isTicketPrinted = true;
         [ObservableProperty]
         public ObservableCollection<ComBoxItemViewModel> erpHandlerTypeList;
         [ObservableProperty]
@@ -185,8 +211,12 @@ namespace WinApp.ViewModels
         [ObservableProperty]
         private ProductVersion installedVersion;
         [ObservableProperty]
-        private ObservableCollection<AlgorithmModel> algorithmItems;
-        private readonly List<ComBoxItemViewModel> languageOptions;
+        private ObservableCollection<AlgorithmModel> algorithmItems = new();
+        private readonly List<ComBoxItemViewModel> languageOptions = new()
+        {
+            new() { ID = "", Name = "" },
+            new() { ID = "", Name = "" }
+        };
         [ObservableProperty]
         private int selectedIndex;
 
@@ -201,7 +231,7 @@ namespace WinApp.ViewModels
         [ObservableProperty]
         private int completedFileCount;
         [ObservableProperty]
-        private int failedFileCount;
+        private int failedFileCount = 3;
         [ObservableProperty]
         private bool isInstalling;
         [ObservableProperty]
@@ -215,20 +245,19 @@ namespace WinApp.ViewModels
         [ObservableProperty]
         private int currentStepIndex;
         [ObservableProperty]
-        private InstallStepState copyStepState;
+        private InstallStepState step1 = InstallStepState.AlreadySet;
         [ObservableProperty]
-        private InstallStepState extractStepState;
+        private InstallStepState step2 = InstallStepState.AlreadySet;
         [ObservableProperty]
-        private InstallStepState registerStepState;
+        private InstallStepState step3 = InstallStepState.AlreadySet;
         [ObservableProperty]
-        private InstallStepState configStepState;
+        private InstallStepState step4 = InstallStepState.Active;
         [ObservableProperty]
-        private InstallStepState finishStepState;
+        private InstallStepState step5 = InstallStepState.NotSet;
         [ObservableProperty]
-        private string installPath;
+        private string installPath = string.Empty;
         [ObservableProperty]
-        private string installLog;
-
+        private string installLog = string.Empty;
         [ObservableProperty]
         private object selectedItem;
         [ObservableProperty]
@@ -237,11 +266,14 @@ namespace WinApp.ViewModels
         [ObservableProperty]
         private object selectedValue;
         [ObservableProperty]
-        private Dictionary<NumPointType, string> decimalPointLabels;
-
+        private Dictionary<NumPointType, string> decimalPointLabels = new()
+        {
+            { NumPointType.Y, "" },
+            { NumPointType.YX, "" },
+            { NumPointType.YXX, "" }
+        };
         [ObservableProperty]
-        private string lastScannedValue;
-
+        private string lastScannedValue = string.Empty;
         /// <summary>
         /// Not readonly, so the port object can be replaced when the port name or baud rate
         /// changes. On Windows a serial port can be open in only one place at a time, so an old
@@ -252,20 +284,18 @@ namespace WinApp.ViewModels
         /// Choices offered for the scale link. The connection's baud rate must match the scale's
         /// own setting, or the bytes read come out garbled.
         /// </summary>
-        private readonly int[] baudRates;
-
+        private readonly int[] baudRates = new int[] { 4800, 9600, 14400, 19200, 38400, 57600, 115200, 128000 };
         [ObservableProperty]
         private bool isScaleOnline;
         [ObservableProperty]
-        private bool isSyncRunning;
-        [ObservableProperty]
+        private bool isSyncRunning = true;
         private SyncDataType syncDataType;
         [ObservableProperty]
-        private bool isSyncCompleted;
+        private bool isSyncCompleted = true;
         [ObservableProperty]
-        private bool isSyncPaused;
+        private bool isSyncPaused = true;
         [ObservableProperty]
-        private bool isAutoSyncEnabled;
+        private bool isAutoSyncEnabled = true;
         [ObservableProperty]
         private string syncStatusText;
         [ObservableProperty]
@@ -278,7 +308,7 @@ namespace WinApp.ViewModels
         private int pollIntervalSeconds;
         [ObservableProperty]
         private int pollTimeoutSeconds;
-        private string KeboardInputString;
+        private string KeboardInputString = string.Empty;
         [ObservableProperty]
         private int pendingOrderCount;
         [ObservableProperty]
@@ -307,7 +337,6 @@ namespace WinApp.ViewModels
         private string printerName;
         [ObservableProperty]
         private string printerPort;
-        [ObservableProperty]
         private ObservableCollection<AutoSyncDevice> autoSyncDevices;
         [ObservableProperty]
         private bool isDeviceListLoaded;
@@ -324,7 +353,6 @@ namespace WinApp.ViewModels
         private int curPrinterIndex;
         [ObservableProperty]
         private bool isAdminUser;
-        [ObservableProperty]
         private string erpWirelessTransAddress;
     }
 }

@@ -17,8 +17,6 @@ using WinApp.Extern;
 using WinApp.Models;
 using WinApp.Resource;
 using WinApp.Service;
-using WinApp.Views.Pages;
-using WinApp.Views.Windows;
 
 namespace WinApp.ViewModels
 {
@@ -416,7 +414,7 @@ namespace WinApp.ViewModels
                         }
                     }
                 }
-                learningMode = Solvinix.JalsaDexPb.LearningMode.Visual;
+                learningMode = Solvinix.JalsaDexPb.LearningMode.Search;
                 // For example, 13 cards need ceil(13 / 6) = 3 pages, and 0 cards need 0 pages.
                 int totalPages = (int)Math.Ceiling((double)ProductCards.Count / NumPerPage);
                 TotalProductsPageCountChanged(totalPages);
@@ -733,8 +731,8 @@ namespace WinApp.ViewModels
             // This keeps this view model's mode and the price-change view model's type in step.
             // The constructor sets isTempChecked through the field, so this hook does not run at
             // startup.
-            ChangePriceMode = value ? ChangePriceMode.Temporary : ChangePriceMode.Permanent;
-            ViewModelLocator.ChangePriceViewModel.ChangePriceType = value ? ChangePriceType.Temporary : ChangePriceType.Permanent;
+            ChangePriceMode = value ? ChangePriceMode.Temp : ChangePriceMode.Forever;
+            ViewModelLocator.ChangePriceViewModel.ChangePriceType = value ? ChangePriceType.ChangeUnitPrice : ChangePriceType.ForeverUnitPrice;
         }
 
         /// <summary>

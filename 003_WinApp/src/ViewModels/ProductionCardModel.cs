@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using WinApp.Common;
-using WinApp.DB;
 using static System.Runtime.InteropServices.JavaScript.JSType;
 namespace WinApp.ViewModels
 {

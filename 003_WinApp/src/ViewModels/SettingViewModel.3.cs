@@ -49,8 +49,8 @@ public partial class SettingViewModel : ObservableObject
     /// </summary>
     public Dictionary<RemType, string> DicRem
     {
-        get => dicRem;
-        set => SetProperty(ref dicRem, value);
+        get => roundingModeLabels;
+        set => SetProperty(ref roundingModeLabels, value);
     }
 
     /// <summary>
@@ -200,7 +200,7 @@ public partial class SettingViewModel : ObservableObject
             {
                 OnPropertyChanging();
                 pollIntervalSeconds = value;
-                SetPresetPeelTempWeight(value);
+                UpdateCanAutoPeel(value);
                 OnPropertyChanged();
             }
         }

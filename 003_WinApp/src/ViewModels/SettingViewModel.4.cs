@@ -11,13 +11,7 @@ using WinApp.Class;
 using WinApp.Common;
 using WinApp.Common.Enums;
 using WinApp.Common.Tools;
-using WinApp.Framework.Common;
-using WinApp.Framework.Common.Extensions;
-using WinApp.Framework.Model;
-using WinApp.Framework.Services;
 using WinApp.Models;
-using WinApp.Models.FpsConfigures;
-using WinApp.WirelessTrans;
 
 namespace WinApp.ViewModels
 {
@@ -132,7 +126,7 @@ namespace WinApp.ViewModels
                 // no later lookup reuses a handle from the previously selected ERP.
                 BarcodeHelper.ErpHwnd = IntPtr.Zero;
                 Settings.Instance.ErpHandlerType = outId;
-                var curfocu = Settings.Instance.erpInfoList.FirstOrDefault(c => c.Id == outId);
+                var curfocu = Settings.Instance.erpInfoList.FirstOrDefault(c => c.ID == outId);
                 // An id with no matching entry, or an entry without focus locations, keeps the new
                 // handler id but leaves the saved cursor point unchanged.
                 if (curfocu is null || curfocu.FocusLocation is null)
@@ -181,14 +175,14 @@ namespace WinApp.ViewModels
         {
             Settings.Instance.WeightVerifyMode = a;
             // The mode is sent to the engine as the IsCalcHeavierSide flag.
-            AiGrpc.Instance.AdvancedConfigSet<uint>(AdvancedConfigKey.IsCalcHeavierSide, (uint)a);
+            AiGrpc.Instance.AdvancedConfigSet<uint>(AdvancedConfigKey.WeightDetectMode, (uint)a);
         }
 
         private void SetPreLearnSwitch(bool _isEnable)
         {
             Log.Information($"Switch_CheckedChanged_PreLearn{_isEnable}");
             Settings.Instance.PreLearnSwitch = _isEnable;
-            AiGrpc.Instance.AdvancedConfigSet<bool>(AdvancedConfigKey.IsPreLearn, _isEnable);
+            AiGrpc.Instance.AdvancedConfigSet<bool>(AdvancedConfigKey.PreLearnSwitch, _isEnable);
         }
 
         private void SetMinWeight(int _minWeight)
@@ -196,7 +190,7 @@ namespace WinApp.ViewModels
             // Values below 1 are replaced by 2, not by 1, so entering 0 or a negative number gives
             // a minimum weight of 2 in both the saved setting and the engine.
             Settings.Instance.MinWeight = _minWeight < 1 ? 2 : _minWeight;
-            AiGrpc.Instance.AdvancedConfigSet<uint>(AdvancedConfigKey.MinWeight, (uint)Settings.Instance.MinWeight);
+            AiGrpc.Instance.AdvancedConfigSet<uint>(AdvancedConfigKey.WeightDetectMinValue, (uint)Settings.Instance.MinWeight);
         }
 
         private void SetWeightDetectCameraDelay(int _outScale)
@@ -209,7 +203,7 @@ namespace WinApp.ViewModels
         {
             // Values below 1 are raised to 1 so the uint sent to the engine is at least 1.
             Settings.Instance.AppendMinDetectWeight = _inScale < 1 ? 1 : _inScale;
-            AiGrpc.Instance.AdvancedConfigSet<uint>(AdvancedConfigKey.AppendMinDetectWeight, (uint)Settings.Instance.AppendMinDetectWeight);
+            AiGrpc.Instance.AdvancedConfigSet<uint>(AdvancedConfigKey.WeightDetectAppendMinValue, (uint)Settings.Instance.AppendMinDetectWeight);
         }
 
         private void SetOutputNum(int _outputNum)
@@ -217,7 +211,7 @@ namespace WinApp.ViewModels
             // Values below 1 fall back to 3, so the engine's MostPrintKind is never set to 0 or to
             // a wrapped negative number.
             Settings.Instance.OutputNum = _outputNum < 1 ? 3 : _outputNum;
-            AiGrpc.Instance.AdvancedConfigSet<uint>(AdvancedConfigKey.MostPrintKind, (uint)Settings.Instance.OutputNum);
+            AiGrpc.Instance.AdvancedConfigSet<uint>(AdvancedConfigKey.MaxOutputNum, (uint)Settings.Instance.OutputNum);
         }
 
 
@@ -413,7 +407,7 @@ namespace WinApp.ViewModels
 
         private void ApplyDataSyncRule(bool _IsOpen)
         {
-            OpenDataSync(_IsOpen ? AutoSyncDataSyncRule.AutoSyncFromAutoSync : AutoSyncDataSyncRule.ManualSync);
+            OpenDataSync(_IsOpen ? AutoSyncDataSyncRule.Duplex : AutoSyncDataSyncRule.Disable);
         }
 
         private void SetHaveSyncGroup(bool _IsOpen)
@@ -503,7 +497,7 @@ namespace WinApp.ViewModels
             // BrokenBarSize.
             if (uint.TryParse(value, out uint size))
             {
-                NORVANOR.SDK.AiGrpc.Instance.AdvancedConfigSet<uint>(AdvancedConfigKey.BrokenBarSize, size);
+                NORVANOR.SDK.AiGrpc.Instance.AdvancedConfigSet<uint>(AdvancedConfigKey.ImageDetectIgnoreThreshold, size);
             }
         }
 
@@ -552,7 +546,7 @@ namespace WinApp.ViewModels
         {
             get
             {
-                return erpWirelessTransTestCommand ?? (erpWirelessTransTestCommand = new AsyncRelayCommand(TestErpWirelessTransAsync));
+                return erpWirelessTransTestCommand ?? (erpWirelessTransTestCommand = new AsyncRelayCommand(ErpWirelessTransEvent));
             }
         }
     }

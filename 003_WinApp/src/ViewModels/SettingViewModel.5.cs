@@ -56,10 +56,10 @@ namespace WinApp.ViewModels
         async Task LoadCameraRangeAsync()
         {
             // RefreshAsync completes before the detection area is requested.
-            await RefreshAsync();
+            await Init();
             var response = await AiGrpc.Instance.CameraDetectRangeGet(connectTimeoutMs, readTimeoutMs, cancellationTokenSource);
             var now = response.Item1;
-            if (response.Item2 == StatusCode.Ok)
+            if (response.Item2 == StatusCode.Success)
             {
                 // On null data, the previous width, height and outline points stay as they were.
                 if (now.Data != null)
@@ -76,11 +76,6 @@ namespace WinApp.ViewModels
             }
         }
 
-        void RefreshCameraSettings()
-        {
-            InvokeOnUiThread();
-        }
-        
         /// <summary>
         /// 改变相机演示
         /// </summary>
@@ -94,13 +89,13 @@ namespace WinApp.ViewModels
                 Height = 0,
                 Fps = 0
             });
-            if (response.Item1 == StatusCode.Ok)
+            if (response.Item1 == StatusCode.Success)
             {
                 // The detection area is read again after switching, because it belongs to the
                 // camera now selected. Unlike the initial load, this path does not touch
                 // isConnected.
                 var now = await AiGrpc.Instance.CameraDetectRangeGet(connectTimeoutMs, readTimeoutMs, cancellationTokenSource);
-                if (now.Item2 == StatusCode.Ok)
+                if (now.Item2 == StatusCode.Success)
                 {
                     if (now.Item1.Data != null)
                     {
@@ -115,7 +110,7 @@ namespace WinApp.ViewModels
 
         void ReloadCameraSettings()
         {
-            InvokeOnUiThread();
+            RefreshCameraSettings();
         }
         #endregion
     }

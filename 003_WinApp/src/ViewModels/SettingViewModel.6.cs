@@ -16,11 +16,9 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using NORVANOR.SDK;
-using NORVANOR.SDK.LocalGrpc.Grpc.Commands.LocalCommands;
-using NORVANOR.SDK.Models;
 using WinApp.Common;
 using WinApp.Models;
-using LogSeverityLevel = NORVANOR.SDK.LogSeverityLevel;
+using WinApp.Common.Tools;
 using Settings = WinApp.Class.Settings;
 
 namespace WinApp.ViewModels;
@@ -41,14 +39,14 @@ public partial class SettingViewModel : ObservableObject
 			var performance = await AiGrpc.Instance.AdvancedConfigGetAsync<int>(AdvancedConfigKey.PerformanceMode);
 			// The property pattern requires an OK status and non-null Data together; any other
 			// result leaves the previous selection untouched.
-			if (performance is { Item2: StatusCode.OK, Item1.Data: not null })
+			if (performance is { Item2: StatusCode.Success, Item1.Data: not null })
 			{
 				//性能模式
 				SelectedPerformanceModeValue = $"{performance.Item1.Data.Uint32Val}";
 			}
 			//摄像头列表
 			var cameraEnumAsync = await AiGrpc.Instance.CameraEnumAsync();
-			if (cameraEnumAsync is { Item2: StatusCode.OK, Item1.Data: not null })
+			if (cameraEnumAsync is { Item2: StatusCode.Success, Item1.Data: not null })
 			{
 				var cameraInfos = cameraEnumAsync.Item1.Data.CameraList.ToList();
 				List<ComboBoxData>? cameraComboBoxList = cameraInfos.Select(x => new ComboBoxData
@@ -92,7 +90,7 @@ public partial class SettingViewModel : ObservableObject
 	{
 		if (SelectedFpsValue is not null && SelectedCameraValue is not null)
 		{
-			var fps = SelectedFpsValue;
+			var fps = FpsList.First(x => x.Fpsdata == SelectedFpsValue);
 			// Switches using lastValue, not SelectedCameraValue; SelectedCameraValue only gates
 			// the call, together with a selected resolution.
 			var cameraChange = await AiGrpc.Instance.CameraChangeAsync(lastValue, new CameraResolutionInfo
@@ -103,14 +101,14 @@ public partial class SettingViewModel : ObservableObject
 			});
 			// On failure the detection range is not re-read, so the area size and mark lines keep
 			// describing the previous camera setting.
-			if (cameraChange.Item1 != StatusCode.OK)
+			if (cameraChange.Item1 != StatusCode.Success)
 			{
 				return;
 			}
 			// Read after the switch because RenderWidth, RenderHeight and the dot list depend on
 			// the new resolution.
 			var cameraDetectRangeGetAsync = await AiGrpc.Instance.CameraDetectRangeGet(connectTimeoutMs, readTimeoutMs, cancellationTokenSource);
-			if (cameraDetectRangeGetAsync is { Item2: StatusCode.OK, Item1.Data: not null })
+			if (cameraDetectRangeGetAsync is { Item2: StatusCode.Success, Item1.Data: not null })
 			{
 				CameraAreaWidth = cameraDetectRangeGetAsync.Item1.Data.RenderWidth;
 				CameraAreaHeight = cameraDetectRangeGetAsync.Item1.Data.RenderHeight;
@@ -125,7 +123,7 @@ public partial class SettingViewModel : ObservableObject
 	private async Task CleanStudyData()
 	{
 		var cameraInfo = await AiGrpc.Instance.LearnDataClearAsync();
-		if (cameraInfo.Item1 == StatusCode.OK)
+		if (cameraInfo.Item1 == StatusCode.Success)
 		{
 			AppVariables.App.Tip(LanguageHelper.Lang("Source_26"), MsgType.Success);
 		}
@@ -147,7 +145,7 @@ public partial class SettingViewModel : ObservableObject
 			return;
 		}
 
-		var result = await Tools.HttpUtils
+		var result = await Common.Tools.HttpUtils
 			.HttpPost($"{Settings.Instance.ErpWirelessTransAddress}/ainpc/wireless", null, string.Empty);
 		// A null result is the only failure signal checked; any non-null response counts as a
 		// successful test.
@@ -173,7 +171,7 @@ public partial class SettingViewModel : ObservableObject
 		try
 		{
 			var result = await AiGrpc.Instance.AutoSyncGetGroupsInfoAsync();
-			if (result is { Item2: StatusCode.OK, Item1.Data: not null })
+			if (result is { Item2: StatusCode.Success, Item1.Data: not null })
 			{
 				var grop = result.Item1.Data.Groups.FirstOrDefault(x => x.GroupID == groupID);
 				if (grop is not null)
@@ -189,8 +187,7 @@ public partial class SettingViewModel : ObservableObject
 					// JSON, creating separate AutoSyncDevice objects each time.
 					var autoSyncDevices = grop.DeviceInfoList.Select(x => new AutoSyncDevice
 					{
-						Deviceid = x.Deviceid,
-						DeviceSn = x.DeviceSn
+						DeviceSN = x.DeviceSN
 					});
 					AutoSyncDevices = new ObservableCollection<AutoSyncDevice>(autoSyncDevices);
 					Settings.Instance.AutoSyncDeviceInfo = JsonConvert.SerializeObject(autoSyncDevices);
@@ -211,7 +208,7 @@ public partial class SettingViewModel : ObservableObject
 	private async Task UploadStudyData()
 	{
 		var (status, message) = await AiGrpc.Instance.LearnDataUploadAsync();
-		if (status == StatusCode.OK)
+		if (status == StatusCode.Success)
 		{
 			AppVariables.App.Tip("上传学习数据成功", MsgType.Success);
 			Log.Information("上传学习数据成功");

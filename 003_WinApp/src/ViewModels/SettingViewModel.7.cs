@@ -13,7 +13,6 @@ using System.Windows;
 using NORVANOR.SDK;
 using WinApp.Class;
 using WinApp.Common;
-using WinApp.Common.Authentication;
 using WinApp.Common.Tools;
 using WinApp.Controls;
 using WinApp.Helpers;
@@ -33,7 +32,7 @@ public partial class SettingViewModel : ObservableObject
 
         // Any status other than Normal stops here, before the flag, timer or frame task are
         // touched.
-        if (status != StatusCode.Normal)
+        if (status != StatusCode.Success)
         {
             AppVariables.App.Tip(Properties.Resources.OpenDeviceFail, MsgType.Error);
             return false;
@@ -58,6 +57,8 @@ public partial class SettingViewModel : ObservableObject
 
         return true;
     }
+
+    private void OnRefreshTimerElapsed(object sender, System.Timers.ElapsedEventArgs e) => RefreshCameraSettings();
 
     /// <summary>
     /// 清零数据检查同步数据
@@ -100,7 +101,7 @@ public partial class SettingViewModel : ObservableObject
 
             // The New and Upgrade import modes follow the same checkbox in both the local and the
             // cloud import.
-            var mode = IsNewProductChecked ? LearnDataImportMode.New : LearnDataImportMode.Upgrade;
+            var mode = IsNewProductChecked ? LearnDataImportMode.IncrSku : LearnDataImportMode.IncrFeat;
             await ServiceLocator.GetRequiredService<ImportHelper>().ImportDataAsync(zipFilePath, mode);
 
             AppVariables.App.Tip(Properties.Resources.LocalUpgradeComplete, MsgType.Info);
@@ -138,10 +139,10 @@ public partial class SettingViewModel : ObservableObject
             // The downloaded bytes are copied into a protobuf ByteString so they can be sent in
             // the gRPC import request.
             var zipFileData = ByteString.CopyFrom(zipData);
-            var mode = IsNewProductChecked ? LearnDataImportMode.New : LearnDataImportMode.Upgrade;
+            var mode = IsNewProductChecked ? LearnDataImportMode.IncrSku : LearnDataImportMode.IncrFeat;
             var (status, message) = await AiGrpc.Instance.LearnDataImportAsync(zipFileData, mode);
 
-            if (status == StatusCode.Normal)
+            if (status == StatusCode.Success)
             {
                 AppVariables.App.Tip(Properties.Resources.CloudUpgradeComplete, MsgType.Success);
                 Log.Information("加载云端学习数据完成...");
@@ -206,7 +207,7 @@ public partial class SettingViewModel : ObservableObject
         // so this pass works on the previously stored frame, not on the reply just received.
         var data = Interlocked.Exchange(ref latestFrame, reply);
         //合法图像并且取图正常
-        if (data is { Data.ImageData: not null } && status == StatusCode.Normal)
+        if (data is { Data.ImageData: not null } && status == StatusCode.Success)
         {
             var jpegSpan = data.Data.ImageData.Memory;
             this.Photograph(jpegSpan);

@@ -24,148 +24,7 @@ namespace WinApp.ViewModels
     {
         #region data fields
 
-        /// <summary>
-        /// Screen width and height are read once when the object is constructed; monitor changes
-        /// later are not reflected.
-        /// </summary>
-        private int zoomLevel = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Width;
-
-        private int offsetX = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height;
-
-        /// <summary>
-        /// Sits 200 pixels above the bottom of the primary screen, for example 880 on a
-        /// 1080-pixel-high monitor.
-        /// </summary>
-        private int offsetY = System.Windows.Forms.SystemInformation.PrimaryMonitorSize.Height - 200;
-
-        /// <summary>
-        /// 存储所有波特率的变量
-        /// </summary>
-        private List<string> availablePorts = new()
-        {
-            "9600",
-            "19200",
-            "38400",
-            "57600",
-            "115200",
-            "128000",
-            "14400",
-            "4800"
-        };
-
-        private bool isDebugMode = true;
-
-        private bool isAlarmEnabled = true;
-
-        private bool isWeightStable = true;
-
-        private List<SegType> activeSegTypes = new();
-
-        /// <summary>
-        /// 称重数据校验
-        /// </summary>
-        private List<ComBoxItemViewModel> checkDigitItems = new()
-        {
-            new() { ID = "0", Name = "不校验 (推荐)" },
-            new() { ID = "1", Name = "增量校验" },
-            new() { ID = "2", Name = "变量+增量校验" }
-        };
-
-        private List<ComBoxItemViewModel> weightOffsetItems = new()
-        {
-            new ComBoxItemViewModel { ID = $"{(int)BarcodeOutputMode.U批量U}", Name = "批量" },
-            new ComBoxItemViewModel { ID = $"{(int)BarcodeOutputMode.逐个}", Name = "逐个" },
-            new ComBoxItemViewModel { ID = $"{(int)BarcodeOutputMode.U以下批量U}", Name = "U以下批量" },
-            new ComBoxItemViewModel { ID = "", Name = "" },
-        };
-
-        private List<ComBoxItemViewModel> amountOffsetItems = new()
-        {
-            new ComBoxItemViewModel { ID = $"{(int)WeightUnit.EN_KG}", Name = "kg" },
-            new ComBoxItemViewModel { ID = $"{(int)WeightUnit.EN_G}", Name = "g" },
-            new ComBoxItemViewModel { ID = $"{(int)WeightUnit.EN_JIN}", Name = "斤" },
-        };
-
-        private List<ComBoxItemViewModel> countOffsetItems = new()
-        {
-            new ComBoxItemViewModel { ID = $"{(int)TransferWeightUnit.Default}", Name = "默认" },
-            new ComBoxItemViewModel { ID = $"{(int)TransferWeightUnit.g}", Name = "g" },
-            new ComBoxItemViewModel { ID = $"{(int)TransferWeightUnit.kg}", Name = "kg" },
-            new ComBoxItemViewModel { ID = "斤", Name = "斤" },
-        };
-
-        /// <summary>
-        /// 称重单位
-        /// </summary>
-        private WeightUnit weightUnit = WeightUnit.EN_KG;
-
-        /// <summary>
-        /// ERP传输使用的重量单位类型
-        /// </summary>
-        private TransferWeightUnit transferWeightUnit = TransferWeightUnit.Default;
-
-        private string lastValue = string.Empty;
-
-        private ObservableCollection<ComboBoxData> weightUnitItems = new();
-
-        private ObservableCollection<FpsComboBoxData> fpsItems = new();
-
-        private ObservableCollection<ComboBoxData> resolutionItems = new()
-        {
-            new ComboBoxData { ID = "150B2A01", Name = "温州电子秤" },
-        };
-
-        private bool isPrinting = true;
-
-        private bool isTicketPrinted = true;
-
-        private MarkLine alignmentGuide = new MarkLine();
-
-        /// <summary>
-        /// Interval is in milliseconds, so the refresh handler fires about five times a second once
-        /// started.
-        /// </summary>
-        System.Timers.Timer autoSyncTimer = new System.Timers.Timer()
-        {
-            Interval = 200,
-        };
-
-        System.Threading.CancellationTokenSource cancellationTokenSource = new System.Threading.CancellationTokenSource();
-
-        private uint connectTimeoutMs = 700;
-
-        private uint readTimeoutMs = 500;
-
-        private string scanCode = RegularJudgmentRespon.supportedFlowerNum;
-
         private string _strValue3 = ">";
-
-        [ObservableProperty]
-        private ObservableCollection<ComBoxItemViewModel> erpHandlerTypeList = new(Settings.Instance.ErpInfoList.Select(p => new ComBoxItemViewModel { ID = p.ID, Name = p.Name }));
-
-        private ObservableCollection<AlgorithmModel> algorithmItems = new();
-
-        private List<ComBoxItemViewModel> languageOptions = new()
-        {
-            new() { ID = "", Name = "" },
-            new() { ID = "", Name = "" }
-        };
-
-        private int failedFileCount = 3;
-
-        private InstallStepState copyStepState = InstallStepState.AlreadySet;
-
-        private InstallStepState extractStepState = InstallStepState.AlreadySet;
-
-        private InstallStepState registerStepState = InstallStepState.AlreadySet;
-
-        private InstallStepState configStepState = InstallStepState.Active;
-
-        private InstallStepState finishStepState = InstallStepState.NotSet;
-
-        private string installPath = string.Empty;
-
-        private string installLog = string.Empty;
 
         private Dictionary<RemType, string> roundingModeLabels = new()
         {
@@ -173,40 +32,6 @@ namespace WinApp.ViewModels
             { RemType.QIANGRU, "" },
             { RemType.SISHEWURU, "" }
         };
-
-        private Dictionary<NumPointType, string> decimalPointLabels = new()
-        {
-            { NumPointType.Y, "" },
-            { NumPointType.YX, "" },
-            { NumPointType.YXX, "" }
-        };
-
-        private string lastScannedValue = string.Empty;
-
-        /// <summary>
-        /// Same rates as availablePorts, here as integers in ascending order.
-        /// </summary>
-        private int[] baudRates = new int[] { 4800, 9600, 14400, 19200, 38400, 57600, 115200, 128000 };
-
-        private bool isSyncRunning = true;
-
-        private bool isSyncCompleted = true;
-
-        private bool isSyncPaused = true;
-
-        private bool isAutoSyncEnabled = true;
-
-        public string KeboardInputString { get; set; } = string.Empty;
-
-        private SkuService skuService;
-
-        private bool hasUnsavedChanges;
-
-        private string comPortName;
-
-        private string baudRateText;
-
-        private string skuCode;
 
         #endregion data fields
 
@@ -252,7 +77,7 @@ namespace WinApp.ViewModels
                 Settings.Instance.WeightData = model;
                 // Each change re-initialises the scale at once with the new type, port or baud
                 // rate.
-                InitializeScale();
+                Weight.Instance.InitElectronicScale();
             }
         }
 
@@ -294,7 +119,7 @@ namespace WinApp.ViewModels
                 var model = Settings.Instance.WeightData;
                 model.SerialPort = (baudRateText = value);
                 Settings.Instance.WeightData = model;
-                InitializeScale();
+                Weight.Instance.InitElectronicScale();
             }
         }
 
@@ -331,7 +156,7 @@ namespace WinApp.ViewModels
                 var model = Settings.Instance.WeightData;
                 model.BaudRate = skuCode = value;
                 Settings.Instance.WeightData = model;
-                InitializeScale();
+                Weight.Instance.InitElectronicScale();
             }
         }
 
@@ -379,7 +204,7 @@ namespace WinApp.ViewModels
         {
             // Statuses ordered after Standstill are not measurements, so the screen shows 0 and
             // names the status in the unit slot instead of a unit.
-            if (weightState > WeightStatus.Standstill)
+            if (weightState > WeightStatus.Stable)
             {
                 // Writes through the locator's shared instance rather than this object, so the
                 // readings appear on whichever SettingViewModel the locator holds.
@@ -412,7 +237,6 @@ namespace WinApp.ViewModels
         /// <summary>
         /// 页面加载
         /// </summary>
-        [RelayCommand]
         private void Loaded()
         {
             // Guards against re-running on every Loaded event, since WPF raises Loaded again when
@@ -469,7 +293,7 @@ namespace WinApp.ViewModels
             // keep their previous values.
             if (AppVariables.AutoSyncInfo != null)
             {
-                IsAutoSyncEnable = AppVariables.AutoSyncInfo.DataSyncRule != SyncRule.None;
+                IsAutoSyncEnable = AppVariables.AutoSyncInfo.DataSyncRule != Solvinix.JalsaDexPb.AutoSyncDataSyncRule.Disable;
                 // Group editing is allowed only when the stored group ID equals this device's
                 // serial number.
                 IsEditGroupEnable = Settings.Instance.SyncGroupID == AppVariables.AutoSyncInfo.DeviceSN;

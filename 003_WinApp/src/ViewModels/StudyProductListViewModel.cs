@@ -12,13 +12,10 @@ using WinApp.Service;
 using WinApp.Common.Tools;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using NORVANOR.SDKLib.Pm;
 using WinApp.Models;
-using WinApp.Service.Server.Modules;
 using Serilog;
 using WinApp.Extern.Transfer;
 using WinApp.Class;
-using WinApp.Extern.Transfer.Util;
 using WinApp.Extern.Transfer.Enums;
 using Microsoft.Win32;
 

@@ -212,5 +212,9 @@ namespace WinApp.Common.Enums
 
         [Display(Name = "ScaleNiKeSiDouble", ResourceType = typeof(Language))]
         NiKeSiDouble = 271,
+
+        Toledo = 280,
+
+        Ecl = 290,
     }
 }

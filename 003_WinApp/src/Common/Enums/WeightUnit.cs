@@ -19,6 +19,9 @@ namespace WinApp.Common.Enums
         CN_KG = 17,
 
         [System.ComponentModel.Description("斤")]
-        CN_500G = 18
+        CN_500G = 18,
+
+        [System.ComponentModel.Description("g")]
+        EN_G = 4
     }
 }

@@ -20,7 +20,7 @@ public static class WeightStatusExtension
             WeightStatus.Under => SdkWeightStatus.Under,
             WeightStatus.Unstable => SdkWeightStatus.Unstable,
             WeightStatus.Stable => SdkWeightStatus.Stable,
-            WeightStatus.Error => SdkWeightStatus.Error
+            WeightStatus.Error => SdkWeightStatus.Exception
         };
     }
     
@@ -36,7 +36,7 @@ public static class WeightStatusExtension
             SdkWeightStatus.Under => WeightStatus.Under,
             SdkWeightStatus.Unstable => WeightStatus.Unstable,
             SdkWeightStatus.Stable => WeightStatus.Stable,
-            SdkWeightStatus.Error => WeightStatus.Error
+            SdkWeightStatus.Exception => WeightStatus.Error
         };
     }
 }

@@ -14,7 +14,6 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using AppInfo;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Win32;
 using NativeHandleKinds;
@@ -24,8 +23,6 @@ using NORVANOR.SDK;
 using Win32Interop;
 using WinApp.Class;
 using WinApp.Common.Enums;
-using WinApp.Common.Methods;
-using WinApp.Config;
 using WinApp.Extern.Transfer.Enums;
 using WinApp.LableEdit;
 using WinApp.Models;
@@ -42,7 +39,7 @@ namespace WinApp.Common.Tools
 			try
 			{
 				var (deviceInfoReply, statusCode, error) = await AiGrpc.Instance.DeviceGetInfoAsync();
-				if (statusCode == Solvinix.JalsaDexPb.StatusCode.Ok && deviceInfoReply is { Data: not null })
+				if (statusCode == Solvinix.JalsaDexPb.StatusCode.Success && deviceInfoReply is { Data: not null })
 				{
 					Device.Instance.ShopInfo = deviceInfoReply.Data.DeviceInfo.Shop;
 					Device.Instance.DeviceSN = deviceInfoReply.Data.DeviceInfo.DeviceSN;
@@ -186,7 +183,7 @@ namespace WinApp.Common.Tools
 				NativeMethods.SetWindowPos((NativeHandleKind)handle, (NativeHandleKind)new IntPtr(-1), 0, 0, 0, 0, uFlags);
 			}
 		}
-		public static string GetPinyinString(string chinese)
+		public static string GetPinyinString(this string chinese)
 		{
 			string[] array = GetPinyin(chinese);
 			return String.Join("", array);
@@ -294,7 +291,7 @@ namespace WinApp.Common.Tools
 				}
 			}
 
-			if (priceUnit == PriceUnit.Weigh && Settings.Instance.WeightUnit.HasFlag(WeightUnit.EN_500G)) //500G计价重量被除以2
+			if (priceUnit == PriceUnit.Weight && Settings.Instance.WeightUnit.HasFlag(WeightUnit.EN_500G)) //500G计价重量被除以2
 			{
 				price /= 2;
 			}
@@ -422,7 +419,7 @@ namespace WinApp.Common.Tools
 		}
 
 		private static Dictionary<string, string> enum_dic = new ();
-		public static string GetDescription<TEnum>(TEnum item) where TEnum : struct
+		public static string GetDescription<TEnum>(this TEnum item) where TEnum : struct
 		{
 			Type enumType = typeof(TEnum); // 通过反射查找描述字段
 			var key = enumType.FullName + item.ToString();
@@ -503,7 +500,7 @@ namespace WinApp.Common.Tools
 		public static async Task<ProductVersion> GetCurrentAlgoModel()
 		{
 			var (algoModelEnumReply, statusCode, error) = await AiGrpc.Instance.AlgoModelEnumAsync();
-			if (statusCode == Solvinix.JalsaDexPb.StatusCode.Ok && algoModelEnumReply is { Data: not null })
+			if (statusCode == Solvinix.JalsaDexPb.StatusCode.Success && algoModelEnumReply is { Data: not null })
 			{
 				return (ProductVersion)algoModelEnumReply.Data.Model.Code;
 			}
@@ -512,7 +509,7 @@ namespace WinApp.Common.Tools
 			return ProductVersion.None;
 		}
 
-		public static bool IsFullWebResourcePath(string url)
+		public static bool IsFullWebResourcePath(this string url)
 		{
 			return Uri.TryCreate(url, UriKind.Absolute, out var uriResult)
 				&& (uriResult.Scheme == Uri.UriSchemeHttp || uriResult.Scheme == Uri.UriSchemeHttps);
@@ -667,7 +664,7 @@ namespace WinApp.Common.Tools
 		internal static async Task LoadAutoSyncInfoAsync()
 		{
 			var (autoSyncGetSelfInfoReply, statusCode, error) = await AiGrpc.Instance.AutoSyncGetSelfInfoAsync();
-			if (statusCode == Solvinix.JalsaDexPb.StatusCode.Ok
+			if (statusCode == Solvinix.JalsaDexPb.StatusCode.Success
 				&& autoSyncGetSelfInfoReply is { Data: not null })
 			{
 				AppVariables.AutoSyncInfo = autoSyncGetSelfInfoReply.Data;

@@ -60,4 +60,12 @@ public static class WinUtil
         // Returns an empty string, never null, when the folder or the file is missing.
         return string.Empty;
     }
+
+    /// <summary>
+    /// 控件所在的窗口（类型不符时为 null）
+    /// </summary>
+    public static T FindParentWindow<T>(this System.Windows.DependencyObject child) where T : System.Windows.Window
+    {
+        return System.Windows.Window.GetWindow(child) as T;
+    }
 }

@@ -222,11 +222,11 @@ namespace WinApp.Extern.Transfer
                 var sku = SkuService.GetSkuFromCache(item);
                 // Only SKUs still marked not deleted are touched, so repeated or unknown codes are
                 // skipped and are not counted twice in updatedCounts.
-                if (sku is not null && sku.IsDeleted == DeleteState.NOT_DELETED)
+                if (sku is not null && sku.IsDeleted == DeleteState.UNDELETED)
                 {
                     skuList.Add(sku);
                     sku.IsDeleted = DeleteState.ISDELETED;
-                    sku.Status = SkuStatus.SkuUnavailable;
+                    sku.Status = SkuStatus.TemporaryLock;
                     // The version is bumped to the current Unix seconds so this deletion counts as
                     // the newest change to the SKU.
                     sku.MainVersion = DateTimeOffset.UtcNow.ToUnixTimeSeconds();

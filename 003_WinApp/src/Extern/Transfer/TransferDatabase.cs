@@ -74,7 +74,7 @@ public class TransferDatabase : TransferData
                 SkuItemNo = item.GetValueOrDefault(setting.Field.SkuItemNo ?? string.Empty, "")?.ToString(),
                 Pinyin = item.GetValueOrDefault(setting.Field.Pinyin ?? string.Empty, "")?.ToString(),
                 PriceUnit = PriceUnit.Weight,
-                Status = SkuStatus.AVAILABLE,
+                Status = SkuStatus.Normal,
                 IsDeleted = DeleteState.UNDELETED
             };
             // A missing pinyin is derived from the name, so SkuName is expected to be non-null
@@ -163,7 +163,7 @@ public class TransferDatabase : TransferData
 
         // Codes returned here join the set of products that are saved and counted, even when they
         // match the cache and would otherwise be skipped.
-        var syncedSkuCodes = await WinApp.Common.AiGrpcHelper.mUa1v9CEOM(executeSqlData);
+        var syncedSkuCodes = await WinApp.Common.AiGrpcHelper.MatchUnconfigured(executeSqlData);
         syncedSkuCodes.ForEach(x => skuListDelete.Add(x));
 
         foreach (var itemSku in executeSqlData)
@@ -209,7 +209,7 @@ public class TransferDatabase : TransferData
         //3.2 同步当前Sku到本地DB
         skuListAdd.ForEach(x => SkuService.SkuSyncToDB(x, type));
         //4. 全量更新
-        await SkuService.SetSkuAvailable(executeSqlData, SkuDataImportMode.UPDATE_ALL);
+        await SkuService.SetSkuAvailable(executeSqlData, SkuDataImportMode.Full);
 
         // Returns the number of products written, not the number imported.
         return skuListAdd.Count;

@@ -1,4 +1,5 @@
 using System.Timers;
+using Timer = System.Timers.Timer;
 using WinApp.Extern.Transfer.Enums;
 
 namespace WinApp.Extern.Transfer

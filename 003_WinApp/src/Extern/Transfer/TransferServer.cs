@@ -218,7 +218,7 @@ public class TransferServer : TransferData
         }
 
         //Ai Grpc Service
-        var addAndUpdateSkus = await AiGrpcHelper.AddOrUpdateSku(executeSqlData);
+        var addAndUpdateSkus = await AiGrpcHelper.MatchUnconfigured(executeSqlData);
         // Codes returned by the recognition service join the save set, so an item may be saved
         // even when price, icon and main version are unchanged.
         addAndUpdateSkus.ForEach(x => item.Add(x));
@@ -243,7 +243,7 @@ public class TransferServer : TransferData
         skus.ForEach(x => SkuService.SkuSyncToDB(x, type));
 
         // Availability is set for every incoming item, not only for those that were saved.
-        await SkuService.SetSkuAvailable(executeSqlData, Solvinix.JalsaDexPb.SkuDataImportMode.Update);
+        await SkuService.SetSkuAvailable(executeSqlData, Solvinix.JalsaDexPb.SkuDataImportMode.Incr);
 
         // The returned count covers saved items only.
         return skus.Count;

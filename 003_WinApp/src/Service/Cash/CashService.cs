@@ -315,6 +315,11 @@ namespace WinApp.Service.Cash
             return false;
         }
 
+        /// <summary>
+        /// FoodGo 收银软件运行并显示窗口时视为正在收银
+        /// </summary>
+        private static bool FoodGo() => System.Diagnostics.Process.GetProcessesByName("FoodGo").Any(p => p.MainWindowHandle != IntPtr.Zero);
+
         private bool GetCash(ErpInfo erpInfo)
         {
             foreach (var item in erpInfo.CashList)

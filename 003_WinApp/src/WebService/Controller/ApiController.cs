@@ -11,14 +11,10 @@ using System.IO;
 using System.IO.Compression;
 using System.Windows.Forms;
 using NORVANOR.SDK;
-using NORVANOR.SDK.Common;
-using WinApp.Attributes;
 using WinApp.Class;
 using WinApp.Common;
 using WinApp.Common.Extensions;
-using WinApp.Common.Helpers;
 using WinApp.Common.Tools;
-using WinApp.Enums;
 using WinApp.Extern.Transfer;
 using WinApp.Extern.Transfer.Domain;
 using WinApp.Extern.Transfer.Enums;
@@ -26,7 +22,6 @@ using WinApp.Helpers;
 using WinApp.Models;
 using WinApp.Models.Http;
 using WinApp.Service;
-using WinApp.Views.Pages;
 using WinApp.WebService.Domain;
 using WinApp.WebService.Service;
 
@@ -318,11 +313,11 @@ namespace WinApp.WebService.Controller
             try
             {
                 Log.Information($"调用了/learndata");
-                var reply = await AiGrpc.Instance.LearnDataExportAsync(Solvinix.JalsaDexPb.LearnDataExportMode.Process);
-                if (reply.status == Solvinix.JalsaDexPb.StatusCode.Ok && reply.message != null && reply.message.Data != null)
+                var reply = await AiGrpc.Instance.LearnDataExportAsync(Solvinix.JalsaDexPb.LearnDataExportMode.Full);
+                if (reply.code == Solvinix.JalsaDexPb.StatusCode.Success && reply.reply != null && reply.reply.Data != null)
                 {
                     Log.Information("学习数据导出成功");
-                    var data = reply.message.Data.Data_.ToByteArray();
+                    var data = reply.reply.Data.Data_.ToByteArray();
                     // 流返回前端
                     this.HttpContext.Response.ContentType = "application/json;charset=utf-8";
                     this.HttpContext.Response.ContentLength64 = data.Length;
@@ -330,7 +325,7 @@ namespace WinApp.WebService.Controller
                 }
                 else
                 {
-                    Log.Information($"学习数据导出失败 {reply.content}");
+                    Log.Information($"学习数据导出失败 {reply.msg}");
                 }
             }
             catch (Exception ex)

@@ -10,9 +10,17 @@ public class TemporaryFile : IDisposable
     /// </summary>
     public string Path { get; private set; } = System.IO.Path.GetTempFileName();
 
+    private FileStream stream;
+
+    /// <summary>
+    /// 读写该临时文件的流
+    /// </summary>
+    public FileStream Stream => stream ??= new FileStream(Path, FileMode.Open, FileAccess.ReadWrite);
+
     public void Dispose()
     {
         // Deletes the file when disposed; callers should wrap instances in a using block.
+        stream?.Dispose();
         File.Delete(this.Path);
     }
 }

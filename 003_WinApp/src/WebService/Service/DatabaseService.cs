@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using WinApp.Class;
 using WinApp.Common;
-using WinApp.Common.Export;
 using WinApp.Common.Tools;
 using WinApp.DataAccess.Core;
 using WinApp.Extern.Transfer;

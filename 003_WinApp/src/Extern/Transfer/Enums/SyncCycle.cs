@@ -41,5 +41,7 @@ namespace WinApp.Extern.Transfer.Enums
 
         [Display(Name = "SyncCycleEvery6H", ResourceType = typeof(Language))]
         Every6H, // 每6小时
+
+        None, // 不同步
     }
 }

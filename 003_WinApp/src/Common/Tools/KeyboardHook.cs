@@ -1,0 +1,82 @@
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using ExplicitHandles;
+using ImplicitHandles;
+using NativeInterop2;
+using NativeUnsignedHandles;
+
+namespace WinApp.Common.Tools
+{
+    /// <summary>
+    /// 全局低级键盘钩子：每次按键交给 KeyPress 的处理者，任一处理者返回 true 时拦截该按键
+    /// </summary>
+    [Export]
+    public class KeyboardHook
+    {
+        private const int WH_KEYBOARD_LL = 13;
+        private const int WM_KEYDOWN = 0x0100;
+        private const int WM_SYSKEYDOWN = 0x0104;
+
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern IntPtr SetWindowsHookEx(int hookId, HookProc proc, IntPtr module, uint threadId);
+
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool UnhookWindowsHookEx(IntPtr hook);
+
+        [DllImport("user32.dll")]
+        private static extern ExplicitHandle CallNextHookEx(IntPtr hook, int code, NativeUnsignedHandle wParam, ImplicitHandle lParam);
+
+        [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
+        private static extern IntPtr GetModuleHandle(string name);
+
+        public event KeyPressEvent KeyPress;
+
+        private IntPtr hook = IntPtr.Zero;
+
+        // Kept in a field so the delegate is not collected while the hook is installed.
+        private readonly HookProc proc;
+
+        public KeyboardHook()
+        {
+            proc = OnHook;
+        }
+
+        public void InstallHook()
+        {
+            if (hook == IntPtr.Zero)
+            {
+                hook = SetWindowsHookEx(WH_KEYBOARD_LL, proc, GetModuleHandle(Process.GetCurrentProcess().MainModule?.ModuleName), 0);
+            }
+        }
+
+        public void UninstallHook()
+        {
+            if (hook != IntPtr.Zero)
+            {
+                UnhookWindowsHookEx(hook);
+                hook = IntPtr.Zero;
+            }
+        }
+
+        private ExplicitHandle OnHook(int code, NativeUnsignedHandle wParam, ImplicitHandle lParam)
+        {
+            if (code >= 0 && KeyPress != null)
+            {
+                var key = (Keys)Marshal.ReadInt32((nint)lParam);
+                var message = (int)(nuint)wParam;
+                var action = message == WM_KEYDOWN || message == WM_SYSKEYDOWN ? KeyActions.Down : KeyActions.Up;
+                var handled = false;
+                foreach (KeyPressEvent handler in KeyPress.GetInvocationList())
+                {
+                    handled |= handler(action, key);
+                }
+                if (handled)
+                {
+                    return (ExplicitHandle)(nint)1;
+                }
+            }
+            return CallNextHookEx(hook, code, wParam, lParam);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace WinApp.View;
+
+/// <summary>
+/// 截取窗口标题：铺满屏幕的半透明窗口，点击处下方窗口的标题交给 IsFirstAction
+/// </summary>
+public class CaptureWindow : Window
+{
+    [DllImport("user32.dll")]
+    private static extern IntPtr WindowFromPoint(System.Drawing.Point point);
+
+    [DllImport("user32.dll")]
+    private static extern IntPtr GetAncestor(IntPtr hwnd, uint flags);
+
+    [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+    private static extern int GetWindowText(IntPtr hwnd, StringBuilder text, int count);
+
+    public event Action<string> IsFirstAction;
+
+    public CaptureWindow(Window owner)
+    {
+        Owner = owner;
+        WindowStyle = WindowStyle.None;
+        AllowsTransparency = true;
+        Background = new SolidColorBrush(Color.FromArgb(1, 0, 0, 0));
+        WindowState = WindowState.Maximized;
+        Topmost = true;
+        Cursor = Cursors.Cross;
+        MouseLeftButtonUp += OnCapture;
+    }
+
+    private void OnCapture(object sender, MouseButtonEventArgs e)
+    {
+        var position = PointToScreen(e.GetPosition(this));
+        Hide();
+        var hwnd = GetAncestor(WindowFromPoint(new System.Drawing.Point((int)position.X, (int)position.Y)), 2);
+        var title = new StringBuilder(256);
+        GetWindowText(hwnd, title, title.Capacity);
+        IsFirstAction?.Invoke(title.ToString());
+        Close();
+    }
+}
