@@ -9,8 +9,9 @@ namespace WinApp.Tests;
 /// Each test starts the engine stand-in through the SDK's own AiProcess, as the app does, and
 /// stops it with UnInit.
 /// </summary>
+[Collection("Engine")]
 public class AiGrpcTests : IDisposable {
-    private readonly AiGrpc ai = new();
+    private readonly AiGrpc ai = AiGrpc.Instance;
     private readonly Response started;
     private static readonly SkuInfo Apple = new() { Code = "1001", Name = "Apple" };
     private static readonly SkuInfo Pear = new() { Code = "1002", Name = "Pear" };
@@ -150,6 +151,14 @@ public class AiGrpcTests : IDisposable {
         var match = (await ai.SkuDataIconMatchAsync(new[] { Apple, Pear })).reply.Data;
         Assert.Equal(Path.GetFileName(sample.Path), match.SkuIconList.Single(i => i.Sku.Code == "1001").IconList.Single());
         Assert.Empty(match.SkuIconList.Single(i => i.Sku.Code == "1002").IconList);
+    }
+
+    [Fact]
+    public async Task DeviceInfoFromTheEngineLeavesTheDeviceNotActivated() {
+        Assert.True(await WinApp.Common.Tools.Utils.GetDeviceInfo());
+        Assert.Equal(Environment.MachineName, WinApp.Models.Device.Instance.DeviceSN);
+        Assert.NotNull(WinApp.Models.Device.Instance.ShopInfo);
+        Assert.False(WinApp.Models.Device.Instance.IsActivated);
     }
 
     [Fact]

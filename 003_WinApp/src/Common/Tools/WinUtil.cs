@@ -62,10 +62,10 @@ public static class WinUtil
     }
 
     /// <summary>
-    /// 控件所在的窗口（类型不符时为 null）
+    /// 控件所在的窗口（类型不符时为 null）。签名里不出现 WPF 类型，WinUtil 的其他方法不必加载 WPF
     /// </summary>
-    public static T FindParentWindow<T>(this System.Windows.DependencyObject child) where T : System.Windows.Window
+    public static T FindParentWindow<T>(this object child) where T : class
     {
-        return System.Windows.Window.GetWindow(child) as T;
+        return System.Windows.Window.GetWindow((System.Windows.DependencyObject)child) as T;
     }
 }
