@@ -1,0 +1,134 @@
+using Microsoft.Data.Sqlite;
+using NORVANOR.SDK;
+using NORVANOR.SDKLib;
+using SkuSearch;
+using Solvinix.JalsaDexPb;
+using WinApp.Common;
+using WinApp.DBDataAccess;
+using WinApp.Models;
+using WinApp.Service;
+using WinApp.ViewModels;
+
+namespace WinApp.Tests;
+
+/// <summary>The local database (win.dat under the tests' own data folder) through the app's services.</summary>
+[Collection("Engine")]
+public class LocalDatabaseTests {
+    private readonly DbContext db = TestServices.Get<DbContext>();
+    private readonly SkuService service = TestServices.Get<SkuService>();
+
+    public LocalDatabaseTests() => db.InitTables(); // as on every start
+
+    private static SkuModel Sku(string code, string name) => new() { SkuCode = code, SkuName = name, Pinyin = name.ToLower() };
+
+    [Fact]
+    public void InitTablesCreatesTheTablesAndDemoDataIsStored() {
+        SqliteConnection.ClearAllPools();
+        File.Delete(AppConstants.DatabasePath);
+        db.InitTables();
+        Assert.Subset(db.DbMaintenance.GetTableInfoList().Select(t => t.Name).ToHashSet(), new HashSet<string> { "SkuModel", "SettingsModel", "ReportModel" });
+
+        service.LoadDemoData();
+        var stored = service.GetRecentSkus().Select(s => s.SkuCode).ToList();
+        Assert.All(AppVariables.DemoData, demo => Assert.Contains(demo.SkuCode, stored));
+        Assert.All(AppVariables.DemoData, demo => Assert.Contains(demo.SkuCode, SkuService.SkuCache.Keys));
+    }
+
+    [Fact]
+    public async Task ImportedSkusAreUpsertedByCode() {
+        // ImportSku writes each full batch of 2000. When the queue runs dry it flushes and then
+        // updates the main window's view model, which needs WPF: here each ImportSku ends there
+        // with FileNotFoundException. The service's own ImportSku is first ended on a rejected entry.
+        SkuService.SkuSyncToDB(new SkuModel { SkuCode = "rejected" });
+        await Task.Delay(500);
+
+        foreach (var i in Enumerable.Range(0, 2000)) SkuService.SkuSyncToDB(Sku($"I{i:0000}", "v1"));
+        await Assert.ThrowsAsync<FileNotFoundException>(service.ImportSku);
+        SkuService.SkuSyncToDB(Sku("I0000", "v2"));
+        foreach (var i in Enumerable.Range(1, 1999)) SkuService.SkuSyncToDB(Sku($"J{i:0000}", "new"));
+        await Assert.ThrowsAsync<FileNotFoundException>(service.ImportSku);
+
+        var imported = service.GetRecentSkus().Where(s => s.SkuCode[0] is 'I' or 'J').ToList();
+        Assert.Equal(3999, imported.Count);
+        Assert.Equal("v2", imported.Single(s => s.SkuCode == "I0000").SkuName);
+    }
+
+    [Fact]
+    public async Task MarkIconAndClearActOnTheStoredSku() {
+        var ai = AiGrpc.Instance;
+        Assert.Equal(StatusCode.Success, (await Task.Run(() => ai.Run(new AiProcessParameter {
+            Port = TestApi.FreePort(), Code = "vc", Key = "vk", WorkPath = AppContext.BaseDirectory + "Model"
+        }))).Code);
+        try {
+            var melon = Sku("M1", "Melon");
+            melon.Status = SkuStatus.TemporaryLock;
+            db.Storageable(melon).ExecuteCommand();
+            service.LoadCache();
+            await SkuService.SetSkuAvailable(new[] { melon });
+            await ai.AiLearningAsync(1, LearningMode.Search, new SkuInfo { Code = "M1", Name = "Melon" }, null);
+
+            await service.MarkSku("M1");
+            Assert.Equal(SkuStatus.Normal, db.Queryable<SkuModel>().First(s => s.SkuCode == "M1").Status);
+            // The engine now recognises the SKU, which it left out while it was locked.
+            var result = new TaskCompletionSource<AiListenResultReply>();
+            ai.listenAiResultReplyDelegate = (reply, code, msg) => result.TrySetResult(reply);
+            using var listening = new CancellationTokenSource();
+            ai.AiListenResult(listening.Token);
+            for (var i = 0; i < 50 && !result.Task.IsCompleted; i++) {
+                ai.AiPushWeight(350, WeightStatus.Stable);
+                await Task.WhenAny(result.Task, Task.Delay(200));
+            }
+            Assert.Equal("M1", (await result.Task).Data.SkuList[0].Code);
+            listening.Cancel();
+
+            // A new icon is stored; its upload waits behind the activation gate.
+            await service.UpdateSkuIcon("M1", "", "/icons/m1.png");
+            await Task.Delay(500);
+            var stored = db.Queryable<SkuModel>().First(s => s.SkuCode == "M1");
+            Assert.Equal((IconStatus.Configured, "/icons/m1.png", SourceType.Manual), (stored.IconStatus, stored.IconPath, stored.SourceType));
+            Assert.False(Device.Instance.IsActivated);
+            Assert.Empty(stored.IconUrl);
+
+            await service.ClearData();
+            Assert.Empty(service.GetRecentSkus());
+            Assert.Empty(SkuService.SkuCache);
+        }
+        finally {
+            ai.UnInit();
+        }
+    }
+
+    [Fact]
+    public void SearchRunsOverTheIndexedSkus() {
+        db.Storageable(new List<SkuModel> { Sku("S1", "Apple"), Sku("S2", "Banana") }).ExecuteCommand();
+        service.LoadCache();
+        var searcher = SkuSearchIndex.GetInstance().Searcher;
+        Assert.Equal(SkuService.SkuCache.Count, searcher.IndexReader.NumDocs);
+        var indexed = Enumerable.Range(0, searcher.IndexReader.MaxDoc).SelectMany(d => searcher.Doc(d).Fields.Select(f => f.GetStringValue()));
+        Assert.Contains("S1", indexed);
+
+        // The field names and wildcards are StringLookup placeholders, so nothing matches.
+        Assert.Empty(SkuService.Search("apple"));
+        Assert.Empty(SkuService.Search(""));
+    }
+
+    [Fact]
+    public async Task ReportsKeepOneRowADayAndListTheNewestTen() {
+        var reports = TestServices.Get<ReportService>();
+        var today = DateTime.Now.Date;
+        foreach (var cents in new[] { 250, 120 }) { // two sales, as MainWindowBase.UpdateReport records them
+            var report = await reports.GetCurrentReport(today) ?? new ReportModel { Date = today };
+            report.TotalCount++;
+            report.Amount += cents;
+            await reports.SaveReport(report);
+        }
+        var day = await reports.GetCurrentReport(today);
+        Assert.Equal((2, 370), (day.TotalCount, day.Amount));
+
+        foreach (var i in Enumerable.Range(1, 11)) await reports.SaveReport(new ReportModel { Date = today.AddDays(-i), TotalCount = 1 });
+        var list = TestServices.Get<ReportWindowViewModel>();
+        await list.LoadReportsAsync();
+        Assert.Equal(Enumerable.Range(0, 10).Select(i => today.AddDays(-i).ToString("yyyy-MM-dd")), list.Model.Select(r => r.Date));
+        Assert.Equal("3.70", list.Model[0].Amount);
+    }
+}
