@@ -16,15 +16,9 @@ public class AiGrpcTests : IDisposable {
     private static readonly SkuInfo Apple = new() { Code = "1001", Name = "Apple" };
     private static readonly SkuInfo Pear = new() { Code = "1002", Name = "Pear" };
 
-    public AiGrpcTests() {
-        var run = Task.Run(() => ai.Run(new AiProcessParameter {
-            Port = TestApi.FreePort(), Code = "vc", Key = "vk", WorkPath = AppContext.BaseDirectory + "Model"
-        }));
-        Assert.True(run.Wait(TimeSpan.FromSeconds(60)), "the engine did not start");
-        started = run.Result;
-    }
+    public AiGrpcTests() => started = TestEngine.Start();
 
-    public void Dispose() => ai.UnInit();
+    public void Dispose() => TestEngine.Stop();
 
     [Fact]
     public void RunConnectsAndUnInitStopsTheEngine() {

@@ -1,6 +1,5 @@
 using Microsoft.Data.Sqlite;
 using NORVANOR.SDK;
-using NORVANOR.SDKLib;
 using SkuSearch;
 using Solvinix.JalsaDexPb;
 using WinApp.Common;
@@ -56,9 +55,7 @@ public class LocalDatabaseTests {
     [Fact]
     public async Task MarkIconAndClearActOnTheStoredSku() {
         var ai = AiGrpc.Instance;
-        Assert.Equal(StatusCode.Success, (await Task.Run(() => ai.Run(new AiProcessParameter {
-            Port = TestApi.FreePort(), Code = "vc", Key = "vk", WorkPath = AppContext.BaseDirectory + "Model"
-        }))).Code);
+        Assert.Equal(StatusCode.Success, TestEngine.Start().Code);
         try {
             var melon = Sku("M1", "Melon");
             melon.Status = SkuStatus.TemporaryLock;
@@ -94,7 +91,7 @@ public class LocalDatabaseTests {
             Assert.Empty(SkuService.SkuCache);
         }
         finally {
-            ai.UnInit();
+            TestEngine.Stop();
         }
     }
 

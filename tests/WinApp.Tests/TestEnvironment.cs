@@ -1,6 +1,8 @@
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using CommunityToolkit.Mvvm.DependencyInjection;
+using NORVANOR.SDK;
+using NORVANOR.SDKLib;
 using Microsoft.Extensions.DependencyInjection;
 using WinApp.Common;
 using WinApp.Service;
@@ -21,6 +23,26 @@ static class TestEnvironment {
 /// <summary>Tests that start the engine stand-in run one at a time (it is stopped by name).</summary>
 [CollectionDefinition("Engine")]
 public class EngineCollection { }
+
+/// <summary>The engine stand-in, started through the SDK's own AiProcess as the app does.</summary>
+static class TestEngine {
+    internal static Response Start() {
+        var run = Task.Run(() => AiGrpc.Instance.Run(new AiProcessParameter {
+            Port = TestApi.FreePort(), Code = "vc", Key = "vk", WorkPath = AppContext.BaseDirectory + "Model"
+        }));
+        Assert.True(run.Wait(TimeSpan.FromSeconds(60)), "the engine did not start");
+        return run.Result;
+    }
+
+    /// <summary>
+    /// The SDK's restart loop ends on its next pass, 100 ms after the engine is killed; a Run
+    /// before that would start a second loop, and the two would kill each other's engine.
+    /// </summary>
+    internal static void Stop() {
+        AiGrpc.Instance.UnInit();
+        Thread.Sleep(300);
+    }
+}
 
 /// <summary>
 /// The app's container as App.Main builds it: every [Export] type with its lifetime, handed to
