@@ -49,18 +49,9 @@ public class AiGrpcTests : IDisposable {
         await ai.SkuDataImport(new[] { Apple, Pear }.Select(s => new SkuStatusInfo { Sku = s, Status = SkuStatus.Normal }));
         Assert.Equal(StatusCode.Success, (await ai.AiLearningAsync(1, LearningMode.Search, Pear, null)).code);
 
-        var result = new TaskCompletionSource<AiListenResultReply>();
-        ai.listenAiResultReplyDelegate = (reply, code, msg) => result.TrySetResult(reply);
-        using var listening = new CancellationTokenSource();
-        ai.AiListenResult(listening.Token);
-        for (var i = 0; i < 50 && !result.Task.IsCompleted; i++) {
-            ai.AiPushWeight(350, WeightStatus.Stable);
-            await Task.WhenAny(result.Task, Task.Delay(200));
-        }
-        Assert.True(result.Task.IsCompleted, "no recognition result");
-        Assert.Equal("1002", result.Task.Result.Data.SkuList[0].Code);
-        Assert.Equal(AiGrpc.RecognizeType.Auto.ToString(), result.Task.Result.Data.TransparentData);
-        listening.Cancel();
+        var result = await TestEngine.Recognise();
+        Assert.Equal("1002", result.Data.SkuList[0].Code);
+        Assert.Equal(AiGrpc.RecognizeType.Auto.ToString(), result.Data.TransparentData);
     }
 
     [Fact]

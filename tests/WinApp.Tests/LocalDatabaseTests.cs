@@ -35,21 +35,14 @@ public class LocalDatabaseTests {
 
     [Fact]
     public async Task ImportedSkusAreUpsertedByCode() {
-        // ImportSku writes each full batch of 2000. When the queue runs dry it flushes and then
-        // updates the main window's view model, which needs WPF: here each ImportSku ends there
-        // with FileNotFoundException. The service's own ImportSku is first ended on a rejected entry.
-        SkuService.SkuSyncToDB(new SkuModel { SkuCode = "rejected" });
-        await Task.Delay(500);
+        SkuService.SkuSyncToDB(Sku("I1", "v1"));
+        SkuService.SkuSyncToDB(Sku(" I2 ", "v1")); // codes are trimmed
+        await TestImports.Drain();
+        SkuService.SkuSyncToDB(Sku("I1", "v2"));
+        await TestImports.Drain();
 
-        foreach (var i in Enumerable.Range(0, 2000)) SkuService.SkuSyncToDB(Sku($"I{i:0000}", "v1"));
-        await Assert.ThrowsAsync<FileNotFoundException>(service.ImportSku);
-        SkuService.SkuSyncToDB(Sku("I0000", "v2"));
-        foreach (var i in Enumerable.Range(1, 1999)) SkuService.SkuSyncToDB(Sku($"J{i:0000}", "new"));
-        await Assert.ThrowsAsync<FileNotFoundException>(service.ImportSku);
-
-        var imported = service.GetRecentSkus().Where(s => s.SkuCode[0] is 'I' or 'J').ToList();
-        Assert.Equal(3999, imported.Count);
-        Assert.Equal("v2", imported.Single(s => s.SkuCode == "I0000").SkuName);
+        var imported = service.GetRecentSkus().Where(s => s.SkuCode[0] == 'I').OrderBy(s => s.SkuCode).ToList();
+        Assert.Equal(new[] { ("I1", "v2"), ("I2", "v1") }, imported.Select(s => (s.SkuCode, s.SkuName)));
     }
 
     [Fact]
@@ -67,16 +60,7 @@ public class LocalDatabaseTests {
             await service.MarkSku("M1");
             Assert.Equal(SkuStatus.Normal, db.Queryable<SkuModel>().First(s => s.SkuCode == "M1").Status);
             // The engine now recognises the SKU, which it left out while it was locked.
-            var result = new TaskCompletionSource<AiListenResultReply>();
-            ai.listenAiResultReplyDelegate = (reply, code, msg) => result.TrySetResult(reply);
-            using var listening = new CancellationTokenSource();
-            ai.AiListenResult(listening.Token);
-            for (var i = 0; i < 50 && !result.Task.IsCompleted; i++) {
-                ai.AiPushWeight(350, WeightStatus.Stable);
-                await Task.WhenAny(result.Task, Task.Delay(200));
-            }
-            Assert.Equal("M1", (await result.Task).Data.SkuList[0].Code);
-            listening.Cancel();
+            Assert.Equal("M1", (await TestEngine.Recognise()).Data.SkuList[0].Code);
 
             // A new icon is stored; its upload waits behind the activation gate.
             await service.UpdateSkuIcon("M1", "", "/icons/m1.png");

@@ -24,7 +24,10 @@ public class Sqlite1Tests : IDisposable {
         Directory.Delete(dir, true);
     }
 
-    private string MakeDb(string cipher, string key) {
+    private string MakeDb(string cipher, string key) => MakeDb(dir, cipher, key);
+
+    /// <summary>An encrypted shop database (goods: Code, Name, Price) made with sqlite3mc.</summary>
+    internal static string MakeDb(string dir, string cipher, string key) {
         var path = Path.Combine(dir, cipher + ".db");
         using var connection = new SqliteConnection("Data Source=" + path);
         connection.Open();

@@ -3,6 +3,8 @@ using System.Runtime.CompilerServices;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using NORVANOR.SDK;
 using NORVANOR.SDKLib;
+using Solvinix.JalsaDexPb;
+using WinApp.Models;
 using Microsoft.Extensions.DependencyInjection;
 using WinApp.Common;
 using WinApp.Service;
@@ -17,6 +19,8 @@ static class TestEnvironment {
     [ModuleInitializer]
     internal static void Init() {
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("winapp-data").FullName);
+        // Sqlite1, started by the app next to it, loads "sqlite3mc" from the library path.
+        Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", AppContext.BaseDirectory);
     }
 }
 
@@ -41,6 +45,41 @@ static class TestEngine {
     internal static void Stop() {
         AiGrpc.Instance.UnInit();
         Thread.Sleep(300);
+    }
+
+    /// <summary>Pushes a stable weight until the engine streams a recognition.</summary>
+    internal static async Task<AiListenResultReply> Recognise() {
+        var ai = AiGrpc.Instance;
+        var result = new TaskCompletionSource<AiListenResultReply>();
+        ai.listenAiResultReplyDelegate = (reply, code, msg) => result.TrySetResult(reply);
+        using var listening = new CancellationTokenSource();
+        ai.AiListenResult(listening.Token);
+        for (var i = 0; i < 50 && !result.Task.IsCompleted; i++) {
+            ai.AiPushWeight(350, WeightStatus.Stable);
+            await Task.WhenAny(result.Task, Task.Delay(200));
+        }
+        listening.Cancel();
+        Assert.True(result.Task.IsCompleted, "no recognition result");
+        return result.Task.Result;
+    }
+}
+
+/// <summary>
+/// SkuSyncToDB queues SKUs for ImportSku. When the queue runs dry, ImportSku's flush writes the
+/// batch and then updates the main window's view model, which is WPF: here ImportSku ends there,
+/// before the flush reloads the cache and clears its batch. Drain runs ImportSku over what is
+/// queued and does those last two steps (TestServices ends the service's own ImportSku, so that
+/// only Drain consumes).
+/// </summary>
+static class TestImports {
+    private static readonly SkuService Service = TestServices.Get<SkuService>();
+
+    internal static async Task Drain() {
+        var run = Task.Run(Service.ImportSku);
+        Assert.True(await Task.WhenAny(run, Task.Delay(30000)) == run, "nothing was queued");
+        await Assert.ThrowsAsync<FileNotFoundException>(() => run);
+        Service.LoadCache();
+        ((List<SkuModel>)typeof(SkuService).GetField("UpdateSkus", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(Service)!).Clear();
     }
 }
 
@@ -68,6 +107,11 @@ static class TestServices {
         ServiceLocator.Current = provider;
         Ioc.Default.ConfigureServices(provider);
         Directory.CreateDirectory(Path.Combine(AppConstants.ApplicationData, "Data", AppConstants.WorkFolderName));
+        // SkuService starts its ImportSku, which ends at its first flush here (see TestImports):
+        // a rejected entry makes it reach it before any test queues SKUs.
+        provider.GetRequiredService<SkuService>();
+        SkuService.SkuSyncToDB(new SkuModel { SkuCode = "rejected" });
+        Thread.Sleep(500);
         return provider;
     }
 

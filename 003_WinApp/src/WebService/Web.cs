@@ -40,6 +40,8 @@ namespace WinApp.WebService
                     .WithLocalSessionManager()
                     .WithCors("*", "*", "*")
                     .WithModule(new WebApiModule("/api/v1", ResponseSerializer.Json).WithController<ApiController>())
+                    // Sqlite1 calls the same controller under /api (/api/database/temp/..., /api/database/sync).
+                    .WithModule(new WebApiModule("/api", ResponseSerializer.Json).WithController<ApiController>())
                     .WithModule(new WebApiModule("/log", ResponseSerializer.Json).WithController<LogController>())
                     .WithStaticFolder("/upfile", uploadPath, false)
                     .WithStaticFolder("/pk", workPath, true)

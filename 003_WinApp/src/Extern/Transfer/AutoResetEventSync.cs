@@ -30,7 +30,15 @@ namespace WinApp.Extern.Transfer
             // action is not lost; a second Run with the same task throws until the first Wait
             // removes it.
             autoReslutSets.Add(task, new AutoResetEventData());
-            action?.Invoke();
+            try
+            {
+                action?.Invoke();
+            }
+            catch (Exception ex)
+            {
+                // A helper that fails to start sends no reply: Wait times out and removes the entry.
+                Log.Error($"{task} 启动失败 {ex.Message}");
+            }
 
             return new AutoResetEventSync(task);
         }

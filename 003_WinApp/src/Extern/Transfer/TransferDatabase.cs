@@ -29,6 +29,13 @@ public class TransferDatabase : TransferData
 
     public async Task SyncDataFromDatabase(DatabaseSetting databaseSetting,params string[] parameters)
     {
+        if (databaseSetting.Source.DbType is DbTypes.WXSqliteRC or DbTypes.WXSqlite)
+        {
+            // Sqlite1 reads the saved setting and posts the rows to /api/database/sync, which
+            // passes them to SyncDatabase.
+            ProcessUtil.RunProcess(WebService.Service.DatabaseService.Sqlite1Path, "--command sync", $"--port {Settings.Instance.AppHttpServerPort}");
+            return;
+        }
         using var dbFactory = new DbFactory(databaseSetting.Source);
         Log.Information($"查询数据语句{databaseSetting.Source.DbType}：{databaseSetting.Sql}");
         var data = dbFactory.ExecuteQuery(databaseSetting.Sql, parameters);

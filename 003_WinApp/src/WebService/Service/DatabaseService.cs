@@ -21,10 +21,14 @@ namespace WinApp.WebService.Service;
 public class DatabaseService(TransferDatabase transferDatabase)
 {
     /// <summary>
-    /// Holds the source only while the helper server process runs a Sqlite or Access check or
-    /// query. It is reset to null afterwards, whether that run succeeded or timed out.
+    /// Holds the source only while Sqlite1 runs a check or query of a file database. It is reset to null afterwards, whether that run succeeded or timed out.
     /// </summary>
     private static DatabaseSetting? tempDatabaseSetting;
+
+    /// <summary>
+    /// Sqlite1 (001), which the build places next to the app.
+    /// </summary>
+    public static string Sqlite1Path => Path.Combine(AppConstants.WorkPath, "Sqlite1");
 
     /// <summary>
     /// 临时保存的数据连接
@@ -57,17 +61,15 @@ public class DatabaseService(TransferDatabase transferDatabase)
             return (false, "连接地址不能为空");
         }
 
-        if (source.DbType == DbTypes.Sqlite || source.DbType == DbTypes.Access)
+        if (source.DbType is DbTypes.WXSqliteRC or DbTypes.WXSqlite or DbTypes.Access)
         {
-            // Sqlite and Access are not opened here. A separate server executable is started on
-            // the configured HTTP port, and the call waits up to 15 seconds for a result signalled
-            // under WEB_CHECK.
+            // File databases are not opened here. Sqlite1 is started with the app's HTTP
+            // port; it reads the source from /api/database/temp/setting, and the call waits up to
+            // 15 seconds for the result it posts, signalled under WEB_CHECK.
             var (Success, s) = AutoResetEventSync.Run(AutoResetTask.WEB_CHECK, () =>
             {
                 TempDatabaseSetting = new() { Source = source };
-                string app = Path.Combine(AppConstants.WorkPath, @"UIDE-WinApp\WinApp.WebServer.Apps\WinApp.Server.exe");
-                string commandLine = "start";
-                ProcessUtil.RunProcess(app, commandLine, $"--urls=http://localhost:{Settings.Instance.AppHttpServerPort}");
+                ProcessUtil.RunProcess(Sqlite1Path, "--command web.check", $"--port {Settings.Instance.AppHttpServerPort}");
             }).Wait(TimeSpan.FromSeconds(15));
 
             // Cleared on every outcome so a later run never picks up a stale source.
@@ -112,9 +114,9 @@ public class DatabaseService(TransferDatabase transferDatabase)
     /// </summary>
     public static (bool Success, string Message, IEnumerable<IDictionary<string, object?>>? Data) GetTopItem(DatabaseSource source, string sql, int top = 2)
     {
-        if (source.DbType == DbTypes.Sqlite || source.DbType == DbTypes.Access)
+        if (source.DbType is DbTypes.WXSqliteRC or DbTypes.WXSqlite or DbTypes.Access)
         {
-            // Same helper-process route as the check, but signalled under WEB_SQLEXEC, with the
+            // Same Sqlite1 route as the check, but signalled under WEB_SQLEXEC, with the
             // row limit added to the SQL text.
             var (Success, s) = AutoResetEventSync.Run(AutoResetTask.WEB_SQLEXEC, () =>
             {
@@ -125,10 +127,7 @@ public class DatabaseService(TransferDatabase transferDatabase)
                 };
                 TempDatabaseSetting = databaseSetting;
 
-                string app = Path.Combine(AppConstants.WorkPath, @"UIDE-WinApp\WinApp.WebServer.Apps\WinApp.Server.exe");
-                string commandLine = "start";
-
-                ProcessUtil.RunProcess(app, commandLine, $"--urls=http://localhost:{Settings.Instance.AppHttpServerPort}");
+                ProcessUtil.RunProcess(Sqlite1Path, "--command web.sqlexec", $"--port {Settings.Instance.AppHttpServerPort}");
             }).Wait(TimeSpan.FromSeconds(15));
 
             TempDatabaseSetting = null;
