@@ -21,6 +21,27 @@ static class TestEnvironment {
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("winapp-data").FullName);
         // Sqlite1, started by the app next to it, loads "sqlite3mc" from the library path.
         Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", AppContext.BaseDirectory);
+        // The ini setting ApiBaseUrl points the app at the cloud stand-in (TestCloud).
+        IniSettings.IniFile.WriteString("ApiBaseUrl", TestCloud.Url);
+    }
+}
+
+/// <summary>The cloud stand-in (stubs/CloudApi), started in this process on first use.</summary>
+static class TestCloud {
+    internal static readonly int Port = TestApi.FreePort();
+    internal static string Url => $"http://127.0.0.1:{Port}";
+    private static System.Net.HttpListener listener;
+    internal static readonly HttpClient Http = new() { BaseAddress = new Uri(Url) };
+
+    internal static void Start() {
+        lock (Http) listener ??= CloudApi.Start(Port);
+    }
+
+    internal static void Stop() {
+        lock (Http) {
+            listener?.Close();
+            listener = null;
+        }
     }
 }
 

@@ -152,8 +152,14 @@ public class WebApiTests {
 
     [Fact]
     public async Task NotifyQueuesTheNotificationForTheCloudSync() {
+        TestCloud.Start();
+        await TestCloud.Http.PostAsync("/pos/Upload", new StringContent("""[{"SkuCode":"N1","SkuName":"Nut","MainVersion":1}]"""));
         var answer = await Send(HttpMethod.Post, "/api/v1/notify", new { batchId = 7, type = 1 });
         Assert.Equal(7, (long)answer["Data"]!["batchId"]);
+        // CloudSyncWorker asks the cloud for the products with the client id header, which is not
+        // sent here (see CloudTests): nothing comes back and nothing is stored.
+        await Task.Delay(1000);
+        Assert.Null(Stored("N1"));
     }
 
     [Fact]

@@ -145,10 +145,9 @@ public class HttpUtils
 
             if (headers is { Count: >0 })
             {
-                // Concat followed by ToDictionary throws if a caller header repeats a common
-                // header key. The catch below then returns null and no request is sent, so callers
-                // should pass only keys that are not already common headers.
-                foreach (var header in _commonHeaders.Concat(headers).ToDictionary(kvp => kvp.Key, kvp => kvp.Value))
+                // The common headers are merged with the caller's; on a repeated key (the instance
+                // calls pass the common headers themselves) the caller's value is sent.
+                foreach (var header in _commonHeaders.Concat(headers).GroupBy(kvp => kvp.Key).ToDictionary(g => g.Key, g => g.Last().Value))
                 {
                     client.DefaultRequestHeaders.Add(header.Key, header.Value);
                 }
@@ -196,9 +195,8 @@ public class HttpUtils
             var client = new HttpClient();
             if (headers is { Count: > 0 })
             {
-                // Same merge as in HttpGet. A caller header that duplicates a common key throws,
-                // and the method returns null.
-                foreach (var header in _commonHeaders.Concat(headers).ToDictionary(kvp => kvp.Key, kvp => kvp.Value))
+                // Same merge as in HttpGet.
+                foreach (var header in _commonHeaders.Concat(headers).GroupBy(kvp => kvp.Key).ToDictionary(g => g.Key, g => g.Last().Value))
                 {
                     client.DefaultRequestHeaders.Add(header.Key, header.Value);
                 }
