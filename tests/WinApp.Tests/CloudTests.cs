@@ -10,8 +10,6 @@ public class CloudTests {
     private readonly HttpUtils http = TestServices.Get<HttpUtils>();
     private readonly string dir = Directory.CreateTempSubdirectory("cloud").FullName;
 
-    public CloudTests() => TestCloud.Start();
-
     [Fact]
     public async Task UpdatePackageIsDownloadedAndUnpacked() {
         var zip = Path.Combine(dir, "app.zip");

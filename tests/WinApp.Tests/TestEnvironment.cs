@@ -21,12 +21,14 @@ static class TestEnvironment {
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("winapp-data").FullName);
         // Sqlite1, started by the app next to it, loads "sqlite3mc" from the library path.
         Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", AppContext.BaseDirectory);
-        // The ini setting ApiBaseUrl points the app at the cloud stand-in (TestCloud).
+        // The ini setting ApiBaseUrl points the app at the cloud stand-in, which holds its port
+        // from the start, so that no other free port handed out here is the same.
         IniSettings.IniFile.WriteString("ApiBaseUrl", TestCloud.Url);
+        TestCloud.Start();
     }
 }
 
-/// <summary>The cloud stand-in (stubs/CloudApi), started in this process on first use.</summary>
+/// <summary>The cloud stand-in (stubs/CloudApi), started in this process.</summary>
 static class TestCloud {
     internal static readonly int Port = TestApi.FreePort();
     internal static string Url => $"http://127.0.0.1:{Port}";

@@ -152,7 +152,6 @@ public class WebApiTests {
 
     [Fact]
     public async Task NotifyQueuesTheNotificationForTheCloudSync() {
-        TestCloud.Start();
         await TestCloud.Http.PostAsync("/pos/Upload", new StringContent("""[{"SkuCode":"N1","SkuName":"Nut","MainVersion":1}]"""));
         var answer = await Send(HttpMethod.Post, "/api/v1/notify", new { batchId = 7, type = 1 });
         Assert.Equal(7, (long)answer["Data"]!["batchId"]);
