@@ -31,6 +31,19 @@ public abstract class AbsWeight : IWeight
         return false;
     }
 
+    /// <summary>
+    /// The double-screen drivers' Connect: the monitor hands the bytes seen on the device's port
+    /// to the driver's handler, and AppVariables.Monitor keeps the monitoring for Exit.
+    /// </summary>
+    protected static bool StartMonitoring(SerialMonitor sm, Device device, RecvDataEventHandler handler)
+    {
+        var monitoring = sm.CreateMonitoring(device);
+        monitoring.OnRecvData += handler;
+        monitoring.Connect(int.TryParse(WinApp.Class.Settings.Instance.WeightData.BaudRate, out var baudRate) ? baudRate : 9600);
+        WinApp.Common.AppVariables.Monitor = monitoring;
+        return true;
+    }
+
     public virtual bool Connect(string Port, int Baudrate)
     {
         return false;

@@ -1,3 +1,4 @@
+using Interop.hhdspmcLib;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,6 +38,8 @@ public class AclasOS2CompatibleDouble : AbsWeight
     {
         return WeightType.Double;
     }
+
+    public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, StartCapture);
 
     void StartCapture(DateTime time, byte[] data)
     {

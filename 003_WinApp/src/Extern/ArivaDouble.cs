@@ -60,6 +60,8 @@ namespace WinApp.Extern
         }
 
         private List<byte> _receive = new List<byte>();
+        public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, Dispatching);
+
         private void Dispatching(DateTime timestamp, byte[] bytes)
         {
             try

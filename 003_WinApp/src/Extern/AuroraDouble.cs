@@ -32,6 +32,8 @@ namespace WinApp.Extern
 			return WeightType.Double;
 		}
 
+		public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, OnMonitorData);
+
 		/// <summary>
 		/// Frame layout: byte 1 is the sign ('-' when 45), bytes 2 to 6 are five ASCII digits, bit
 		/// 0x10 of byte 8 marks stable.

@@ -36,6 +36,8 @@ namespace WinApp.Extern
 			return WeightType.Double;
 		}
 
+		public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, OnMonitorData);
+
 		private void OnMonitorData(DateTime dateTime, byte[] byteArray)
 		{
 			try

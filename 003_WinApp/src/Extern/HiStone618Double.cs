@@ -61,6 +61,8 @@ namespace WinApp.Extern
             return WeightType.Double;
         }
 
+        public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, Monitor_OnRecvData);
+
         private void Monitor_OnRecvData(DateTime dt, byte[] body)
         {
             ProcessBytesData(body);

@@ -59,6 +59,8 @@ namespace WinApp.Extern
             return WeightType.Double;
         }
 
+        public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, Monitor_OnRecvData);
+
         /// <summary>
         /// Called for each Monitor body. Subscribers are notified after parsing, whether or not the
         /// parse succeeded.

@@ -35,6 +35,8 @@ public class HiStoneWeightDouble : AbsWeight
         return WeightType.Double;
     }
 
+    public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, Monitor_FrameReceived);
+
     private void Monitor_FrameReceived(DateTime arg1, byte[] arg2)
     {
         try

@@ -17,6 +17,8 @@ public class JuLongDouble : AbsWeight
     private List<byte> _buffer = new();
     public override event WeightDelegate WeightEvent;
 
+    public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, Monitor_FrameReceived);
+
     private void Monitor_FrameReceived(DateTime arg1, byte[] arg2)
     {
         if (arg2.Length == 0)

@@ -36,6 +36,8 @@ public class LinLuoDouble : AbsWeight
         return WeightType.Double;
     }
 
+    public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, Monitor_FrameReceived);
+
     //很多鸡八数据 需要做残留处理
     private void Monitor_FrameReceived(DateTime arg1, byte[] arg2)
     {

@@ -58,7 +58,8 @@ public class LongFeiDouble : AbsWeight
         return WeightType.Double;
     }
 
-    // ReSharper disable once UnusedMember.Local
+    public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, OnNotifyRealTime);
+
     private void OnNotifyRealTime(DateTime dateTime, byte[] bytes)
     {
         try

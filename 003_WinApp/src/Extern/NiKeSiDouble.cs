@@ -66,7 +66,8 @@ public class NiKeSiDouble : AbsWeight
         return WeightType.Double;
     }
 
-    // ReSharper disable once UnusedMember.Local
+    public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, OnNotifyRealTime);
+
     private void OnNotifyRealTime(DateTime dateTime, byte[] bytes)
     {
         try
@@ -125,14 +126,8 @@ public class NiKeSiDouble : AbsWeight
             // Bit 0 of byte 13 is the stability flag.
             _state = (statusByte & 0x01) == 0x01 ? WeightStatus.Stable : WeightStatus.Unstable;
             string value = string.Empty;
-            // When byte 15 is '-', the sign is prepended as well as kept in the six digits. This
-            // gives "--…", which fails to parse, so _g keeps its old value.
-            if (receivedBytes[15] == '-')
-            {
-                value = "-";
-            }
 
-            // Bytes 15 to 20 hold the weight text in kilograms. For example, " 1.250" becomes 1250
+            // Bytes 15 to 20 hold the signed weight text in kilograms. For example, "-1.250" becomes -1250
             // g.
             var weightBytes = receivedBytes.Skip(15).Take(6).ToArray();
             value += System.Text.Encoding.ASCII.GetString(weightBytes);

@@ -114,14 +114,8 @@ public class NiKeSiImpl : AbsWeight
             var statusByte = receivedBytes[13];
             _state = (statusByte & 0x01) == 0x01 ? WeightStatus.Stable : WeightStatus.Unstable;
             string? value = string.Empty;
-            // If byte 15 is '-', the sign ends up doubled and the parse fails, so the previous
-            // weight is kept.
-            if (receivedBytes[15] == '-')
-            {
-                value = "-";
-            }
 
-            // Bytes 15 to 20 hold the weight in kilograms, for example "12.345" gives 12345 g.
+            // Bytes 15 to 20 hold the signed weight in kilograms, for example "-1.250" gives -1250 g.
             var weightBytes = receivedBytes.Skip(15).Take(6).ToArray();
             value += System.Text.Encoding.ASCII.GetString(weightBytes);
             if (double.TryParse(value, out var weight))

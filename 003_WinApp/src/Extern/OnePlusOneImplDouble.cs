@@ -1,3 +1,4 @@
+using Interop.hhdspmcLib;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -66,6 +67,8 @@ public class OnePlusOneImplDouble : AbsWeight
         }
 
         private  List<byte> _bytes=new List<byte>();
+         public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, OnDataReceived);
+
          /// <summary>
          /// Listeners are told on every chunk, even one that completed no frame, so they may see
          /// the same values repeatedly.

@@ -1,3 +1,4 @@
+using Interop.hhdspmcLib;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -70,6 +71,8 @@ public class QiHuaDouble : AbsWeight
     {
         return WeightType.Double;
     }
+
+    public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, OnDataReceived);
 
     private void OnDataReceived(DateTime dtime, byte[] bytes)
     {

@@ -149,7 +149,7 @@ public class Weight
             {
                 var useableSerialPort = SerialPortHelper.GetUsingSerialPort();
                 if (useableSerialPort is not null)
-                    weightData.SerialPort = WinApp.Class.Settings.Instance.WeightData.SerialPort =
+                    curPort = weightData.SerialPort = WinApp.Class.Settings.Instance.WeightData.SerialPort =
                         useableSerialPort;
             }
 

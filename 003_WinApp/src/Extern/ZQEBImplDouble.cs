@@ -31,6 +31,8 @@ namespace WinApp.Extern
         {
             return NORVANOR.Common.Enums.WeightType.Double;
         }
+        public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, Monitor_SerialReceived);
+
         /// <summary>
         /// Frames start with 0x01; chunks that arrive with no frame started are dropped.
         /// </summary>

@@ -1,3 +1,4 @@
+using Interop.hhdspmcLib;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -72,6 +73,8 @@ namespace WinApp.Extern
         {
             return WeightType.Double;
         }
+
+        public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, Communication_DataRecvEvent);
 
         private void Communication_DataRecvEvent(DateTime recvTime, byte[] data)
         {

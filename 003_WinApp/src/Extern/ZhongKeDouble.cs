@@ -30,6 +30,8 @@ namespace WinApp.Extern
         {
             return NORVANOR.Common.Enums.WeightType.Double;
         }
+        public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, Monitor_SerialReceived);
+
         /// <summary>
         /// Frames begin with 0x57; bytes that arrive before any start byte are dropped because the
         /// buffer is empty.

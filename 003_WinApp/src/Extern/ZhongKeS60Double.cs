@@ -30,6 +30,8 @@ namespace WinApp.Extern
         {
             return NORVANOR.Common.Enums.WeightType.Double;
         }
+        public override bool Connect(SerialMonitor sm, Device device) => StartMonitoring(sm, device, Monitor_SerialReceived);
+
         /// <summary>
         /// Frames start with 0x57; any other chunk is appended to the current buffer, even when it
         /// is empty.
