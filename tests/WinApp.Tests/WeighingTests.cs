@@ -30,6 +30,98 @@ public sealed class WeighingTests : IDisposable {
         scale.Write(frame);
     }
 
+    private static byte[] Ascii(string text) => Encoding.ASCII.GetBytes(text);
+
+    /// <summary>Reads the driver until it gives the weight asked for (or 5 s have passed).</summary>
+    private static async Task<(WeightStatus, int)> ReadUntil(AbsWeight driver, int grams) {
+        WeightStatus status = default;
+        var g = int.MinValue;
+        for (var i = 0; i < 50 && g != grams; i++) {
+            await Task.Delay(100);
+            driver.Read(ref status, ref g);
+        }
+        return (status, g);
+    }
+
+    [Fact]
+    public async Task BplusReadsStableAndUnstableFramesAndSendsItsCommands() {
+        var driver = new BplusImpl();
+        Assert.True(driver.Connect($"{dir}/app", 9600));
+        try {
+            using var scale = new FileStream($"{dir}/scale", FileMode.Open, FileAccess.ReadWrite);
+            var command = new byte[5];
+            Assert.Equal(5, scale.Read(command));
+            Assert.Equal("SIR\n\r", Encoding.ASCII.GetString(command));
+
+            // 19 bytes from 'S': byte 1 ' ' is stable, bytes 8..13 the kilograms.
+            Send(Ascii("S  WT   01.250kg \r\n"));
+            Assert.Equal((WeightStatus.Stable, 1250), await ReadUntil(driver, 1250));
+            Send(Ascii("SD WT   00.500kg \r\n"));
+            Assert.Equal((WeightStatus.Unstable, 500), await ReadUntil(driver, 500));
+
+            driver.Zero();
+            var zero = new byte[3];
+            Assert.Equal(3, scale.Read(zero));
+            Assert.Equal("Z\r\n", Encoding.ASCII.GetString(zero));
+        }
+        finally {
+            driver.Exit();
+        }
+    }
+
+    [Fact]
+    public async Task DaHuaDropsAFrameWithABadTrailerAndReadsTheNextOne() {
+        var driver = new DaHuaImpl();
+        Assert.True(driver.Connect($"{dir}/app", 9600));
+        try {
+            // 22 bytes: grams in the first five, 0A 0D at 20..21.
+            Send(Ascii("00750               \n\r"));
+            Assert.Equal((WeightStatus.Stable, 750), await ReadUntil(driver, 750));
+            Send(Ascii("00900               \nX"));
+            Assert.Equal(750, (await ReadUntil(driver, 900)).Item2);
+            Send(Ascii("01000               \n\r"));
+            Assert.Equal(1000, (await ReadUntil(driver, 1000)).Item2);
+        }
+        finally {
+            driver.Exit();
+        }
+    }
+
+    [Fact]
+    public async Task ZhongKeS60ReadsTheWeightText() {
+        var driver = new ZhongKeS60();
+        Assert.True(driver.Connect($"{dir}/app", 9600));
+        try {
+            // From "WG", 20 bytes or more; the kilograms are characters 5..10.
+            Send(Ascii("WG,S 02.340kg      \r\n"));
+            Assert.Equal((WeightStatus.Stable, 2340), await ReadUntil(driver, 2340));
+        }
+        finally {
+            driver.Exit();
+        }
+    }
+
+    [Fact]
+    public async Task LinLuoDoubleReadsStableAndUnstableFrames() {
+        // It reports by WeightEvent.
+        var driver = new LinLuoDouble();
+        var weights = new System.Collections.Concurrent.BlockingCollection<(WeightStatus, int)>();
+        driver.WeightEvent += (g, status) => weights.Add((status, g));
+        Assert.True(driver.Connect(new SerialMonitorClass(), new Device($"{dir}/app")));
+        try {
+            // 18 bytes: "ST" or "US", the kilograms in bytes 6..13.
+            Send(Ascii("ST,GS,  01.100kg\r\n"));
+            Assert.True(weights.TryTake(out var stable, 5000));
+            Assert.Equal((WeightStatus.Stable, 1100), stable);
+            Send(Ascii("US,GS,  00.300kg\r\n"));
+            Assert.True(weights.TryTake(out var unstable, 5000));
+            Assert.Equal((WeightStatus.Unstable, 300), unstable);
+        }
+        finally {
+            driver.Exit();
+        }
+    }
+
     [Fact]
     public async Task DoubleScreenDriverReadsWhatTheMonitorSees() {
         var driver = new NiKeSiDouble();

@@ -152,8 +152,8 @@ namespace WinApp.Extern
         {
             try
             {
-                // The frame is dropped only when both trailer bytes differ from the expected ones.
-                if (receivedBytes[20] != 0x0A && receivedBytes[21] != 0x0D)
+                // The frame is dropped when either trailer byte differs from the expected ones.
+                if (receivedBytes[20] != 0x0A || receivedBytes[21] != 0x0D)
                 {
                     return;
                 }

@@ -43,9 +43,9 @@ public class LinLuoDouble : AbsWeight
     {
         try
         {
-            // 0x53 ('S') starts a frame unless a partial "ST" frame is already buffered, in which
-            // case the chunk continues that frame.
-            if (arg2[0] == 0x53)
+            // 0x53 ('S') or 0x55 ('U') starts a frame unless a partial "ST" frame is already
+            // buffered, in which case the chunk continues that frame.
+            if (arg2[0] is 0x53 or 0x55)
             {
                 if ((_buffer.Count > 1) && (_buffer[0] == 0x53) && (_buffer[1] == 0x54))
                 {
@@ -62,9 +62,8 @@ public class LinLuoDouble : AbsWeight
                 _buffer.AddRange(arg2);
             }
 
-            // Any buffer whose second byte is not 'T' is cleared, so "US" frames are always
-            // dropped before parsing here.
-            if (_buffer.Count > 1 && _buffer[1]!= 0x54)
+            // Any buffer whose second byte is not 'T' ("ST") or 'S' ("US") is cleared.
+            if (_buffer.Count > 1 && _buffer[1] is not (0x54 or 0x53))
             {
                 _buffer.Clear();
                 return;

@@ -79,7 +79,7 @@ namespace WinApp.Extern
             {
                 // The frame bytes are turned to text, and six characters from index 5 are read as
                 // kilograms and multiplied by 1000 to give grams.
-                var a = Convert.ToInt32(Convert.ToDouble(Utils.UnHex(Utils.ByteToHexStr(receivedBytes), "10").Substring(5, 6)) * 1000);
+                var a = Convert.ToInt32(Convert.ToDouble(Utils.UnHex(Utils.ByteToHexStr(receivedBytes), "ascii").Substring(5, 6)) * 1000);
                 WeightValue = a;
                 _state = NORVANOR.Common.Enums.WeightStatus.Stable;
             }

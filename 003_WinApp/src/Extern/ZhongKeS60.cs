@@ -142,7 +142,7 @@ namespace WinApp.Extern
         {
             try
             {
-                var a = Convert.ToInt32(Convert.ToDouble(Utils.UnHex(Utils.ByteToHexStr(receivedBytes), "10").Substring(5, 6)) * 1000);
+                var a = Convert.ToInt32(Convert.ToDouble(Utils.UnHex(Utils.ByteToHexStr(receivedBytes), "ascii").Substring(5, 6)) * 1000);
                 WeightValue = a;
                 _state = NORVANOR.Common.Enums.WeightStatus.Stable;
             }
