@@ -123,6 +123,37 @@ public sealed class WeighingTests : IDisposable {
     }
 
     [Fact]
+    public void AclasFramesGiveStableUnstableAndOverloadAndABadHeaderGivesNoWeight() {
+        // AclasOS2Compatible sets RtsEnable, which a pseudo-terminal refuses: the same 01 02
+        // frames are read through its double-screen twin. It reports by WeightEvent.
+        var driver = new AclasOS2CompatibleDouble();
+        var weights = new System.Collections.Concurrent.BlockingCollection<(WeightStatus, int)>();
+        driver.WeightEvent += (g, status) => weights.Add((status, g));
+        Assert.True(driver.Connect(new SerialMonitorClass(), new Device($"{dir}/app")));
+        try {
+            // The event fires on every chunk read, repeating the last weight until a frame is whole.
+            (WeightStatus, int) last = default;
+            (WeightStatus, int) Next(string frame) {
+                Send([0x01, 0x02, .. Ascii(frame)]);
+                (WeightStatus, int) weight;
+                do Assert.True(weights.TryTake(out weight, 5000), frame);
+                while (weight == last);
+                return last = weight;
+            }
+            // 16 bytes: 01 02, state S/U/F, sign, six characters of kilograms, the rest.
+            Assert.Equal((WeightStatus.Stable, 1250), Next("S 01.250kg\r\n  "));
+            Assert.Equal((WeightStatus.Unstable, -300), Next("U-00.300kg\r\n  "));
+            Assert.Equal(WeightStatus.Overflow, Next("F 99.999kg\r\n  ").Item1);
+
+            Send([0x01, 0x03, .. Ascii("S 05.000kg\r\n  ")]);
+            Assert.Equal((WeightStatus.Stable, 700), Next("S 00.700kg\r\n  "));
+        }
+        finally {
+            driver.Exit();
+        }
+    }
+
+    [Fact]
     public async Task DoubleScreenDriverReadsWhatTheMonitorSees() {
         var driver = new NiKeSiDouble();
         Assert.True(driver.Connect(new SerialMonitorClass(), new Device($"{dir}/app")));
