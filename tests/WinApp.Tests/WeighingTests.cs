@@ -50,7 +50,7 @@ public sealed class WeighingTests : IDisposable {
         try {
             using var scale = new FileStream($"{dir}/scale", FileMode.Open, FileAccess.ReadWrite);
             var command = new byte[5];
-            Assert.Equal(5, scale.Read(command));
+            scale.ReadExactly(command);
             Assert.Equal("SIR\n\r", Encoding.ASCII.GetString(command));
 
             // 19 bytes from 'S': byte 1 ' ' is stable, bytes 8..13 the kilograms.
@@ -61,7 +61,7 @@ public sealed class WeighingTests : IDisposable {
 
             driver.Zero();
             var zero = new byte[3];
-            Assert.Equal(3, scale.Read(zero));
+            scale.ReadExactly(zero);
             Assert.Equal("Z\r\n", Encoding.ASCII.GetString(zero));
         }
         finally {
@@ -146,6 +146,7 @@ public sealed class WeighingTests : IDisposable {
             Assert.Equal(WeightStatus.Overflow, Next("F 99.999kg\r\n  ").Item1);
 
             Send([0x01, 0x03, .. Ascii("S 05.000kg\r\n  ")]);
+            Thread.Sleep(300); // read on its own: the driver frames a chunk from its first bytes
             Assert.Equal((WeightStatus.Stable, 700), Next("S 00.700kg\r\n  "));
         }
         finally {
