@@ -102,6 +102,27 @@ public sealed class WeighingTests : IDisposable {
     }
 
     [Fact]
+    public async Task LinLuoReadsItsLinesAndAShortLineGivesNoWeight() {
+        var driver = new LinLuoImpl();
+        Assert.True(driver.Connect($"{dir}/app", 9600));
+        try {
+            // A line of 17 characters or more: "ST" or "US", the kilograms in characters 6..13.
+            Send(Ascii("ST,GS,  01.100kg\r\n"));
+            Assert.Equal((WeightStatus.Stable, 1100), await ReadUntil(driver, 1100));
+            Send(Ascii("US,GS,  00.300kg\r\n"));
+            Assert.Equal((WeightStatus.Unstable, 300), await ReadUntil(driver, 300));
+            Send(Ascii("ST,1\r\n"));
+            await Task.Delay(500);
+            Assert.Equal((WeightStatus.Under, 300), await ReadUntil(driver, 300));
+            Send(Ascii("ST,GS,  00.900kg\r\n"));
+            Assert.Equal((WeightStatus.Stable, 900), await ReadUntil(driver, 900));
+        }
+        finally {
+            driver.Exit();
+        }
+    }
+
+    [Fact]
     public async Task LinLuoDoubleReadsStableAndUnstableFrames() {
         // It reports by WeightEvent.
         var driver = new LinLuoDouble();
