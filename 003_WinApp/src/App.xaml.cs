@@ -26,6 +26,7 @@ using WinApp.Models;
 using WinApp.Service;
 using WinApp.Extern;
 using WinApp.Extern.Transfer;
+using WinApp.ScaleTransfer;
 using WinApp.View;
 using WinApp.Common.AOP;
 
@@ -396,6 +397,8 @@ public partial class App : Application
 
             //设置开启启动
             App.EnableAutoStartOnFirstRun();
+
+            Ioc.Default.GetRequiredService<ScaleTransferService>();
 
             Utils.ChangeLinkIcon();
             SpeechAnnouncer.SpeechService.StartSpeechLoop();

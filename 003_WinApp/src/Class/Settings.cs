@@ -2114,7 +2114,8 @@ namespace WinApp.Class
             }
             set
             {
-                if (isEnableScaleTransfer != value)
+                // Compared with the loaded value: false in the field only means "not loaded".
+                if (IsEnableScaleTransfer != value)
                 {
                     IniFile.WriteCallerValue(isEnableScaleTransfer = value, nameof(IsEnableScaleTransfer));
                 }

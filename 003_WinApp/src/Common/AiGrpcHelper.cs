@@ -25,6 +25,12 @@ namespace WinApp.Common
             return await IconMatch(list);
         }
 
+        /// <summary>
+        /// The scale transfer's new and changed SKUs go to the engine, which gives the icon name
+        /// and link of each one still unconfigured.
+        /// </summary>
+        internal static Task<IEnumerable<string>> GetIconNameAndSetAsync(List<SkuModel> list) => MatchUnconfigured(list);
+
         public static async Task<IEnumerable<string>> IconMatch(List<SkuModel> skuList)
         {
             List<string> skuCodes = new List<string>();

@@ -21,6 +21,7 @@ using Solvinix.JalsaDexPb;
 using WinApp.Common;
 using WinApp.Common.Enums;
 using WinApp.Common.Tools;
+using WinApp.Extern;
 using System.Windows.Controls;
 using WinApp.ViewModels;
 using Brush = System.Windows.Media.Brush;
@@ -39,6 +40,9 @@ namespace WinApp.ScaleTransfer
         private static readonly ConcurrentDictionary<string, SkuModel> batchDelete = new();  //批量去掉前面0量的商品用于上传后台删除掉
         private static readonly BlockingCollection<ScaleTransferMsg> infoQueue = new BlockingCollection<ScaleTransferMsg>();
         
+        // The native server keeps only the function pointers, so the delegates stay referenced here.
+        private static ScaleDriver.DataCallback dataCallback;
+        private static ScaleDriver.LogCallback logCallback;
         private static Timer? timer = null;  //接收电子秤数据延时触发核价完成
         private static bool FirstReceive = true;  //是否第一次接收电子秤数据
         private static readonly HashSet<string> UpdateSkuCodeSet = new HashSet<string>();
@@ -292,7 +296,7 @@ namespace WinApp.ScaleTransfer
             };
         }
 
-        void MyLog(byte level, ulong cat_id, string file, string func, string text)
+        void MyLog(byte level, ulong cat_id, string text, string file, string func)
         {
             // Only driver log levels 0 to 2 are written.
             if (level < 3)
@@ -318,8 +322,8 @@ namespace WinApp.ScaleTransfer
                 try
                 {
                     Log.Information("CrystalLib StartServiceAwait Start");
-                    ScaleDriver.RegisterLogCallback(MyLog);
-                    ScaleDriver.RegisterCallback(DataCallback);
+                    ScaleDriver.RegisterLogCallback(logCallback = MyLog);
+                    ScaleDriver.RegisterCallback(dataCallback = DataCallback);
                     // RunScaleServer runs on its own long-running task, so it may block without
                     // holding up the other loops.
                     ScaleDriver.RunScaleServer();

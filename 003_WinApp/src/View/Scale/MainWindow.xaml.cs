@@ -41,6 +41,15 @@ public partial class ScaleMonitorView : Window
     {
         InitializeComponent();
         Loaded += WakeUpView_Loaded;
+        // CloseWindowCommand pulses IsClose; the popup closes on it.
+        var viewModel = (ScaleMonitorViewModel)DataContext;
+        System.ComponentModel.PropertyChangedEventHandler onClose = (s, e) =>
+        {
+            if (e.PropertyName == nameof(ScaleMonitorViewModel.IsClose) && viewModel.IsClose)
+                Close();
+        };
+        viewModel.PropertyChanged += onClose;
+        Closed += (s, e) => viewModel.PropertyChanged -= onClose;
 
         // 开启一个延迟任务，5s后关闭
         _timer.Elapsed += (s, args) =>
