@@ -424,6 +424,12 @@ public partial class App : Application
             }
             Log.Information($"系统启动完成");
 
+            // 检查更新: the cloud's newer version of this build (same suffix) opens the update window.
+            var localVersion = ApplicationInformation.Instance.Version;
+            var update = (await HttpUtils.GetDownloadUrl())?.Resources?.FirstOrDefault();
+            if (update != null && Utils.IsSameSuffixDifferentPrefix(update.Version, localVersion) && new Version(update.Version.GetVersionPrefix()) > new Version(localVersion.GetVersionPrefix()))
+                new UpdateWindow(update, update.Version, localVersion).Show();
+
         }
         catch (Exception ex)
         {
@@ -479,7 +485,7 @@ public partial class App : Application
         {
             ResourceDictionary snackUIView = new ResourceDictionary();
             string viewPath = $"View/snack/SnackUIViewResources.xaml";
-            snackUIView.Source = new Uri(viewPath);
+            snackUIView.Source = new Uri(viewPath, UriKind.Relative);
 
             // Replaces the first merged dictionary rather than appending, so the snack resources
             // take the slot of whatever was loaded first; this assumes at least one merged

@@ -37,15 +37,17 @@ public class CloudTests {
     }
 
     [Fact]
-    public async Task CallsWithTheClientIdHeaderAreNotSent() {
-        // The common headers carry AppType.ClientId, which the vendor's asset library
-        // (WinApp.Library.dll) sets. Without it the placeholder is not ASCII and .NET refuses to
-        // send the request: each call logs it and returns null, and the cloud gets nothing.
-        Assert.Null(await http.GetProduct(1, 10, SkuSourceType.Server, 0));
-        Assert.Null(await HttpUtils.GetDownloadUrl());
-        Assert.Null(await HttpUtils.GetErpInfo());
+    public async Task CallsWithTheClientIdHeaderReachTheCloud() {
+        // The common headers carry the brand library's client id (see TestEnvironment).
         await http.OprateInfoUploadAsync("price changed");
-        Assert.Equal(System.Net.HttpStatusCode.NotFound, (await TestCloud.Http.GetAsync("/pos/OpsLog")).StatusCode);
+        Assert.Contains("price changed", await TestCloud.Http.GetStringAsync("/pos/OpsLog"));
+
+        await TestCloud.Http.PostAsync("/pos/ErpInfo", new StringContent("""[{"ID":3,"Name":"till","CashList":[]}]"""));
+        Assert.Equal((3, "till"), (await HttpUtils.GetErpInfo()).Select(e => (e.ID, e.Name)).Single());
+
+        await TestCloud.Http.PostAsync("/applets/cashier/GetVersion", new StringContent("""{"updateType":1,"resources":[{"url":"/files/app.exe","version":"2.0.0","fileMd5":"m"}]}"""));
+        var update = await HttpUtils.GetDownloadUrl();
+        Assert.Equal((UpdateType.PopupUpdate, "2.0.0", "m"), (update.UpdateType, update.Resources[0].Version, update.Resources[0].FileMd5));
     }
 
     [Fact]

@@ -78,35 +78,35 @@ public class ScaleTransferTests {
     public async Task PlusBecomeSkus() {
         var service = TestServices.Get<SkuService>();
         db.Storageable(new List<SkuModel> {
-            new() { SkuCode = "K1", SkuName = "Old", Pinyin = "old", Price = 100, IconStatus = IconStatus.Configured },
-            new() { SkuCode = "K2", SkuName = "Batch", Pinyin = "batch", Price = 200 },
+            new() { SkuCode = "SK1", SkuName = "Old", Pinyin = "old", Price = 100, IconStatus = IconStatus.Configured },
+            new() { SkuCode = "SK2", SkuName = "Batch", Pinyin = "batch", Price = 200 },
         }).ExecuteCommand();
         service.LoadCache();
         Settings.Instance.TransferWeightUnit = TransferWeightUnit.Default;
         Settings.Instance.IsZeroRemovedCode = true;
         var added = ViewModelLocator.ScaleMonitorViewModel.AddNum;
         try {
-            var known = Plu("K1", "梨", 300, PluPriceUnit.G1000);
+            var known = Plu("SK1", "梨", 300, PluPriceUnit.G1000);
             known.Pinyin = "li";
-            Send(Plu(" N1 ", "苹果", 120, PluPriceUnit.G500), Plu("N2", "Egg", 350, PluPriceUnit.Upt100G), known,
-                Plu("K2", "Renamed", 1201, PluPriceUnit.G1000), Plu("0077", "Zero", 5, PluPriceUnit.G1),
+            Send(Plu(" SN1 ", "苹果", 120, PluPriceUnit.G500), Plu("SN2", "Egg", 350, PluPriceUnit.Upt100G), known,
+                Plu("SK2", "Renamed", 1201, PluPriceUnit.G1000), Plu("0077", "Zero", 5, PluPriceUnit.G1),
                 Plu("NONAME", null, 100, PluPriceUnit.G1), Plu("NOPRICE", "NoPrice", 0, PluPriceUnit.G1));
             var skus = await AwaitBatch();
 
-            var n1 = skus["N1"];
-            Assert.Equal(("苹果", "A N1 ", Utils.GetPinyinString("苹果"), 2400, PriceUnit.Weight, "u N1 ", IconStatus.Unconfigured),
+            var n1 = skus["SN1"];
+            Assert.Equal(("苹果", "A SN1 ", Utils.GetPinyinString("苹果"), 2400, PriceUnit.Weight, "u SN1 ", IconStatus.Unconfigured),
                 (n1.SkuName, n1.SkuItemNo, n1.Pinyin, n1.Price, n1.PriceUnit, n1.UnitName, n1.IconStatus));
-            Assert.Equal((350, PriceUnit.Count), (skus["N2"].Price, skus["N2"].PriceUnit)); // kept as sent
-            Assert.Equal(("梨", "li", 3000, IconStatus.Unconfigured), (skus["K1"].SkuName, skus["K1"].Pinyin, skus["K1"].Price, skus["K1"].IconStatus));
-            Assert.Equal(("Batch", 200), (skus["K2"].SkuName, skus["K2"].Price)); // a batch product
+            Assert.Equal((350, PriceUnit.Count), (skus["SN2"].Price, skus["SN2"].PriceUnit)); // kept as sent
+            Assert.Equal(("梨", "li", 3000, IconStatus.Unconfigured), (skus["SK1"].SkuName, skus["SK1"].Pinyin, skus["SK1"].Price, skus["SK1"].IconStatus));
+            Assert.Equal(("Batch", 200), (skus["SK2"].SkuName, skus["SK2"].Price)); // a batch product
             Assert.Equal(5000, skus["77"].Price);
             Assert.False(skus.ContainsKey("0077") || skus.ContainsKey("NONAME") || skus.ContainsKey("NOPRICE"));
             Assert.Equal(added + 3, ViewModelLocator.ScaleMonitorViewModel.AddNum);
 
             // Per 500 g, the price doubles to per kg.
             Settings.Instance.TransferWeightUnit = TransferWeightUnit.EN_500G;
-            Send(Plu("N1", "苹果", 120, PluPriceUnit.G500));
-            Assert.Equal(240, (await AwaitBatch())["N1"].Price);
+            Send(Plu("SN1", "苹果", 120, PluPriceUnit.G500));
+            Assert.Equal(240, (await AwaitBatch())["SN1"].Price);
         }
         finally {
             Settings.Instance.IsZeroRemovedCode = false;

@@ -24,6 +24,10 @@ static class TestEnvironment {
         // The ini setting ApiBaseUrl points the app at the cloud stand-in, which holds its port
         // from the start, so that no other free port handed out here is the same.
         IniSettings.IniFile.WriteString("ApiBaseUrl", TestCloud.Url);
+        // As App.OnStartup does: the client id and secret come from the brand library in the app
+        // folder (stubs/WinApp.Library), before HttpUtils puts them into its common headers.
+        AppType.ClientId = ApplicationInformation.AssetLibraryAssembly.GetType("WinApp.Library.AppType").GetField("VC").GetValue(null).ToString();
+        AppType.ClientSecret = ApplicationInformation.AssetLibraryAssembly.GetType("WinApp.Library.AppType").GetField("VK").GetValue(null).ToString();
         TestCloud.Start();
     }
 }

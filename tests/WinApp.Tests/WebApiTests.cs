@@ -151,14 +151,13 @@ public class WebApiTests {
     }
 
     [Fact]
-    public async Task NotifyQueuesTheNotificationForTheCloudSync() {
-        await TestCloud.Http.PostAsync("/pos/Upload", new StringContent("""[{"SkuCode":"N1","SkuName":"Nut","MainVersion":1}]"""));
+    public async Task NotifyBringsTheCloudProductsIn() {
+        await TestCloud.Http.PostAsync("/pos/Upload", new StringContent("""[{"SkuCode":"N1","SkuName":"Nut","Barcode":"","MainVersion":1}]"""));
         var answer = await Send(HttpMethod.Post, "/api/v1/notify", new { batchId = 7, type = 1 });
         Assert.Equal(7, (long)answer["Data"]!["batchId"]);
-        // CloudSyncWorker asks the cloud for the products with the client id header, which is not
-        // sent here (see CloudTests): nothing comes back and nothing is stored.
-        await Task.Delay(1000);
-        Assert.Null(Stored("N1"));
+        // CloudSyncWorker asks the cloud for the products and syncs them into the database.
+        await TestImports.Drain();
+        Assert.Equal("Nut", Stored("N1").SkuName);
     }
 
     [Fact]
