@@ -6,6 +6,7 @@ using WinApp.Common;
 using WinApp.DBDataAccess;
 using WinApp.Models;
 using WinApp.Service;
+using WinApp.View;
 using WinApp.ViewModels;
 
 namespace WinApp.Tests;
@@ -94,22 +95,28 @@ public class LocalDatabaseTests {
     }
 
     [Fact]
-    public async Task ReportsKeepOneRowADayAndListTheNewestTen() {
+    public async Task SalesAreCountedInTodaysReportAndTheNewestTenListed() {
         var reports = TestServices.Get<ReportService>();
         var today = DateTime.Now.Date;
-        foreach (var cents in new[] { 250, 120 }) { // two sales, as MainWindowBase.UpdateReport records them
-            var report = await reports.GetCurrentReport(today) ?? new ReportModel { Date = today };
-            report.TotalCount++;
-            report.Amount += cents;
-            await reports.SaveReport(report);
+        var before = await reports.GetCurrentReport(today) ?? new ReportModel();
+        // The main window's sale steps (MarkSelectedSku, then RefreshCheckedItemSum); its view
+        // model is WPF, and the report row does not read it.
+        var sale = new MainWindowBase(null, TestServices.Get<MatchingService>());
+        AppVariables.LastRecognizedSku = new() { new SkuInfo { Code = "R1" }, new SkuInfo { Code = "R2" } };
+        var sales = new[] { ("R1", 250), ("R2", 120), ("R9", 5) };
+        for (var i = 0; i < sales.Length; i++) {
+            sale.MarkSelectedSku(Sku(sales[i].Item1, "sold"), 1, sales[i].Item2);
+            sale.RefreshCheckedItemSum();
+            for (var wait = 0; wait < 50 && (await reports.GetCurrentReport(today))?.TotalCount != before.TotalCount + i + 1; wait++) await Task.Delay(100);
         }
         var day = await reports.GetCurrentReport(today);
-        Assert.Equal((2, 370), (day.TotalCount, day.Amount));
+        // R1 and R2 were candidates, R1 the first; R9 was not recognised.
+        Assert.Equal((3, 375, 2, 1), (day.TotalCount - before.TotalCount, day.Amount - before.Amount, day.Count - before.Count, day.NO1Count - before.NO1Count));
 
         foreach (var i in Enumerable.Range(1, 11)) await reports.SaveReport(new ReportModel { Date = today.AddDays(-i), TotalCount = 1 });
         var list = TestServices.Get<ReportWindowViewModel>();
         await list.LoadReportsAsync();
         Assert.Equal(Enumerable.Range(0, 10).Select(i => today.AddDays(-i).ToString("yyyy-MM-dd")), list.Model.Select(r => r.Date));
-        Assert.Equal("3.70", list.Model[0].Amount);
+        Assert.Equal($"{day.Amount / 100m:0.00}", list.Model[0].Amount);
     }
 }

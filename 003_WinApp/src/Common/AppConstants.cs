@@ -19,7 +19,7 @@ namespace WinApp.Common
         public const string WorkFolderName = "WinApp";
 
         /// <summary>
-        /// 用户数据目录（系统的应用数据目录下），数据库、图标、截图都在这里
+        /// 用户数据目录（系统的应用数据目录下），数据库、截图都在这里
         /// </summary>
         public static string ApplicationData => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), WorkFolderName);
 
@@ -35,7 +35,10 @@ namespace WinApp.Common
 
         public static string IniFilePath => Path.Combine(AppFolder, "OneSDK.ini");
 
-        public static string IconsPath => Path.Combine(ApplicationData, "Icons");
+        /// <summary>
+        /// 商品图标目录（程序目录下的 Icons）：商品的 IconPath 存为 "Icons/文件名"，卡片按程序目录加 IconPath 读取
+        /// </summary>
+        public static string IconsPath => Path.Combine(WorkPath, "Icons");
 
         public static string ScreenPath => Path.Combine(ApplicationData, "Screen");
 

@@ -40,7 +40,10 @@ namespace WinApp.Common
 
             public const string SearchSkuPrice = "SearchSkuPrice";
 
-            public const string AddNum = "AddNum";
+            /// <summary>
+            /// 永久改价后按数量重算总价所用的数量（一件），ComputerCount 按数字读取
+            /// </summary>
+            public const string AddNum = "1";
         }
     }
 

@@ -957,6 +957,7 @@ namespace WinApp.View
             // Toggles the keyboard and stores the choice; ShowKeyboard then resizes the window to
             // match.
             Settings.Instance.IsKeyboardOpen = !Settings.Instance.IsKeyboardOpen;
+            this.posWindowViewModel.IsOpenKeyWindowChanged();
             this.posWindowViewModel.IsOpenKeyWindow = Settings.Instance.IsKeyboardOpen;
             this.ShowKeyboard();
         }
@@ -1169,6 +1170,7 @@ namespace WinApp.View
 
             this._mainWindowBase.MarkSelectedSku(skuModel, quantity, count);     //标记选中数量或计重
 
+            this._mainWindowBase.RefreshCheckedItemSum();             //刷新选中合计标签
 
         }
 

@@ -36,6 +36,10 @@ public class MainWindowBase
     private readonly PosWindowViewModel2 _posWindowViewModel2;
     private readonly MatchingService _matchingService;
     private LableModel lableModel;
+    /// <summary>
+    /// The sale that MarkSelectedSku marked last, which RefreshCheckedItemSum counts.
+    /// </summary>
+    private (string skuCode, int totalCent) lastSale;
     private Canvas lableCanvas;
 
     public MainWindowBase(PosWindowViewModel2 PosWindowViewModel2, MatchingService matchingService)
@@ -175,9 +179,15 @@ public class MainWindowBase
             SalePrice = skuModel.Price,
             Sales = weight
         };
+        lastSale = (skuModel.SkuCode, totalCent);
         // Fire-and-forget. A failure only reaches the log, and the sale goes on.
         OnItemSelectedAsync(skuModel, skuInfo, skuSaleInfo).Await(() => { }, ex => Log.Error(ex.Message));
     }
+
+    /// <summary>
+    /// 刷新选中合计：刚标记的销售计入今日统计
+    /// </summary>
+    public void RefreshCheckedItemSum() => UpdateReport(lastSale.skuCode, lastSale.totalCent).Await(() => { }, ex => Log.Error(ex.Message));
 
     private async Task OnItemSelectedAsync(SkuModel skuModel, SkuInfo skuInfo, SkuSaleInfo skuSaleInfo)
     {

@@ -183,7 +183,7 @@ public partial class StudyScreenshot
 
             // This relative path is what gets stored on the SKU; savePath, the local absolute
             // path, is only used for display here.
-            var imageSubPath = $@"static\images\{iconPath}";
+            var imageSubPath = $"Icons/{iconPath}";
 
             // The SKU update runs in the background without being awaited; failures there are not
             // caught by this handler.

@@ -104,6 +104,11 @@ public partial class ChangePriceViewModel : ObservableObject
                 }
             });
 
+        // The count entry of a count-priced product (MainWindowBase.SkuCountEdit) loads the product
+        // as the price change does.
+        WeakReferenceMessenger.Default.Register<object, string, string>(this, "subWindowChanged",
+            (a, code) => WeakReferenceMessenger.Default.Send(new ProductionCardModel { Code = code }, Constants.MessageType.POSPrductInfo));
+
         WeakReferenceMessenger.Default.Register<object, string, string>(this, Constants.MessageType.SearchSkuPrice, (a, b) =>
         {
             SkuService.SkuCache.TryGetValue(b, out skuModel);
@@ -447,6 +452,7 @@ public partial class ChangePriceViewModel : ObservableObject
                 mainWindowBase.PrintLable(lastModifiedSku, count, price);
                 //通知前端窗口
                 mainWindowBase.MarkSelectedSku(lastModifiedSku, count, price);
+                mainWindowBase.RefreshCheckedItemSum();
             }
         }
     }

@@ -475,6 +475,11 @@ namespace WinApp.ViewModels
         }
 
         /// <summary>
+        /// 键盘开关切换后（Settings.IsKeyboardOpen 已更新）更新界面高度
+        /// </summary>
+        internal void IsOpenKeyWindowChanged() => UpdateActualHeight();
+
+        /// <summary>
         /// 根据键盘是否打开更新界面高度
         /// </summary>
         internal void UpdateActualHeight()

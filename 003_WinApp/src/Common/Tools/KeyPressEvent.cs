@@ -9,7 +9,8 @@ namespace WinApp.Common.Tools
     }
 
     /// <summary>
-    /// Raised for each key down and up; the bool result goes back to the code raising it.
+    /// Raised for each key press (KeyboardHook raises Down); the bool result goes back to the code
+    /// raising it.
     /// </summary>
     public delegate bool KeyPressEvent(KeyActions action, Keys key);
 }

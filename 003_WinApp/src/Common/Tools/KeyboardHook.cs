@@ -9,7 +9,7 @@ using NativeUnsignedHandles;
 namespace WinApp.Common.Tools
 {
     /// <summary>
-    /// 全局低级键盘钩子：每次按键交给 KeyPress 的处理者，任一处理者返回 true 时拦截该按键
+    /// 全局低级键盘钩子：每次按下（非程序注入的）按键交给 KeyPress 的处理者，任一处理者返回 true 时拦截该按键
     /// </summary>
     [Export]
     public class KeyboardHook
@@ -17,6 +17,7 @@ namespace WinApp.Common.Tools
         private const int WH_KEYBOARD_LL = 13;
         private const int WM_KEYDOWN = 0x0100;
         private const int WM_SYSKEYDOWN = 0x0104;
+        private const int LLKHF_INJECTED = 0x10;
 
         [DllImport("user32.dll", SetLastError = true)]
         private static extern IntPtr SetWindowsHookEx(int hookId, HookProc proc, IntPtr module, uint threadId);
@@ -61,15 +62,17 @@ namespace WinApp.Common.Tools
 
         private ExplicitHandle OnHook(int code, NativeUnsignedHandle wParam, ImplicitHandle lParam)
         {
-            if (code >= 0 && KeyPress != null)
+            var message = (int)(nuint)wParam;
+            // KBDLLHOOKSTRUCT: vkCode, scanCode, flags. Only real key presses are raised: a key's
+            // release and keys injected by a program, such as the app's own barcode output, pass.
+            var injected = (Marshal.ReadInt32((nint)lParam, 8) & LLKHF_INJECTED) != 0;
+            if (code >= 0 && KeyPress != null && !injected && (message == WM_KEYDOWN || message == WM_SYSKEYDOWN))
             {
                 var key = (Keys)Marshal.ReadInt32((nint)lParam);
-                var message = (int)(nuint)wParam;
-                var action = message == WM_KEYDOWN || message == WM_SYSKEYDOWN ? KeyActions.Down : KeyActions.Up;
                 var handled = false;
                 foreach (KeyPressEvent handler in KeyPress.GetInvocationList())
                 {
-                    handled |= handler(action, key);
+                    handled |= handler(KeyActions.Down, key);
                 }
                 if (handled)
                 {

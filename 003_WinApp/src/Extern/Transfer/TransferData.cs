@@ -260,7 +260,7 @@ namespace WinApp.Extern.Transfer
                     // "/a/b.png"; a full web URL is kept as is.
                     skuQuery.IconUrl = decodedIconUrl.IsFullWebResourcePath() ? decodedIconUrl : AppVariables.OssDomain + "/" + decodedIconUrl;
                     skuQuery.IconName = Path.GetFileName(decodedIconUrl);
-                    skuQuery.IconPath = "icons/" + skuQuery.IconName;
+                    skuQuery.IconPath = "Icons/" + skuQuery.IconName;
                     // An existing icon version is kept so an unchanged icon is not treated as new;
                     // 0 means none was set.
                     skuQuery.IconVersion = skuQuery.IconVersion == 0 ? DateTimeOffset.UtcNow.ToUnixTimeSeconds() : skuQuery.IconVersion;
