@@ -1,6 +1,8 @@
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Collections.ObjectModel;
 using WinApp.Common;
+using WinApp.Common.Tools;
 using WinApp.Extern.Transfer;
 using WinApp.Models;
 using WinApp.Service;
@@ -39,5 +41,32 @@ public class MainWindowTests {
         // HandleForeverPrice recalculates a count-priced product's total with AddNum.
         typeof(ChangePriceViewModel).GetMethod("ComputerCount", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(change, new object[] { Constants.MessageType.AddNum });
         Assert.Equal("2.50", change.TotalPrice);
+    }
+
+    [Fact]
+    public void PagesAreCountedFromOneAsTheirCallersTurnThem() {
+        ObservableCollection<int> page = new();
+        int index;
+        // A search (StudyProductListViewModel) sets index 0 and moves to the next page: page 1.
+        var three = Enumerable.Range(1, 3).ToList();
+        index = 0;
+        page = PageTurnUtils.GetNextPage(three, page, 6, 1, ref index, false);
+        Assert.Equal((1, 3), (index, page.Count));
+        Assert.Same(page, PageTurnUtils.GetNextPage(three, page, 6, 1, ref index, false)); // no page 2
+
+        var thirteen = Enumerable.Range(1, 13).ToList();
+        index = 0;
+        var seen = new List<(int, int)>();
+        for (var i = 0; i < 4; i++) { page = PageTurnUtils.GetNextPage(thirteen, page, 6, 3, ref index, false); seen.Add((index, page[0])); }
+        for (var i = 0; i < 3; i++) { page = PageTurnUtils.GetPreviousPage(thirteen, page, 6, 3, ref index); seen.Add((index, page[0])); }
+        Assert.Equal(new[] { (1, 1), (2, 7), (3, 13), (3, 13), (2, 7), (1, 1), (1, 1) }, seen);
+
+        // A refresh keeps the current page: 0 (PosWindowViewModel2's new list) is the first, the
+        // page count (StudiedProductViewModel's newly learned image) the last, past it the last.
+        foreach (var (from, to, first) in new[] { (0, 1, 1), (3, 3, 13), (5, 3, 13) }) {
+            index = from;
+            page = PageTurnUtils.GetNextPage(thirteen, page, 6, 3, ref index, true);
+            Assert.Equal((to, first), (index, page[0]));
+        }
     }
 }

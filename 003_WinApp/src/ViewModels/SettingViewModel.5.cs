@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Threading;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Solvinix.JalsaDexPb;
 using WinApp.Common;
@@ -110,7 +111,15 @@ namespace WinApp.ViewModels
 
         void ReloadCameraSettings()
         {
-            RefreshCameraSettings();
+            InvokeOnUiThread();
+        }
+
+        /// <summary>
+        /// 在界面线程读取相机识别区域
+        /// </summary>
+        void InvokeOnUiThread()
+        {
+            Application.Current.Dispatcher.InvokeAsync(new Func<Task>(LoadCameraRangeAsync), DispatcherPriority.Normal, cancellationTokenSource.Token);
         }
         #endregion
     }

@@ -203,8 +203,7 @@ public partial class StudyProductListViewModel: ObservableObject
     #region 方法
     internal void LoadCurrentPage()
     {
-        // The false argument tells GetNextPage to reload the page at the current index rather than
-        // move forward.
+        // Moves to the next page; after a search the index is 0, so this shows the first page.
         CurrentDisplayProductcards = PageTurnUtils.GetNextPage<SelectProductModel>(Productlist, CurrentDisplayProductcards, PageSize, TotalProductsPageCount, ref productsPageIndex, false);
         CurProductsPageIndex = productsPageIndex;
     }
