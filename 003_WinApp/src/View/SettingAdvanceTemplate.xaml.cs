@@ -16,6 +16,7 @@ namespace WinApp.View
         public SettingAdvanceTemplateUserControl()
         {
             InitializeComponent();
+            Loaded += (s, e) => showUpdateTemplateViewModel.LoadedCommand.Execute(null);
         }
 
         /// <summary>

@@ -18,6 +18,14 @@ namespace WinApp.View {
             this.Left = 0;
             this.Width = SystemParameters.PrimaryScreenWidth;
             this.Height = SystemParameters.PrimaryScreenHeight;
+            // The settings are read into the view model when the window loads, and the detection
+            // range is sent when it unloads.
+            Loaded += (s, e) =>
+            {
+                ViewModelLocator.SettingViewModel.LoadedCommand.Execute(null);
+                ViewModelLocator.DevelopViewModel.LoadDevelopCommand.Execute(null);
+            };
+            Unloaded += (s, e) => ViewModelLocator.SettingViewModel.UnloadCommand.Execute(null);
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ namespace WinApp.ViewModels
         /// 自动同步频率
         /// </summary>
         public static IEnumerable<ComboBoxData> AutoSyncFrequencyList => Enum.GetValues<AutoSyncCycle>().Select(x => new ComboBoxData()
-        { Text = ((int)x).ToString() + StringTable.StringLookup.Decode(unchecked(1010038033 - -1621028859)) + x.GetDisplayName<AutoSyncCycle>(), Value = x.ToString() });
+        { Text = ((int)x).ToString() + StringTable.StringLookup.Decode(unchecked(1010038033 - -1621028859)) + x.GetDisplayName<AutoSyncCycle>(), Value = ((int)x).ToString() });
         #endregion
 
 

@@ -188,11 +188,11 @@ public partial class SettingViewModel : ObservableObject
     }
 
     /// <summary>
-    /// 复制本机配置页地址
+    /// 复制本机配置地址：本机 Web API 的数据库设置（GET 读取，POST 保存）
     /// </summary>
     public void CopyConfigureAddress()
     {
-        Clipboard.SetText($"http://{Device.Instance.IPAddressList.FirstOrDefault("127.0.0.1")}:{Settings.Instance.AppHttpServerPort}/");
+        Clipboard.SetText($"http://{Device.Instance.IPAddressList.FirstOrDefault("127.0.0.1")}:{Settings.Instance.AppHttpServerPort}/api/v1/database/setting");
     }
 
     /// <summary>
