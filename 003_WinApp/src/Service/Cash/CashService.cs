@@ -316,9 +316,9 @@ namespace WinApp.Service.Cash
         }
 
         /// <summary>
-        /// FoodGo 收银软件运行并显示窗口时视为正在收银
+        /// FoodGo 收款时弹出支付窗口：有 AppWindowTitleCollection 中标题的窗口时视为正在收银（整标题匹配）
         /// </summary>
-        private static bool FoodGo() => System.Diagnostics.Process.GetProcessesByName("FoodGo").Any(p => p.MainWindowHandle != IntPtr.Zero);
+        private static bool FoodGo() => AppWindowTitleCollection.Any(title => (IntPtr)NativeMethods.FindWindow(null, title) != IntPtr.Zero);
 
         private bool GetCash(ErpInfo erpInfo)
         {
