@@ -1,5 +1,6 @@
 using System.Runtime.InteropServices;
 using System.Windows;
+using Win32Interop;
 using WinApp.Class;
 
 namespace WinApp.Common.Tools
@@ -24,9 +25,6 @@ namespace WinApp.Common.Tools
         private static extern bool SetForegroundWindow(IntPtr hwnd);
 
         [DllImport("user32.dll")]
-        private static extern IntPtr GetForegroundWindow();
-
-        [DllImport("user32.dll")]
         private static extern void keybd_event(byte vk, byte scan, uint flags, UIntPtr extraInfo);
 
         [DllImport("user32.dll", CharSet = CharSet.Unicode)]
@@ -34,9 +32,6 @@ namespace WinApp.Common.Tools
 
         [DllImport("user32.dll")]
         private static extern bool PostMessage(IntPtr hwnd, uint msg, IntPtr wParam, IntPtr lParam);
-
-        [DllImport("user32.dll")]
-        private static extern uint GetWindowThreadProcessId(IntPtr hwnd, IntPtr processId);
 
         [DllImport("user32.dll")]
         private static extern bool GetGUIThreadInfo(uint threadId, ref GuiThreadInfo info);
@@ -98,7 +93,7 @@ namespace WinApp.Common.Tools
         /// </summary>
         public static void SendBarcode(BarcodeOutputModeEnums mode, string barcode, bool focus)
         {
-            var foreground = GetForegroundWindow();
+            var foreground = WindowsApi.GetForegroundWindow();
             var isOwnWindow = foreground == AppVariables.mainWindowHandle || foreground == AppVariables.tipWindowHandle;
             if (!isOwnWindow && foreground != IntPtr.Zero)
             {
@@ -123,7 +118,7 @@ namespace WinApp.Common.Tools
                     break;
                 // 智能二：先把收银窗口的输入法切换为英文，再逐键输入
                 case BarcodeOutputModeEnums.Intelligent2:
-                    PostMessage(ErpHwnd != IntPtr.Zero ? ErpHwnd : GetForegroundWindow(), WM_INPUTLANGCHANGEREQUEST, IntPtr.Zero, LoadKeyboardLayout("00000409", 1));
+                    PostMessage(ErpHwnd != IntPtr.Zero ? ErpHwnd : WindowsApi.GetForegroundWindow(), WM_INPUTLANGCHANGEREQUEST, IntPtr.Zero, LoadKeyboardLayout("00000409", 1));
                     TypeKeys(barcode);
                     break;
                 default:
@@ -153,7 +148,7 @@ namespace WinApp.Common.Tools
         private static void Inject(IntPtr window, string text)
         {
             var info = new GuiThreadInfo { Size = Marshal.SizeOf<GuiThreadInfo>() };
-            var target = window != IntPtr.Zero && GetGUIThreadInfo(GetWindowThreadProcessId(window, IntPtr.Zero), ref info) && info.Focus != IntPtr.Zero
+            var target = window != IntPtr.Zero && GetGUIThreadInfo(WindowsApi.GetWindowThreadProcessId(window, out _), ref info) && info.Focus != IntPtr.Zero
                 ? info.Focus : window;
             foreach (var ch in text)
             {
