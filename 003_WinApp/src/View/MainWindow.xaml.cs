@@ -275,7 +275,13 @@ namespace WinApp.View
         private void SetTopWindow()
         {
             // 前台窗口句柄
-            _ = GetThreadAndPorcessId(WindowsApi.GetForegroundWindow());
+            var foreground = WindowsApi.GetForegroundWindow();
+            _ = GetThreadAndPorcessId(foreground);
+            // The till in front is kept for the barcode output, which runs after WinApp is raised.
+            if (foreground != IntPtr.Zero && foreground != AppVariables.mainWindowHandle && foreground != AppVariables.tipWindowHandle)
+            {
+                BarcodeHelper.ErpHwnd = foreground;
+            }
             // The shown window is raised: the main window when visible, otherwise the tip window.
             Utils.SetTopCustomBar(this.IsVisible
                 ? AppVariables.mainWindowHandle
@@ -378,7 +384,7 @@ namespace WinApp.View
             // cards are cleared and the window hides after HideWindowTime.
             if (this.lastweight_g > Settings.Instance.MinWeight && weight_g <= Settings.Instance.MinWeight)
             {
-                this.posWindowViewModel.learningMode = LearningMode.Search;
+                this.posWindowViewModel.learningMode = LearningMode.Output;
                 if (this.posWindowViewModel.CurProductCards.Count > 0)
                 {
                     this.closeAction();
@@ -524,7 +530,7 @@ namespace WinApp.View
 
 
                     //修改页码
-                    this.posWindowViewModel.learningMode = LearningMode.Search;
+                    this.posWindowViewModel.learningMode = LearningMode.Output;
                     // Page count is rounded up. Example: 7 cards at 3 per page gives 3 pages; 0
                     // cards gives 0.
                     var totalpage = (int)Math.Ceiling((double)this.posWindowViewModel.ProductCards.Count / this.posWindowViewModel.NumPerPage);
@@ -1320,7 +1326,7 @@ namespace WinApp.View
             var result = MatchingService.PushWeight(this.curWeightNumber, WeightStatus.Stable, true);
             if (result == StatusCode.Success)
             {
-                this.posWindowViewModel.learningMode = LearningMode.Search;
+                this.posWindowViewModel.learningMode = LearningMode.Output;
                 return;
             }
             AppVariables.App.Tip("训练失败：" + AiGrpc.GetErrorPrompt(result), MsgType.Error);

@@ -22,6 +22,16 @@ namespace WinApp.ViewModels
         [ObservableProperty]
         string keboardInputString;
 
+        /// <summary>
+        /// On the main window the search box shows SearchString, so what the on-screen keyboard
+        /// types is kept in step with it.
+        /// </summary>
+        partial void OnKeboardInputStringChanged(string value)
+        {
+            if (ShowKeyboardType != ShowKeyboardType.StudyProductListWindow)
+                ViewModelLocator.PosWindowViewModel.SearchString = value ?? string.Empty;
+        }
+
         [ObservableProperty]
         bool isShowInfo;
 

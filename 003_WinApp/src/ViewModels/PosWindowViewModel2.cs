@@ -281,6 +281,9 @@ namespace WinApp.ViewModels
             if (newValue != null)
             {
                 newValue.CollectionChanged += ProductCards_CollectionChanged;
+                // A new page raises no CollectionChanged of its own, so the tip and the edit
+                // button follow it here.
+                ProductCards_CollectionChanged(newValue, null);
             }
         }
 
