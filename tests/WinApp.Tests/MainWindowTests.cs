@@ -1,6 +1,7 @@
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Collections.ObjectModel;
+using WinApp.Class;
 using WinApp.Common;
 using WinApp.Common.Tools;
 using WinApp.Extern.Transfer;
@@ -30,6 +31,15 @@ public class MainWindowTests {
         var pos = (PosWindowViewModel2)RuntimeHelpers.GetUninitializedObject(typeof(PosWindowViewModel2));
         var card = pos.CreateProductCard("ICON1");
         Assert.Equal((Path.GetFullPath(file), true), (Path.GetFullPath(card.Path), card.ImageShow));
+    }
+
+    [Fact]
+    public void ANewPageOfCardsShowsTheEditToggleAndTheSelectTip() {
+        Settings.Instance.IsShowEditButton = true;
+        var pos = (PosWindowViewModel2)RuntimeHelpers.GetUninitializedObject(typeof(PosWindowViewModel2));
+        // A page turn assigns a new collection (PageTurnUtils), which raises no CollectionChanged.
+        pos.CurProductCards = new ObservableCollection<ProductionCardModel> { new() { Code = "P1" } };
+        Assert.Equal((true, WinApp.Resource.Language.TipWindowHint_SelectProduct), (pos.IsShowEditButton, pos.AppOperateTipInfo));
     }
 
     [Fact]
