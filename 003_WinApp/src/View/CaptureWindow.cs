@@ -3,11 +3,13 @@ using System.Text;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using WinApp.Class;
+using WinApp.Service.Cash;
 
 namespace WinApp.View;
 
 /// <summary>
-/// 截取窗口标题：铺满屏幕的半透明窗口，点击处下方窗口的标题交给 IsFirstAction
+/// 截取窗口标题：铺满屏幕的半透明窗口，点击处下方窗口的标题存入 CashMonitorHandle 并交给 IsFirstAction
 /// </summary>
 public class CaptureWindow : Window
 {
@@ -41,6 +43,10 @@ public class CaptureWindow : Window
         var hwnd = GetAncestor(WindowFromPoint(new System.Drawing.Point((int)position.X, (int)position.Y)), 2);
         var title = new StringBuilder(256);
         GetWindowText(hwnd, title, title.Capacity);
+        // The title joins the comma-separated list of payment windows that CashService watches.
+        var handles = Settings.Instance.CashMonitorHandle;
+        Settings.Instance.CashMonitorHandle = string.IsNullOrEmpty(handles) ? title.ToString() : $"{handles},{title}";
+        CashService.Instance.ClearHandle();
         IsFirstAction?.Invoke(title.ToString());
         Close();
     }

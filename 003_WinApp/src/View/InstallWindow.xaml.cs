@@ -48,6 +48,10 @@ namespace WinApp.View {
                 viewModel.Step4 = InstallStepState.NotSet;
                 viewModel.Step5 = InstallStepState.NotSet;
             }
+            // Closing on step 4 ends it as leaving the step does, so the camera stops streaming.
+            Closed += (s, e) => {
+                if (viewModel.Step4 == InstallStepState.Active) viewModel.Step4 = InstallStepState.AlreadySet;
+            };
         }
 
         /// <summary>

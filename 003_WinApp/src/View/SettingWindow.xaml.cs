@@ -24,6 +24,7 @@ namespace WinApp.View {
             {
                 ViewModelLocator.SettingViewModel.LoadedCommand.Execute(null);
                 ViewModelLocator.DevelopViewModel.LoadDevelopCommand.Execute(null);
+                _ = ViewModelLocator.SettingViewModel.LoadCameraSettingsAsync();
             };
             Unloaded += (s, e) => ViewModelLocator.SettingViewModel.UnloadCommand.Execute(null);
         }
@@ -46,6 +47,8 @@ namespace WinApp.View {
             this.Close();
             Application.Current.MainWindow.Activate();
         }
+
+        private void Cut_OnClick(object sender, RoutedEventArgs e) => SettingViewModel.SendCutCommandToPrinter();
 
         private void border_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
             _DevModeChangeCount++;

@@ -56,6 +56,21 @@ public partial class SyncUserControl
         await ViewModel.ManualSync();
     }
 
+    private async void LocalUpgrade_OnClick(object a, RoutedEventArgs b)
+    {
+        await ViewModel.LearningDataAsync();
+    }
+
+    private async void CloudLearningData_OnClick(object a, RoutedEventArgs b)
+    {
+        await ViewModel.CloudLearningDataAsync();
+    }
+
+    private async void CloudConfigUpdate_OnClick(object a, RoutedEventArgs b)
+    {
+        await ViewModel.CloudConfigUpdateAsync();
+    }
+
     private async void Btn_Create_OnClick(object a, MouseButtonEventArgs b)
     {
         CreateGroup createGroup = new()

@@ -269,14 +269,14 @@ public partial class ChangePriceViewModel : ObservableObject
         // it.
         skuModel.PriceVersion = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         await Ioc.Default.GetRequiredService<SkuService>().UploadSkuToServer(skuModel);
-        if (ViewModelLocator.SettingViewModel.IsPriceTagOpened)
+        if (Settings.Instance.IsPriceTagOpened)
         {
             // This runs only when the shelf-label option is on. The post is not awaited, so its
             // outcome never holds up the method.
             ForeveryChangeInfo changeInfo = new() { ShopCode = Device.Instance.ShopInfo.Code, Skus = new List<SkuModel>() { skuModel } };
             string requestJson = JsonConvert.SerializeObject(changeInfo);
             //请求服务端：由于促销信息是从erp查询并通过电子价签软件下发到电子标签的，因此改价信息无法使用服务端下发
-            _ = Task.Run(() => HttpUtils.HttpPost(ViewModelLocator.SettingViewModel.ErpIpAddress, null, requestJson));
+            _ = Task.Run(() => HttpUtils.HttpPost(Settings.Instance.ErpIpAddress, null, requestJson));
         }
     }
 

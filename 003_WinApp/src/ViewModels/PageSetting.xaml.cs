@@ -202,7 +202,7 @@ namespace WinApp.ViewModels
         [ObservableProperty]
         private bool isTicketPrinted = true;
         [ObservableProperty]
-        public ObservableCollection<ComBoxItemViewModel> erpHandlerTypeList;
+        public ObservableCollection<ComBoxItemViewModel> erpHandlerTypeList = new(Class.Settings.Instance.ErpInfoList.Select(p => new ComBoxItemViewModel { ID = p.ID.ToString(), Name = p.Name }));
         [ObservableProperty]
         private string erpStatusText;
         [ObservableProperty]

@@ -126,7 +126,7 @@ namespace WinApp.ViewModels
                 // no later lookup reuses a handle from the previously selected ERP.
                 BarcodeHelper.ErpHwnd = IntPtr.Zero;
                 Settings.Instance.ErpHandlerType = outId;
-                var curfocu = Settings.Instance.erpInfoList.FirstOrDefault(c => c.ID == outId);
+                var curfocu = Settings.Instance.ErpInfoList.FirstOrDefault(c => c.ID == outId);
                 // An id with no matching entry, or an entry without focus locations, keeps the new
                 // handler id but leaves the saved cursor point unchanged.
                 if (curfocu is null || curfocu.FocusLocation is null)
@@ -523,6 +523,19 @@ namespace WinApp.ViewModels
                 // Leaving the step pushes the detection range to the engine.
                 SendDetectionRange();
             }
+        }
+
+        /// <summary>
+        /// The settings window fills its recognition tab as the wizard does. A wizard step change
+        /// may have cancelled the token, so the camera and resolution picked there get a fresh one.
+        /// </summary>
+        public Task LoadCameraSettingsAsync()
+        {
+            if (cancellationTokenSource.IsCancellationRequested)
+            {
+                cancellationTokenSource = new CancellationTokenSource();
+            }
+            return Init();
         }
 
         public IRelayCommand LoadedCommand
