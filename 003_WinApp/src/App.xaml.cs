@@ -424,11 +424,18 @@ public partial class App : Application
             }
             Log.Information($"系统启动完成");
 
-            // 检查更新: the cloud's newer version of this build (same suffix) opens the update window.
+            // 检查更新: the cloud's newer version of this build (same suffix) opens the update window,
+            // or, for a silent update, is downloaded into InstallFolder for the next start to run.
             var localVersion = ApplicationInformation.Instance.Version;
-            var update = (await HttpUtils.GetDownloadUrl())?.Resources?.FirstOrDefault();
+            var updateData = await HttpUtils.GetDownloadUrl();
+            var update = updateData?.Resources?.FirstOrDefault();
             if (update != null && Utils.IsSameSuffixDifferentPrefix(update.Version, localVersion) && new Version(update.Version.GetVersionPrefix()) > new Version(localVersion.GetVersionPrefix()))
-                new UpdateWindow(update, update.Version, localVersion).Show();
+            {
+                if (updateData.UpdateType == UpdateType.SilentUpdate)
+                    await ViewModelLocator.UserInfoViewModel.DownloadFileAsync(update.Url, update.Version, update.FileMd5, silent: true);
+                else if (updateData.UpdateType != UpdateType.None)
+                    new UpdateWindow(update, update.Version, localVersion).Show();
+            }
 
         }
         catch (Exception ex)

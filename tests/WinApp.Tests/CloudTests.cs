@@ -1,6 +1,8 @@
 using System.IO.Compression;
+using WinApp.Class;
 using WinApp.Common;
 using WinApp.Common.Tools;
+using WinApp.ViewModels;
 
 namespace WinApp.Tests;
 
@@ -26,6 +28,25 @@ public class CloudTests {
         await HttpUtils.DownLoadFile(TestCloud.Url + "/files/app.zip", Path.Combine(dir, "copy.zip"), progress.Add);
         Assert.Equal(File.ReadAllBytes(zip), File.ReadAllBytes(Path.Combine(dir, "copy.zip")));
         Assert.Equal(100, progress[^1]);
+    }
+
+    [Fact]
+    public async Task ASilentUpdateIsKeptForTheNextStartOnlyWhenItsMd5Matches() {
+        var package = new byte[] { 7, 7, 7 };
+        await TestCloud.Http.PutAsync("/files/silent.exe", new ByteArrayContent(package));
+        var file = Path.Combine(AppConstants.InstallFolder, "9.0.0_posHD.exe");
+        var user = TestServices.Get<UserInfoViewModel>();
+        Settings.Instance.UpdateType = UpdateType.PopupUpdate;
+
+        await user.DownloadFileAsync(TestCloud.Url + "/files/silent.exe", "9.0.0", "not the md5", silent: true);
+        Assert.Equal((false, UpdateType.PopupUpdate), (File.Exists(file), Settings.Instance.UpdateType));
+
+        var md5 = Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(package));
+        await user.DownloadFileAsync(TestCloud.Url + "/files/silent.exe", "9.0.0", md5, silent: true);
+        Assert.Equal(package, File.ReadAllBytes(file));
+        Assert.Equal(UpdateType.SilentUpdate, Settings.Instance.UpdateType);
+        Settings.Instance.UpdateType = UpdateType.None;
+        File.Delete(file);
     }
 
     [Fact]

@@ -23,6 +23,11 @@ public partial class ActivationWindow
         Width = AppConstants.ActiveMinWidth;
     }
 
+    private async void Activate(object sender, RoutedEventArgs e)
+    {
+        await _userInfoViewModel.ActivateAsync(ActivationKeyBox.Text);
+    }
+
     private void GoReturn(object sender, RoutedEventArgs e)
     {
         Close();

@@ -16,6 +16,8 @@ public partial class DeviceInfoWindow : Window
     public DeviceInfoWindow()
     {
         InitializeComponent();
+        // Closing by the title bar shows the main window again, as the window's own buttons do.
+        Closed += (s, e) => Owner.Visibility = Visibility.Visible;
     }
 
     /// <summary>

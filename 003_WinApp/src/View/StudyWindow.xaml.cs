@@ -27,6 +27,14 @@ public partial class StudyWindow
         // Pins the window to the primary screen's top-left corner so it covers the whole primary
         // screen.
         Left = Top = 0;
+
+        // However the window closes (StudyAll's "<" or the title bar), the main window's pause
+        // ends and the study pick is dropped, so 修改名称 there takes its own branch again.
+        Closed += (s, e) =>
+        {
+            ViewModelLocator.PosWindowViewModel.IsPause = false;
+            ViewModelLocator.StudiedProductViewModel.SelectedProduct = null;
+        };
     }
 
     /// <summary>

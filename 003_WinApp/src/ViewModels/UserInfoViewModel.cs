@@ -4,6 +4,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using NORVANOR.SDK;
 using Serilog;
 using Solvinix.JalsaDexPb;
+using WinApp.Class;
 using WinApp.Common;
 using WinApp.Common.Extensions;
 using WinApp.Common.Tools;
@@ -59,7 +60,7 @@ public partial class UserInfoViewModel(SkuService skuService) : ObservableObject
     }
 
     /// <summary>
-    /// 未激活时打开激活窗口
+    /// 未激活时打开激活窗口；主窗口尚未显示时由提示窗口持有
     /// </summary>
     public async Task LoginActive(Window owner)
     {
@@ -67,7 +68,7 @@ public partial class UserInfoViewModel(SkuService skuService) : ObservableObject
         {
             return;
         }
-        await Application.Current.Dispatcher.InvokeAsync(() => new ActivationWindow { Owner = owner }.ShowDialog());
+        await Application.Current.Dispatcher.InvokeAsync(() => new ActivationWindow { Owner = owner.IsVisible ? owner : AppVariables.TipWindow }.ShowDialog());
     }
 
     /// <summary>
@@ -124,11 +125,11 @@ public partial class UserInfoViewModel(SkuService skuService) : ObservableObject
     }
 
     /// <summary>
-    /// 下载升级包，校验 MD5 后运行
+    /// 下载升级包，校验 MD5 后运行；静默更新时存入 InstallFolder，下次启动运行
     /// </summary>
-    public async Task DownloadFileAsync(string url, string version, string md5)
+    public async Task DownloadFileAsync(string url, string version, string md5, bool silent = false)
     {
-        var folder = Path.Combine(AppConstants.ApplicationData, "UpgradePath", "新点餐系统V");
+        var folder = silent ? AppConstants.InstallFolder : Path.Combine(AppConstants.ApplicationData, "UpgradePath", "新点餐系统V");
         folder.CreateDirectory();
         var localPath = Path.Combine(folder, version + "_posHD.exe");
         try
@@ -146,6 +147,10 @@ public partial class UserInfoViewModel(SkuService skuService) : ObservableObject
             File.Delete(localPath);
             return;
         }
-        Utils.UpdateProgram(localPath);
+        // A silent update is run by the next start (App.OnStartup), which reads UpdateType.
+        if (silent)
+            Settings.Instance.UpdateType = UpdateType.SilentUpdate;
+        else
+            Utils.UpdateProgram(localPath);
     }
 }
