@@ -43,11 +43,12 @@ public class CaptureWindow : Window
         var hwnd = GetAncestor(WindowFromPoint(new System.Drawing.Point((int)position.X, (int)position.Y)), 2);
         var title = new StringBuilder(256);
         GetWindowText(hwnd, title, title.Capacity);
+        var captured = title.ToString();
         // The title joins the comma-separated list of payment windows that CashService watches.
         var handles = Settings.Instance.CashMonitorHandle;
-        Settings.Instance.CashMonitorHandle = string.IsNullOrEmpty(handles) ? title.ToString() : $"{handles},{title}";
+        Settings.Instance.CashMonitorHandle = string.IsNullOrEmpty(handles) ? captured : $"{handles},{captured}";
         CashService.Instance.ClearHandle();
-        IsFirstAction?.Invoke(title.ToString());
+        IsFirstAction?.Invoke(captured);
         Close();
     }
 }

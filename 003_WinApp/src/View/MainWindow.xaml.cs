@@ -278,10 +278,7 @@ namespace WinApp.View
             var foreground = WindowsApi.GetForegroundWindow();
             _ = GetThreadAndPorcessId(foreground);
             // The till in front is kept for the barcode output, which runs after WinApp is raised.
-            if (foreground != IntPtr.Zero && foreground != AppVariables.mainWindowHandle && foreground != AppVariables.tipWindowHandle)
-            {
-                BarcodeHelper.ErpHwnd = foreground;
-            }
+            BarcodeHelper.KeepErpWindow(foreground);
             // The shown window is raised: the main window when visible, otherwise the tip window.
             Utils.SetTopCustomBar(this.IsVisible
                 ? AppVariables.mainWindowHandle

@@ -89,16 +89,24 @@ namespace WinApp.Common.Tools
         }
 
         /// <summary>
-        /// 输入条码并回车；focus 为 true 时先把焦点移到收银软件，等待输出前延时后输出
+        /// 前台窗口不是本程序的主窗口或提示窗口时，记为收银窗口；返回它是否本程序的窗口
         /// </summary>
-        public static void SendBarcode(BarcodeOutputModeEnums mode, string barcode, bool focus)
+        public static bool KeepErpWindow(IntPtr foreground)
         {
-            var foreground = WindowsApi.GetForegroundWindow();
             var isOwnWindow = foreground == AppVariables.mainWindowHandle || foreground == AppVariables.tipWindowHandle;
             if (!isOwnWindow && foreground != IntPtr.Zero)
             {
                 ErpHwnd = foreground;
             }
+            return isOwnWindow;
+        }
+
+        /// <summary>
+        /// 输入条码并回车；focus 为 true 时先把焦点移到收银软件，等待输出前延时后输出
+        /// </summary>
+        public static void SendBarcode(BarcodeOutputModeEnums mode, string barcode, bool focus)
+        {
+            var isOwnWindow = KeepErpWindow(WindowsApi.GetForegroundWindow());
             if (focus)
             {
                 Thread.Sleep(Settings.Instance.ClickDelay);
