@@ -37,6 +37,8 @@ public class CloudTests {
         var file = Path.Combine(AppConstants.InstallFolder, "9.0.0_posHD.exe");
         var user = TestServices.Get<UserInfoViewModel>();
         Settings.Instance.UpdateType = UpdateType.PopupUpdate;
+        Directory.CreateDirectory(AppConstants.InstallFolder);
+        File.WriteAllBytes(Path.Combine(AppConstants.InstallFolder, "8.0.0_posHD.exe"), [1]);
 
         await user.DownloadFileAsync(TestCloud.Url + "/files/silent.exe", "9.0.0", "not the md5", silent: true);
         Assert.Equal((false, UpdateType.PopupUpdate), (File.Exists(file), Settings.Instance.UpdateType));
@@ -44,6 +46,7 @@ public class CloudTests {
         var md5 = Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(package));
         await user.DownloadFileAsync(TestCloud.Url + "/files/silent.exe", "9.0.0", md5, silent: true);
         Assert.Equal(package, File.ReadAllBytes(file));
+        Assert.Equal([file], Directory.GetFiles(AppConstants.InstallFolder, "*.exe"));
         Assert.Equal(UpdateType.SilentUpdate, Settings.Instance.UpdateType);
         Settings.Instance.UpdateType = UpdateType.None;
         File.Delete(file);

@@ -26,7 +26,10 @@ public class CaptureWindow : Window
 
     public CaptureWindow(Window owner)
     {
-        Owner = owner;
+        // The owner (the full-screen wizard) is hidden while capturing, so the click reaches the
+        // window beneath it; it is shown again when this window closes.
+        owner.Hide();
+        Closed += (s, e) => owner.Show();
         WindowStyle = WindowStyle.None;
         AllowsTransparency = true;
         Background = new SolidColorBrush(Color.FromArgb(1, 0, 0, 0));

@@ -48,9 +48,17 @@ namespace WinApp.View {
                 viewModel.Step4 = InstallStepState.NotSet;
                 viewModel.Step5 = InstallStepState.NotSet;
             }
-            // Closing on step 4 ends it as leaving the step does, so the camera stops streaming.
+            // However the wizard closes (a tap outside or the title bar), step 4 ends as leaving
+            // the step does, so the camera stops streaming; desktop-mode auto invoke is restored on
+            // Windows 10, and the POS view is unpaused and asked to re-read its language setting.
             Closed += (s, e) => {
                 if (viewModel.Step4 == InstallStepState.Active) viewModel.Step4 = InstallStepState.AlreadySet;
+                if (AppVariables.IsWin10) Utils.EnableDesktopModeAutoInvoke(0);
+
+                ViewModelLocator.PosWindowViewModel.IsPause = false;
+                // The empty string is only a payload; receivers registered on the "PosUpdateLanguage"
+                // token react to the message itself.
+                WeakReferenceMessenger.Default.Send("", "PosUpdateLanguage");//重新检测内部语言设置
             };
         }
 
@@ -63,14 +71,7 @@ namespace WinApp.View {
         }
 
         private void CloseWindow() {
-            // Closing restores desktop-mode auto invoke on Windows 10, unpauses the POS view and
-            // asks it to re-read its language setting before the main window gets focus back.
-            if (AppVariables.IsWin10) Utils.EnableDesktopModeAutoInvoke(0);
-
-            ViewModelLocator.PosWindowViewModel.IsPause = false;
-            // The empty string is only a payload; receivers registered on the "PosUpdateLanguage"
-            // token react to the message itself.
-            WeakReferenceMessenger.Default.Send("", "PosUpdateLanguage");//重新检测内部语言设置
+            // The Closed handler ends the pause before the main window gets focus back.
             this.Close();
             Application.Current.MainWindow.Activate();
         }

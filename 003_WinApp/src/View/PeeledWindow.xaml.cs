@@ -42,6 +42,11 @@ public partial class PeeledWindow
         InitializeComponent();
 
         Loaded += OperateNum_Loaded;
+        // Closing by the title bar clears the shared instance too, unless a newer one replaced it.
+        Closed += (s, e) =>
+        {
+            if (_instance == this) SetInstance();
+        };
     }
 
     private void OperateNum_Loaded(object sender, RoutedEventArgs e)

@@ -27,6 +27,14 @@ namespace WinApp.View {
                 _ = ViewModelLocator.SettingViewModel.LoadCameraSettingsAsync();
             };
             Unloaded += (s, e) => ViewModelLocator.SettingViewModel.UnloadCommand.Execute(null);
+            // However the window closes (a tap outside or the title bar), the main window's pause
+            // ends and the language setting is re-read.
+            Closed += (s, e) => {
+                if (AppVariables.IsWin10) Utils.EnableDesktopModeAutoInvoke(0);
+
+                ViewModelLocator.PosWindowViewModel.IsPause = false;
+                WeakReferenceMessenger.Default.Send("", "PosUpdateLanguage");//重新检测内部语言设置
+            };
         }
 
         /// <summary>
@@ -40,10 +48,6 @@ namespace WinApp.View {
         }
 
         private void CloseWindow() {
-            if (AppVariables.IsWin10) Utils.EnableDesktopModeAutoInvoke(0);
-
-            ViewModelLocator.PosWindowViewModel.IsPause = false;
-            WeakReferenceMessenger.Default.Send("", "PosUpdateLanguage");//重新检测内部语言设置
             this.Close();
             Application.Current.MainWindow.Activate();
         }

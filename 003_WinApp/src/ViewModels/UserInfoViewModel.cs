@@ -147,9 +147,14 @@ public partial class UserInfoViewModel(SkuService skuService) : ObservableObject
             File.Delete(localPath);
             return;
         }
-        // A silent update is run by the next start (App.OnStartup), which reads UpdateType.
+        // A silent update is run by the next start (App.OnStartup), which reads UpdateType and runs
+        // the folder's last installer, so the checked one is the only installer left there.
         if (silent)
+        {
+            foreach (var older in Directory.GetFiles(folder, "*.exe").Where(file => Path.GetFileName(file) != Path.GetFileName(localPath)))
+                File.Delete(older);
             Settings.Instance.UpdateType = UpdateType.SilentUpdate;
+        }
         else
             Utils.UpdateProgram(localPath);
     }

@@ -89,11 +89,12 @@ namespace WinApp.Common.Tools
         }
 
         /// <summary>
-        /// 前台窗口不是本程序的主窗口或提示窗口时，记为收银窗口；返回它是否本程序的窗口
+        /// 前台窗口不属于本程序的进程时，记为收银窗口；返回它是否本程序的窗口
         /// </summary>
         public static bool KeepErpWindow(IntPtr foreground)
         {
-            var isOwnWindow = foreground == AppVariables.mainWindowHandle || foreground == AppVariables.tipWindowHandle;
+            WindowsApi.GetWindowThreadProcessId(foreground, out uint processId);
+            var isOwnWindow = processId == Environment.ProcessId;
             if (!isOwnWindow && foreground != IntPtr.Zero)
             {
                 ErpHwnd = foreground;
