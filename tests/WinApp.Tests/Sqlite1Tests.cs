@@ -82,6 +82,10 @@ public class Sqlite1Tests : IDisposable {
         var result = Posted("/api/database/sync");
         Assert.Equal(200, result.GetProperty("Code").GetInt32());
         Assert.Equal(6.5, result.GetProperty("Data")[0].GetProperty("price").GetDouble());
+
+        // A join that names the same column twice keeps the first.
+        Run("--command", "pull", "--setting", Setting(41, path, "secret", "SELECT h.Price, g.Code AS PRICE FROM goods g JOIN goods h ON h.Code = '1002' WHERE g.Code = '1001'"));
+        Assert.Equal(4.0, Posted("/api/database/sync").GetProperty("Data")[0].GetProperty("price").GetDouble());
     }
 
     [Fact]

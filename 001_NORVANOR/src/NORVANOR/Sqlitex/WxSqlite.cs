@@ -89,8 +89,7 @@ namespace NORVANOR.Sqlitex {
         }
 
         /// <summary>
-        /// Column names are lowercased, so two columns that differ only in case make ToDictionary
-        /// throw.
+        /// Column names are lowercased; when two columns share a name, only the first one is kept.
         /// </summary>
         public List<Dictionary<string, object>> Exec(string sql) {
             var result = new List<Dictionary<string, object>>();
@@ -102,7 +101,11 @@ namespace NORVANOR.Sqlitex {
             if (reader != null) {
                 while (reader.Read()) {
                     // An empty result set yields an empty list, not null.
-                    result.Add(Enumerable.Range(0, reader.FieldCount).ToDictionary(i => reader.GetName(i).ToLower(), reader.GetValue));
+                    var row = new Dictionary<string, object>();
+                    for (var i = 0; i < reader.FieldCount; i++) {
+                        row.TryAdd(reader.GetName(i).ToLower(), reader.GetValue(i));
+                    }
+                    result.Add(row);
                 }
             }
 
