@@ -22,6 +22,8 @@ namespace NORVANOR.SDK
         private volatile bool exited = true;
         // 通道状态
         private volatile ChannelState channelState;
+        // 每次启动监听循环时递增，旧循环据此退出
+        private int runGeneration;
 
         public delegate void AiProcessEventFunc();
         // 可用端口
@@ -240,12 +242,13 @@ namespace NORVANOR.SDK
 
         private void ListenAiProcess(AiProcessParameter aiProcessParameter)
         {
+            int generation = Interlocked.Increment(ref runGeneration);
             Task.Run(() =>
             {
                 bool isFirst = true;
                 // Each pass kills, starts and connects, waits for exit, then resets and raises
-                // ExitEvent; this repeats until exited is set.
-                while (!exited)
+                // ExitEvent; this repeats until exited is set or a newer Run starts its own loop.
+                while (!exited && generation == Volatile.Read(ref runGeneration))
                 {
                     try
                     {
@@ -262,6 +265,7 @@ namespace NORVANOR.SDK
                         // Set before starting, so the port can be read while the channel connects.
                         AiProcessPort = aiProcessParameter.Port;
                         StartAiProcess(aiProcessParameter);
+                        if (generation != Volatile.Read(ref runGeneration)) break;
                         ReSetGrpcClient();
                         ExitEvent?.Invoke();
                         // Keeps a child that fails at once from being restarted in a tight loop.
@@ -322,6 +326,7 @@ namespace NORVANOR.SDK
                     // while the restart loop keeps retrying.
                     while (channelState != ChannelState.Ready)
                     {
+                        if (exited) return false;
                         Thread.Sleep(onceMillisecond);
                     }
 
