@@ -16,13 +16,15 @@ public class CloudTests {
     public async Task UpdatePackageIsDownloadedAndUnpacked() {
         var zip = Path.Combine(dir, "app.zip");
         using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create)) {
-            using var writer = new StreamWriter(archive.CreateEntry("WinApp.txt").Open());
-            writer.Write("version 2");
+            using (var writer = new StreamWriter(archive.CreateEntry("WinApp.txt").Open())) writer.Write("version 2");
+            using var library = new StreamWriter(archive.CreateEntry("Lib/Model.txt").Open());
+            library.Write("model 2");
         }
         await TestCloud.Http.PutAsync("/files/app.zip", new ByteArrayContent(File.ReadAllBytes(zip)));
 
         await HttpUtils.DownloadAndExtractZip(TestCloud.Url + "/files/app.zip", Path.Combine(dir, "unpacked"));
         Assert.Equal("version 2", File.ReadAllText(Path.Combine(dir, "unpacked", "WinApp.txt")));
+        Assert.Equal("model 2", File.ReadAllText(Path.Combine(dir, "unpacked", "Lib", "Model.txt")));
 
         var progress = new List<double>();
         await HttpUtils.DownLoadFile(TestCloud.Url + "/files/app.zip", Path.Combine(dir, "copy.zip"), progress.Add);

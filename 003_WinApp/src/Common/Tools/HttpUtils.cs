@@ -605,6 +605,12 @@ public class HttpUtils
                         Log.Warning($"DownloadAndExtractZip skipped entry outside target directory: {entry.FullName}");
                         continue;
                     }
+                    if (string.IsNullOrEmpty(entry.Name))
+                    {
+                        Directory.CreateDirectory(destinationPath);
+                        continue;
+                    }
+                    Directory.CreateDirectory(Path.GetDirectoryName(destinationPath)!);
                     // Existing files are overwritten.
                     entry.ExtractToFile(destinationPath, true);
                 }
