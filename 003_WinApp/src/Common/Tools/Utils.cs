@@ -555,7 +555,7 @@ namespace WinApp.Common.Tools
 						File.Delete(foundLnkPath);
 					return defaultLnkPath; //如果相同直接返回名称对应的路径
 				}
-				File.Delete(defaultLnkPath);
+				File.Move(defaultLnkPath, foundLnkPath, true);
 				return foundLnkPath;
 			}
 			else
