@@ -75,6 +75,8 @@ public partial class MarkLine : UserControl
         AppVariables.SaveFourPoints = true;
         var thumb = (Thumb)sender;
         var pointNum = CustomAttachedProperty.GetIndex(thumb);
+        if (DataPoints.IsFrozen)
+            SetCurrentValue(DataPointsProperty, DataPoints.Clone());
         var _top = Canvas.GetTop(thumb) + e.VerticalChange;
         var _left = Canvas.GetLeft(thumb) + e.HorizontalChange;
 
