@@ -26,7 +26,7 @@ public class LocalDatabaseTests {
         SqliteConnection.ClearAllPools();
         File.Delete(AppConstants.DatabasePath);
         db.InitTables();
-        Assert.Subset(db.DbMaintenance.GetTableInfoList().Select(t => t.Name).ToHashSet(), new HashSet<string> { "SkuModel", "SettingsModel", "ReportModel" });
+        Assert.Subset(db.DbMaintenance.GetTableInfoList().Select(t => t.Name).ToHashSet(), new HashSet<string> { "SkuModel", "SettingsModel", "ReportModel", DateTime.Now.ToString("yyyyMMdd") });
 
         service.LoadDemoData();
         var stored = service.GetRecentSkus().Select(s => s.SkuCode).ToList();

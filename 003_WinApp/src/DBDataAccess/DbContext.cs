@@ -131,7 +131,7 @@ namespace WinApp.DBDataAccess
         /// </summary>
         private void CreateDayTable(string tableName)
         {
-            var sql = @"CREATE TABLE " + tableName + @" (
+            var sql = @"CREATE TABLE [" + tableName + @"] (
   ""Number"" bigint NOT NULL,
   ""Uuid"" TEXT NULL,
   ""PackNumber"" bigint NULL,
