@@ -93,7 +93,14 @@ public class AclasOS2Compatible : AbsWeight
                     {
                         // Raw bytes are mirrored before any parsing, so the second port sees every
                         // chunk, including broken frames.
-                        _serialPortClientCom?.Write(receivedBytes, 0, bytesToRead);
+                        try
+                        {
+                            _serialPortClientCom?.Write(receivedBytes, 0, bytesToRead);
+                        }
+                        catch (Exception mirrorEx)
+                        {
+                            Log.Error($"虚拟串口写入出错：{mirrorEx.Message}");
+                        }
                     }
                     HandleReceivedData(receivedBytes); // 处理接收到的完整区块
                 }
@@ -181,7 +188,7 @@ public class AclasOS2Compatible : AbsWeight
             // state changes.
             if (double.TryParse(Encoding.ASCII.GetString(gramsArray), out var g))
             {
-                WeightValue = (int)(g * 1000);
+                WeightValue = (int)Math.Round(g * 1000);
                 if (symbol == '-')
                 {
                     WeightValue = -WeightValue;
