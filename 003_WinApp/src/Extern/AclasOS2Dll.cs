@@ -1,6 +1,7 @@
 using Serilog;
 using System;
 using System.Runtime.InteropServices;
+using System.Globalization;
 using NORVANOR.Common.Enums;
 
 namespace WinApp.Extern;
@@ -57,10 +58,11 @@ public class AclasOS2Dll : AbsWeight
         _displayWeightDelegate = DisplayWeightCallbackFunc;
         _is1InfoDelegate = IS1InfoCallbackFunc;
         __Config(5, 2000, true, nint.Zero, _displayWeightDelegate, nint.Zero, nint.Zero, _is1InfoDelegate, nint.Zero);
-        // The return codes of open and protocol change are not checked, so Connect always reports
-        // success.
-        __Open(Port, Baudrate);
-        __ChangeProtocol(1);
+        // Connect reports success only when open and protocol change both return 1.
+        if (__Open(Port, Baudrate) != 1 || __ChangeProtocol(1) != 1)
+        {
+            return false;
+        }
         return true;
     }
 
@@ -106,7 +108,7 @@ public class AclasOS2Dll : AbsWeight
     {
         // The sign and weight strings are joined and read as kilograms. If they do not parse, gram
         // is 0 and the reading becomes 0 g.
-        double.TryParse((sign + weight), out var gram);
+        double.TryParse((sign + weight), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var gram);
         WeightStatus weightStatus = WeightStatus.Under;
         if (status == "US") //静止
         {
