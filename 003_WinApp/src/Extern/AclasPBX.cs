@@ -120,7 +120,10 @@ namespace WinApp.Extern
                         // when the frame is later discarded.
                         if (Settings.Instance.IsUsingVirtualSerialPort || Settings.Instance.ErpHandlerType == 7)
                         {
-                            spVirtual?.Write(bytNew, 0, read);
+                            if (spVirtual != null && spVirtual.IsOpen)
+                            {
+                                spVirtual.Write(bytNew, 0, read);
+                            }
                         }
                         Dispatching(bytNew);
                     }
