@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO.Ports;
 using System.Linq;
 using System.Text;
@@ -68,7 +69,7 @@ namespace WinApp.Extern
 		private void SerialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
 		{
 			SerialPort port = (SerialPort)sender;
-			if (!serialPort.IsOpen)
+			if (!port.IsOpen)
 			{
 				return;
 			}
@@ -108,7 +109,7 @@ namespace WinApp.Extern
 				// example " 1.250" gives 1250. Unparsable text yields 0.
 				byte[] source = receivedBytes.Skip(8).Take(6).ToArray();
 				string s = Encoding.ASCII.GetString(source);
-				double.TryParse(s, out var result);
+				double.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result);
 				result *= 1000.0;
 				WeightValue = (int)result;
 				// A space at byte 1 means stable; any other character means unstable.
