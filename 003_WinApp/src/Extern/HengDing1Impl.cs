@@ -101,22 +101,23 @@ namespace WinApp.Extern
                     {
                         // Once Exit has closed the port, this returns without re-arming, which
                         // ends the read loop.
-                        if (!serialPort.IsOpen)
+                        SerialPort? port = serialPort;
+                        if (port == null || !port.IsOpen)
                         {
                             return;
                         }
 
-                        int count = serialPort.BaseStream!.EndRead(ar);
+                        int count = port.BaseStream!.EndRead(ar);
                         byte[] receivedData = new byte[count];
                         Buffer.BlockCopy(_buffer, 0, receivedData, 0, count);
                         SerialPort_DataReceived(receivedData);
                     }
-                    catch (IOException ex2)
+                    catch (Exception ex2)
                     {
                         Log.Error($"{ex2.Message}");
                     }
 
-                    // Runs after an IOException as well, so one failed read does not stop reading.
+                    // Runs after a failed read as well, so one failed read does not stop reading.
                     SecondAsyncReadSerialPort(_buffer);
                 }, null);
             }
