@@ -1,5 +1,6 @@
 using Serilog;
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
@@ -102,9 +103,9 @@ namespace WinApp.Extern
                 {
                     stable = WeightStatus.Unstable;
                 }
-                // The text is parsed with the current culture's number format and then scaled by
+                // The text is parsed with the invariant number format and then scaled by
                 // 1000. For example, "  1.250" gives 1250. If the parse fails, g is 0.
-                double.TryParse(Encoding.Default.GetString(buff, 1, 7), out double _dWeight);
+                double.TryParse(Encoding.Default.GetString(buff, 1, 7), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double _dWeight);
                 g = (int)(_dWeight * 1000);
                 return true;
             }
