@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using Serilog;
@@ -86,7 +87,7 @@ public class HiStoneWeight : AbsWeight
                 }
                 // Bytes 1..7 hold the weight as text in kilograms; if parsing fails, num stays 0
                 // and the reading is 0 g.
-                Double.TryParse(Encoding.Default.GetString(data, 1, 7), out var num);
+                Double.TryParse(Encoding.Default.GetString(data, 1, 7), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var num);
                 // Kilograms to grams, e.g. "  1.250" gives 1250.
                 g = (int)(num * 1000);
                 return true;
