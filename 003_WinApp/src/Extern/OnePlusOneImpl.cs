@@ -66,15 +66,9 @@ public class OnePlusOneImpl : AbsWeight
             try
             {
                 string[] array = _rawResult.Split(',', StringSplitOptions.None);
-                // Field 1 holds the status. "US" is returned early as Under, so the later "US"
-                // branch for Unstable is never reached.
+                // Field 1 holds the status. "US" marks an unstable reading, and its weight is still
+                // read.
                 var value = array[1];
-                if (value == "US")
-                {
-                    stable = WeightStatus.Under;
-                    return true;
-                }
-
                 if (value == "ST")
                 {
                     stable = WeightStatus.Stable;
