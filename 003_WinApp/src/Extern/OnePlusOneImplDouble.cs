@@ -124,7 +124,7 @@ public class OnePlusOneImplDouble : AbsWeight
                 // on a little-endian machine. Example: 0x01 0xF4 gives 500.
                 var a=receivedBytes.Skip(14).Take(2).ToArray();
                 Array.Reverse(a);
-                var weight=BitConverter.ToInt16(a);
+                var weight=BitConverter.ToUInt16(a);
                 // The top bit of byte 12 is the sign, so 500 with that bit set becomes -500.
                 _g = (receivedBytes[12] & 0b10000000) == 0b10000000 ? int.Parse("-" + weight) : weight;
 
