@@ -103,9 +103,12 @@ public class QiHuaImpl : AbsWeight
                     case 2:
                         weightInfo.SetReading(s2);
                         string str = weightInfo.GetReading().Replace("kg", "");
-                        // Kilograms to grams, truncated; a weight that does not parse throws here,
-                        // out of this handler.
-                        _g = (int)(double.Parse(str) * 1000);
+                        // Kilograms to grams, truncated; a weight that does not parse keeps the
+                        // previous value.
+                        if (double.TryParse(str, out var kg))
+                        {
+                            _g = (int)(kg * 1000);
+                        }
                         
                         break;
                     case 3:
