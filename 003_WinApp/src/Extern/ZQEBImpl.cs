@@ -107,6 +107,10 @@ namespace WinApp.Extern
 
         public override void Exit()
         {
+            if (isOpen)
+            {
+                EB_Disconnect();
+            }
             isOpen = false;
         }
 
