@@ -1,5 +1,6 @@
 using Serilog;
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -36,12 +37,18 @@ namespace WinApp.Helpers
 
                     // 接收响应
                     byte[] responseBuffer = new byte[1024];
-                    // Only one Receive call is made into a 1024-byte buffer, so the reply is cut
-                    // at the first chunk or 1024 bytes; a multi-byte UTF-8 character split at the
-                    // end decodes as a replacement character.
-                    int bytesReceived = socket.Receive(responseBuffer);
-                    string response = Encoding.UTF8.GetString(responseBuffer, 0, bytesReceived);
-                    return response;
+                    // Reads until the server closes its side, then decodes the whole reply at once
+                    // so multi-byte UTF-8 characters are not split between chunks.
+                    using (MemoryStream responseStream = new MemoryStream())
+                    {
+                        int bytesReceived;
+                        while ((bytesReceived = socket.Receive(responseBuffer)) > 0)
+                        {
+                            responseStream.Write(responseBuffer, 0, bytesReceived);
+                        }
+                        string response = Encoding.UTF8.GetString(responseStream.ToArray());
+                        return response;
+                    }
                 }
                 catch (Exception ex)
                 {
