@@ -212,7 +212,7 @@ namespace WinApp.LableEdit
                     button1.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
                     Grid.SetRow(button1, propGrid.RowDefinitions.Count - 1);
                     Grid.SetColumn(button1, 1);
-                    button1.Style = null; propGrid.Children.Add(button1);
+                    button1.Style = null;
                     Binding binding1 = new Binding(arr1[0]);
                     binding1.Source = Source;
                     binding1.Mode = BindingMode.TwoWay;
@@ -227,7 +227,6 @@ namespace WinApp.LableEdit
                     button2.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
                     Grid.SetRow(button2, propGrid.RowDefinitions.Count - 1);
                     Grid.SetColumn(button2, 1);
-                    propGrid.Children.Add(button2);
                     Binding binding2 = new Binding(arr2[0]);
                     binding2.Source = Source;
                     binding2.Mode = BindingMode.TwoWay;
@@ -242,6 +241,8 @@ namespace WinApp.LableEdit
 
                     sender.MethodSeBinding(button2, memberInfo);//设置对应按钮的方法调用（手动在方法层面设定响应设定的
                     sender.RelationSeBinding(button2, memberInfo, propGrid, true);
+                    propGrid.Children.Add(button1);
+                    propGrid.Children.Add(button2);
                     #endregion
                     return;
                 case PROPERTYType.Button:
