@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Serilog;
@@ -89,7 +90,7 @@ using WeightStatus = NORVANOR.Common.Enums.WeightStatus;
                     // number. For example "-01.250" gives -1250 g.
                     var gramsArray = data.GetRange(3, 7).ToArray();
                     // If the text does not parse, g is 0 and WeightValue is set to 0.
-                    double.TryParse(Encoding.ASCII.GetString(gramsArray), out var g);
+                    double.TryParse(Encoding.ASCII.GetString(gramsArray), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var g);
                     WeightValue = (int)(g * 1000);
                     switch (state)
                     {
