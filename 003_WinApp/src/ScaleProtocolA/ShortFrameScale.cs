@@ -100,7 +100,7 @@ namespace ScaleProtocolA
                 {
                     WeightValue = int.Parse("-" + weightValue);
                 }
-                else if (receivedBytes[0] == 0x59)
+                else if (receivedBytes[0] == 0x3B)
                 {
                     _state = WeightStatus.Unstable;
                 }
