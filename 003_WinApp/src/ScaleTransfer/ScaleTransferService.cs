@@ -309,11 +309,18 @@ namespace WinApp.ScaleTransfer
             {
                 // GetConsumingEnumerable blocks until a message arrives, and each message is
                 // awaited before the next, which keeps batchSku and the timer free of concurrent
-                // batches. An exception from a batch ends this loop and stops all further
-                // processing.
+                // batches. An exception from a batch is logged and the loop continues with the
+                // next message.
                 foreach (var msg in infoQueue.GetConsumingEnumerable())
                 {
-                    await BatchGetPluSku(msg);
+                    try
+                    {
+                        await BatchGetPluSku(msg);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Error($"BatchGetPluSku exception:{ex}");
+                    }
                 }
             }, TaskCreationOptions.LongRunning);
 
