@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using NORVANOR.Common.Enums;
@@ -33,8 +34,8 @@ namespace Scales.BufferedParser
             return WeightType.Double;
         }
         /// <summary>
-        /// Each chunk first realigns the buffer to the next 0x01 0x02 pair. It then parses at most
-        /// one frame. Any further complete frames stay buffered for later chunks.
+        /// Each chunk first realigns the buffer to the next 0x01 0x02 pair. It then parses every
+        /// complete frame in the buffer.
         /// </summary>
         void Client_ServerDataReceivedLog(DateTime ts, byte[] rt)
         {
@@ -70,7 +71,7 @@ namespace Scales.BufferedParser
                     }
                 }
 
-                if (bytes.Count >= 16)
+                while (bytes.Count >= 16)
                 {
                     byte[] s = new byte[16];
                     bytes.CopyTo(0, s, 0, 16);
@@ -123,7 +124,7 @@ namespace Scales.BufferedParser
 
                     byte[] temp2 = Encoding.Default.GetBytes(weight);
                     // On a parse failure the result is 0, so the weight reported becomes 0.
-                    double.TryParse(Encoding.ASCII.GetString(temp2), out double result);
+                    double.TryParse(Encoding.ASCII.GetString(temp2), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double result);
                     // The int cast truncates. For example, "01.234" gives 1.234, which becomes
                     // 1234, and "001234" gives 1234000.
                     var _weight = (int)(result * 1000);
