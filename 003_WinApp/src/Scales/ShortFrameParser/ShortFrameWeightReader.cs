@@ -50,6 +50,12 @@ namespace Scales.ShortFrameParser
                         {
                             this._IsStart = true;
                             this._table = rt.ToList().GetRange(i, rt.Length - i);
+                            if (this._table.Count >= 15)
+                            {
+                                this.ParseShortFrame(this._table);
+                                this._IsStart = false;
+                                this._table.Clear();
+                            }
                             break;
                         }
                     }
