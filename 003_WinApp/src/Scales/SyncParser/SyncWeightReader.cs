@@ -50,6 +50,16 @@ namespace Scales.SyncParser
                         {
                             this._IsStart = true;
                             this._table = rt.ToList().GetRange(i, rt.Length - i);
+                            if (this._table.Count >= 16)
+                            {
+                                if (this._table[0] == 1 && this._table[1] == 2)
+                                {
+                                    this.ParseSyncFrame(this._table);
+                                }
+
+                                this._IsStart = false;
+                                this._table.Clear();
+                            }
                             break;
                         }
                     }
