@@ -27,7 +27,7 @@ namespace SearchScoring
         /// <returns></returns>
         public override float CustomScore(int doc, float subQueryScore, float valSrc)
         {
-            var document = SkuSearchIndex.GetInstance().Searcher.Doc(doc);
+            var document = m_context.AtomicReader.Document(doc);
             var field = GetSearchField(_searchType);
             // The position of the first match of the keyword in the searched field; an earlier
             // match ranks higher. Get returns null if the field is absent, for example with the
