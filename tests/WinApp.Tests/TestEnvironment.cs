@@ -8,6 +8,9 @@ using WinApp.Models;
 using Microsoft.Extensions.DependencyInjection;
 using WinApp.Common;
 using WinApp.Service;
+using Serilog;
+using Serilog.Core;
+using Serilog.Events;
 
 namespace WinApp.Tests;
 
@@ -92,22 +95,40 @@ static class TestEngine {
 }
 
 /// <summary>
-/// SkuSyncToDB queues SKUs for ImportSku. When the queue runs dry, ImportSku's flush writes the
-/// batch and then updates the main window's view model, which is WPF: here ImportSku ends there,
-/// before the flush reloads the cache and clears its batch. Drain runs ImportSku over what is
-/// queued and does those last two steps (TestServices ends the service's own ImportSku, so that
-/// only Drain consumes).
+/// SkuSyncToDB queues SKUs for the service's ImportSku. When the queue runs dry, ImportSku's flush
+/// writes the batch and then updates the main window's view model, which is WPF: here the flush
+/// fails there, and ImportSku logs that and waits for the next SKU, before the flush reloads the
+/// cache and clears its batch. Drain queues a rejected marker behind what is queued, waits for the
+/// failed flush that follows it and does those last two steps.
 /// </summary>
 static class TestImports {
-    private static readonly SkuService Service = TestServices.Get<SkuService>();
+    private static SkuService Service => TestServices.Get<SkuService>();
+    private static string marker = "";
+    private static bool markerTaken;
+    private static TaskCompletionSource flushed = new();
+
+    /// <summary>What ImportSku logs: the marker taken off the queue, then a failed flush.</summary>
+    internal static void Logged(LogEvent logEvent) {
+        var text = logEvent.RenderMessage();
+        if (text.Contains($"SKU:{marker},")) markerTaken = true;
+        else if (markerTaken && logEvent.Level == LogEventLevel.Error && text.Contains(nameof(FileNotFoundException))) flushed.TrySetResult();
+    }
 
     internal static async Task Drain() {
-        var run = Task.Run(Service.ImportSku);
-        Assert.True(await Task.WhenAny(run, Task.Delay(30000)) == run, "nothing was queued");
-        await Assert.ThrowsAsync<FileNotFoundException>(() => run);
+        markerTaken = false;
+        flushed = new();
+        marker = Guid.NewGuid().ToString("N");
+        SkuService.SkuSyncToDB(new SkuModel { SkuCode = marker });
+        Assert.True(await Task.WhenAny(flushed.Task, Task.Delay(30000)) == flushed.Task, "no flush");
         Service.LoadCache();
         ((List<SkuModel>)typeof(SkuService).GetField("UpdateSkus", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(Service)!).Clear();
     }
+
+    private sealed class Sink : ILogEventSink {
+        public void Emit(LogEvent logEvent) => Logged(logEvent);
+    }
+
+    internal static readonly ILogger Logger = new LoggerConfiguration().MinimumLevel.Debug().WriteTo.Sink(new Sink()).CreateLogger();
 }
 
 /// <summary>
@@ -134,11 +155,9 @@ static class TestServices {
         ServiceLocator.Current = provider;
         Ioc.Default.ConfigureServices(provider);
         Directory.CreateDirectory(Path.Combine(AppConstants.ApplicationData, "Data", AppConstants.WorkFolderName));
-        // SkuService starts its ImportSku, which ends at its first flush here (see TestImports):
-        // a rejected entry makes it reach it before any test queues SKUs.
+        // SkuService starts its ImportSku, whose log TestImports.Drain reads.
+        Serilog.Log.Logger = TestImports.Logger;
         provider.GetRequiredService<SkuService>();
-        SkuService.SkuSyncToDB(new SkuModel { SkuCode = "rejected" });
-        Thread.Sleep(500);
         return provider;
     }
 

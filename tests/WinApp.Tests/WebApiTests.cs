@@ -156,7 +156,10 @@ public class WebApiTests {
         var answer = await Send(HttpMethod.Post, "/api/v1/notify", new { batchId = 7, type = 1 });
         Assert.Equal(7, (long)answer["Data"]!["batchId"]);
         // CloudSyncWorker asks the cloud for the products and syncs them into the database.
-        await TestImports.Drain();
+        for (var i = 0; i < 50 && Stored("N1") == null; i++) {
+            await Task.Delay(100);
+            await TestImports.Drain();
+        }
         Assert.Equal("Nut", Stored("N1").SkuName);
     }
 

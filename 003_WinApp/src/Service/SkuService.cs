@@ -447,7 +447,16 @@ public class SkuService
                 // The queue is checked after every item, so the final partial batch is written and
                 // the cache is rebuilt as soon as the queue runs dry, even after an item failed.
                 if (!_skuImportQueue.Any())
-                    await FlushImportBatch();
+                {
+                    try
+                    {
+                        await FlushImportBatch();
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Error($"{ex}");
+                    }
+                }
             }
         }
     }
@@ -496,10 +505,10 @@ public class SkuService
 
     private int ImportSkusToDb(List<SkuModel> skus)
     {
-        // Only the first entry per code in a batch is kept, so if one batch holds the same code
-        // twice, the later change is lost.
+        // Only the last entry per code in a batch is kept, so if one batch holds the same code
+        // twice, the later change wins.
         skus = skus.GroupBy(s => s.SkuCode)
-            .Select(g => g.First())
+            .Select(g => g.Last())
             .ToList();
         var sw = new Stopwatch();
         sw.Start();
