@@ -73,7 +73,12 @@ namespace SettingsBridge
             {
                 // A missing key, a null value or text that cannot convert to T all fall back to
                 // the supplied default.
-                return (T)Convert.ChangeType(store.GetSettingValue(key), typeof(T));
+                var value = store.GetSettingValue(key);
+                if (value == null)
+                {
+                    return configValue;
+                }
+                return (T)Convert.ChangeType(value, typeof(T));
             }
             catch
             {
