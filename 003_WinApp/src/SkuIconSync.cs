@@ -48,6 +48,7 @@ internal class SkuIconSync
 
     public static async Task UploadSkuIconAsync(SkuModel skuModel)
     {
+        string objectKey = null;
         try
         {
             // Without an icon file there is nothing to upload, and IconUrl stays as it was.
@@ -78,9 +79,8 @@ internal class SkuIconSync
             // second share a key.
             defaultInterpolatedStringHandler.AppendFormatted(dateTimeOffset.ToUnixTimeSeconds());
             defaultInterpolatedStringHandler.AppendLiteral(StringLookup.Decode(unchecked(-2126484535 - -170860314) ^ -1955611949));
-            string objectKey;
             // The key is written to the product before the upload, so a failed upload must reset
-            // IconUrl; an exception leaves the key in place.
+            // IconUrl; an exception resets it as well.
             skuModel.IconUrl = (objectKey = defaultInterpolatedStringHandler.ToStringAndClear());
             string filePath = Path.Combine(AppConstants.IconsPath, skuModel.IconName);
             // StorageType 1 uses the Qiniu upload token; any other value goes to the OSS client
@@ -105,7 +105,7 @@ internal class SkuIconSync
             DefaultCredentialsProvider credentialsProvider = new DefaultCredentialsProvider(new DefaultCredentials(accessId, accessKey, token));
             OssClient ossClient = new OssClient(domain, credentialsProvider, new ClientConfiguration());
             ossClient.SetRegion(region);
-            // Unlike a non-OK status, an exception here leaves IconUrl set to the unuploaded key.
+            // As with a non-OK status, an exception here clears IconUrl.
             try
             {
                 // PutObject is synchronous and blocks the calling thread while the file uploads.
@@ -119,11 +119,16 @@ internal class SkuIconSync
             }
             catch (Exception e)
             {
+                skuModel.IconUrl = string.Empty;
                 Serilog.Log.Information($"{StringLookup.Decode(unchecked(-(-382584693)) ^ 382536271)}{e}");
             }
         }
         catch (Exception ex)
         {
+            if (objectKey != null)
+            {
+                skuModel.IconUrl = string.Empty;
+            }
             Serilog.Log.Error($"{StringLookup.Decode(-1588357981 ^ -1588373277)}{skuModel.SkuCode}{StringLookup.Decode(~1951129533 ^ -1951077074)}{ex}");
         }
     }
