@@ -63,7 +63,7 @@ namespace SkuSearch
             {
                 new StringField(StringTable.StringLookup.Decode(367120942 << 1 ^ 734260356), skuModel.SkuCode, Field.Store.YES),
                 new StringField(StringTable.StringLookup.Decode(~-1126519215 ^ 1126504776), skuModel.SkuCode, Field.Store.YES),
-                new StringField(StringTable.StringLookup.Decode(~1945835722 ^ -1945849907), skuModel.Pinyin?.ToLower(), Field.Store.YES),
+                new StringField(StringTable.StringLookup.Decode(~1945835722 ^ -1945849907), skuModel.Pinyin?.ToLower() ?? string.Empty, Field.Store.YES),
                 new Int32Field(StringTable.StringLookup.Decode(1785522482 ^ 1785503802), skuModel.SkuCode.Length, Field.Store.YES),
                 new Int32Field(StringTable.StringLookup.Decode(594550901 ^ 594569581), skuModel.SkuName.Length, Field.Store.YES)
             };
