@@ -277,6 +277,11 @@ public partial class StudyScreenshot
             //右下顶点不能超出裁剪区域左顶点 按最小的一边进行长宽的缩放，实现1：1 的变化
             var successSide = Math.Min(dragSizeWidth, dragSizeHeight); // 保证正方形
 
+            if (successSide < 0)
+            {
+                successSide = 0;
+            }
+
             if (successSide > _maxWidth)
             {
                 successSide = _maxWidth;
