@@ -90,8 +90,12 @@ public partial class SyncUserControl
             
         }
 
-        // This runs whether or not the dialog was confirmed. If auto sync is already on, sync is
+        // This runs only when the dialog was confirmed. If auto sync is already on, sync is
         // reopened with the All rule; otherwise turning the flag on is left to the view model.
+        if (createGroup.DialogResult != true)
+        {
+            return;
+        }
         if (ViewModel.IsAutoSyncEnable)
         {
             SettingViewModel.OpenDataSync(AutoSyncDataSyncRule.Duplex);
