@@ -35,16 +35,16 @@ namespace WinApp.View
         /// </summary>
         void Window1_SourceInitialized(object? sender, EventArgs e)
         {
-            // Reuses an existing stored handle, so the hook lands on that window rather than on
-            // this one's own handle.
+            // Stores the handle only if none is stored yet; the hook itself always uses this
+            // window's own handle.
             if (AppVariables.tipWindowHandle == IntPtr.Zero)
             {
                 AppVariables.tipWindowHandle = new WindowInteropHelper(this).Handle;
             }
 
             //设置窗口接收win32消息
-            var source = HwndSource.FromHwnd(AppVariables.tipWindowHandle);
-            // The null-forgiving operator assumes the stored handle belongs to a live WPF window
+            var source = HwndSource.FromHwnd(new WindowInteropHelper(this).Handle);
+            // The null-forgiving operator assumes this window's handle belongs to a live WPF window
             // in this process.
             source!.AddHook(WndProc);
         }
