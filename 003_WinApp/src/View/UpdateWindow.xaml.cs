@@ -50,6 +50,7 @@ public partial class UpdateWindow
 
             await _userInfoViewModel.DownloadFileAsync(_resourcesItem.Url,_cloudVersion, _resourcesItem.FileMd5);
             Close();
+            return;
         }
 
         if (_cloudVersion != null)
