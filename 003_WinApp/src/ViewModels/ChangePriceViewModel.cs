@@ -427,9 +427,11 @@ public partial class ChangePriceViewModel : ObservableObject
         }
 
         // lastModifiedSku must already have been set by one of the calls above. For weight goods
-        // the value is the scale weight in grams. Otherwise Count is parsed, and Convert.ToInt32
-        // throws on non-numeric text.
-        int count = lastModifiedSku.PriceUnit == WinApp.Common.PriceUnit.Weight ? viewModel.weight_g : Convert.ToInt32(Count);
+        // the value is the weight in grams, typed in weight mode and from the scale otherwise.
+        // Otherwise Count is parsed, and text that is not a whole number counts as zero.
+        int count = lastModifiedSku.PriceUnit == WinApp.Common.PriceUnit.Weight
+            ? (ChangePriceType == ChangePriceType.ChangeWeight ? (decimal.TryParse(Weight, out decimal typedWeight) ? (int)(typedWeight * 1000) : 0) : viewModel.weight_g)
+            : (int.TryParse(Count, out int typedCount) ? typedCount : 0);
         // 修改变价成功后时自动提交订单
         if (Application.Current.MainWindow is MainWindow window)
         {
