@@ -191,6 +191,7 @@ public partial class SettingViewModel : ObservableObject
             catch (Exception ex)
             {
                 Log.Error($"云端图标下载失败 : {ex}");
+                AppVariables.App.Tip(Properties.Resources.MsgCloudLearnFail, MsgType.Error);
             }
         }
         catch (Exception ex)
