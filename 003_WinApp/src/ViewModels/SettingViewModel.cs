@@ -104,8 +104,8 @@ namespace WinApp.ViewModels
                 if (string.IsNullOrEmpty(baudRateText))
                 {
                     baudRateText = Settings.Instance.WeightData.SerialPort;
-                    // With no stored port the first detected port is used; FirstOrDefault returns
-                    // null when no ports exist, so reading .ID then throws.
+                    // With no stored port the first detected port is used; with no ports FirstOrDefault
+                    // returns an empty item, whose ID is null, and the selection stays empty.
                     if (string.IsNullOrEmpty(baudRateText))
                     {
                         baudRateText = SerialPorts.FirstOrDefault().ID;
