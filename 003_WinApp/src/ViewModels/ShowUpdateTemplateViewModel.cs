@@ -113,7 +113,13 @@ namespace WinApp.ViewModels
                 // needs configList already assigned.
                 DatabaseTemplates = new ObservableCollection<ComBoxItemViewModel>(data.Categories.Select(x => new ComBoxItemViewModel() { ID = x.Id, Name = x.Name }));
                 if (data.Categories != null && data.Categories.Count > 0)
-                    SelectedTemplate = Settings.Instance.TemplateSetting.ConfigsItem?.CategoryId ?? data.Categories[0].Id;
+                {
+                    var category = Settings.Instance.TemplateSetting.ConfigsItem?.CategoryId ?? data.Categories[0].Id;
+                    if (SelectedTemplate == category)
+                        OnSelectedTemplateChanged(category);
+                    else
+                        SelectedTemplate = category;
+                }
             }
 
         }
