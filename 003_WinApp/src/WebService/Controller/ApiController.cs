@@ -245,6 +245,7 @@ namespace WinApp.WebService.Controller
             {
                 Result.Error(result, "处理异常");
                 Log.Error("运行/database/sync异常", ex);
+                return Result<string>.Error($"处理异常:{ex.Message}");
             }
             return Result<string>.Success("");
         }
