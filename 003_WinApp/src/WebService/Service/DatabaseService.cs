@@ -123,7 +123,7 @@ public class DatabaseService(TransferDatabase transferDatabase)
                 DatabaseSetting databaseSetting = new()
                 {
                     Source = source,
-                    Sql = @$"{sql} LIMIT {top}"
+                    Sql = @$"{sql.TrimEnd().TrimEnd(';')} LIMIT {top}"
                 };
                 TempDatabaseSetting = databaseSetting;
 
