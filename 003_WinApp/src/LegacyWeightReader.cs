@@ -91,7 +91,7 @@ using WeightStatus = NORVANOR.Common.Enums.WeightStatus;
                     var gramsArray = data.GetRange(3, 7).ToArray();
                     // If the text does not parse, g is 0 and WeightValue is set to 0.
                     double.TryParse(Encoding.ASCII.GetString(gramsArray), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var g);
-                    WeightValue = (int)(g * 1000);
+                    WeightValue = (int)Math.Round(g * 1000);
                     switch (state)
                     {
                         case 'F':

@@ -165,6 +165,7 @@ public sealed class WeighingTests : IDisposable {
             Assert.Equal((WeightStatus.Stable, 1250), Next("S 01.250kg\r\n  "));
             Assert.Equal((WeightStatus.Unstable, -300), Next("U-00.300kg\r\n  "));
             Assert.Equal(WeightStatus.Overflow, Next("F 99.999kg\r\n  ").Item1);
+            Assert.Equal((WeightStatus.Stable, 285), Next("S 00.285kg\r\n  ")); // 0.285 * 1000 is just under 285
 
             Send([0x01, 0x03, .. Ascii("S 05.000kg\r\n  ")]);
             Thread.Sleep(300); // read on its own: the driver frames a chunk from its first bytes

@@ -1,5 +1,6 @@
 using Serilog;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Linq;
@@ -186,7 +187,7 @@ public class AclasOS2Compatible : AbsWeight
             var gramsArray = receivedBytes.Skip(4).Take(6).ToArray();
             // If the text does not parse, WeightValue keeps its previous reading and only the
             // state changes.
-            if (double.TryParse(Encoding.ASCII.GetString(gramsArray), out var g))
+            if (double.TryParse(Encoding.ASCII.GetString(gramsArray), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var g))
             {
                 WeightValue = (int)Math.Round(g * 1000);
                 if (symbol == '-')

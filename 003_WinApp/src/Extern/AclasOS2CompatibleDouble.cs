@@ -1,5 +1,6 @@
 using Interop.hhdspmcLib;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -98,9 +99,9 @@ public class AclasOS2CompatibleDouble : AbsWeight
                 _ => WeightStatus.Under,
             };
             var gramsArray = receivedBytes.Skip(4).Take(6).ToArray();
-            if (double.TryParse(Encoding.ASCII.GetString(gramsArray), out var g))
+            if (double.TryParse(Encoding.ASCII.GetString(gramsArray), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var g))
             {
-                WeightValue = (int)(g * 1000);
+                WeightValue = (int)Math.Round(g * 1000);
                 if (symbol == '-')
                 {
                     WeightValue = -WeightValue;

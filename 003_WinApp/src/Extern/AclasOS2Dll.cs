@@ -133,7 +133,7 @@ public class AclasOS2Dll : AbsWeight
                 }
             }
         }
-        WeightValue = (int)(gram * 1000);
+        WeightValue = (int)Math.Round(gram * 1000);
         _state = weightStatus;
     }
 

@@ -1,5 +1,6 @@
 using Interop.hhdspmcLib;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
@@ -231,9 +232,9 @@ namespace WinApp.Extern
                 var weightBytes = receivedBytes.Skip(5).Take(5).ToArray();
                 // If the text does not parse, the previous WeightValue is kept while _state is
                 // already updated.
-                if (double.TryParse(System.Text.Encoding.ASCII.GetString(weightBytes), out double weightValue))
+                if (double.TryParse(System.Text.Encoding.ASCII.GetString(weightBytes), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double weightValue))
                 {
-                    WeightValue = (int)(weightValue * 1000);
+                    WeightValue = (int)Math.Round(weightValue * 1000);
                     if (c == '-')
                     {
                         WeightValue = -WeightValue;
@@ -430,9 +431,9 @@ namespace WinApp.Extern
 
                 // Example: "0.500" becomes 500 g; parse failure keeps the previous weight.
                 var weightBytes = receivedBytes.Skip(5).Take(5).ToArray();
-                if (double.TryParse(System.Text.Encoding.ASCII.GetString(weightBytes), out double weightValue))
+                if (double.TryParse(System.Text.Encoding.ASCII.GetString(weightBytes), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double weightValue))
                 {
-                    WeightValue = (int)(weightValue * 1000);
+                    WeightValue = (int)Math.Round(weightValue * 1000);
                     if (c == '-')
                     {
                         WeightValue = -WeightValue;

@@ -111,7 +111,7 @@ namespace WinApp.Extern
 				string s = Encoding.ASCII.GetString(source);
 				double.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result);
 				result *= 1000.0;
-				WeightValue = (int)result;
+				WeightValue = (int)Math.Round(result);
 				// A space at byte 1 means stable; any other character means unstable.
 				if (receivedBytes[1] == 32)
 				{

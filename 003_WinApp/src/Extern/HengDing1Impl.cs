@@ -1,5 +1,6 @@
 using Serilog;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -248,7 +249,7 @@ namespace WinApp.Extern
             try
             {
                 byte[] uselessSegment1 = receivedBytes.Skip(2).Take(5).ToArray();
-                double.TryParse(System.Text.Encoding.ASCII.GetString(uselessSegment1), out var v);
+                double.TryParse(System.Text.Encoding.ASCII.GetString(uselessSegment1), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var v);
                 _g = (int)v;
                 if (lastReadValue != _g)
                 {

@@ -106,7 +106,7 @@ namespace WinApp.Extern
                 // The text is parsed with the invariant number format and then scaled by
                 // 1000. For example, "  1.250" gives 1250. If the parse fails, g is 0.
                 double.TryParse(Encoding.Default.GetString(buff, 1, 7), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double _dWeight);
-                g = (int)(_dWeight * 1000);
+                g = (int)Math.Round(_dWeight * 1000);
                 return true;
             }
             catch (Exception ex)

@@ -89,7 +89,7 @@ public class HiStoneWeight : AbsWeight
                 // and the reading is 0 g.
                 Double.TryParse(Encoding.Default.GetString(data, 1, 7), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var num);
                 // Kilograms to grams, e.g. "  1.250" gives 1250.
-                g = (int)(num * 1000);
+                g = (int)Math.Round(num * 1000);
                 return true;
             }
             else

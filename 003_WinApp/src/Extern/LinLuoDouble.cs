@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -124,8 +125,8 @@ public class LinLuoDouble : AbsWeight
             // Bytes 6..13 hold the kilogram value as ASCII, e.g. "  12.345" gives 12345 g; if
             // parsing fails, the weight is 0.
             var dataByte = array.Skip(6).Take(8).ToArray();
-            Double.TryParse(Encoding.ASCII.GetString(dataByte), out var num);
-            WeightValue = (int)(num * 1000);
+            Double.TryParse(Encoding.ASCII.GetString(dataByte), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var num);
+            WeightValue = (int)Math.Round(num * 1000);
         }
         catch (Exception ex)
         {

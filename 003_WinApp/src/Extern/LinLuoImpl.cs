@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO.Ports;
 using Serilog;
 using NORVANOR.Common.Enums;
@@ -135,8 +136,8 @@ namespace WinApp.Extern
                 // becomes 1234 g.
                 var weightBytes = _lastBytes.Skip(6).Take(8).ToArray(); //值
                 // A failed parse leaves weight at 0, so unparsable text reads as 0 g.
-                double.TryParse(System.Text.Encoding.ASCII.GetString(weightBytes), out var weight);
-                _g = (int)(weight * 1000);
+                double.TryParse(System.Text.Encoding.ASCII.GetString(weightBytes), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var weight);
+                _g = (int)Math.Round(weight * 1000);
             }
             catch (Exception exception)
             {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using Serilog;
@@ -98,8 +99,8 @@ public class LongFeiImpl : AbsWeight
 
             // The seven weight characters are in kilograms. For example, "  0.500" becomes 500 g.
             _weightText = Encoding.Default.GetString(array, 1, 7);
-            double.TryParse(_weightText, out var result2);
-            g = (int)(result2 * 1000.0);
+            double.TryParse(_weightText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result2);
+            g = (int)Math.Round(result2 * 1000.0);
             return true;
         }
         catch (Exception ex)

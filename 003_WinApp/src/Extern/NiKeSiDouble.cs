@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using Interop.hhdspmcLib;
 using Serilog;
@@ -131,9 +132,9 @@ public class NiKeSiDouble : AbsWeight
             // g.
             var weightBytes = receivedBytes.Skip(15).Take(6).ToArray();
             value += System.Text.Encoding.ASCII.GetString(weightBytes);
-            if (double.TryParse(value, out var weight))
+            if (double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var weight))
             {
-                _g = (int)(weight * 1000);
+                _g = (int)Math.Round(weight * 1000);
             }
         }
         catch (Exception e)

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO.Ports;
 using Serilog;
 using NORVANOR.Common.Enums;
@@ -118,9 +119,9 @@ public class NiKeSiImpl : AbsWeight
             // Bytes 15 to 20 hold the signed weight in kilograms, for example "-1.250" gives -1250 g.
             var weightBytes = receivedBytes.Skip(15).Take(6).ToArray();
             value += System.Text.Encoding.ASCII.GetString(weightBytes);
-            if (double.TryParse(value, out var weight))
+            if (double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var weight))
             {
-                _g = (int)(weight * 1000);
+                _g = (int)Math.Round(weight * 1000);
             }
         }
         catch (Exception e)

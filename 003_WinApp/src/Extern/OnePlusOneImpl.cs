@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using Serilog;
@@ -80,8 +81,8 @@ public class OnePlusOneImpl : AbsWeight
 
                 // Field 4 holds the weight in kilograms, for example "0.750" gives 750 g. A failed
                 // parse gives 0 g.
-                double.TryParse(array[4], out var result2);
-                g = (int)(result2 * 1000.0);
+                double.TryParse(array[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result2);
+                g = (int)Math.Round(result2 * 1000.0);
 
                 return true;
             }

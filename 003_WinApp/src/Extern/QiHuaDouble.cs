@@ -1,5 +1,6 @@
 using Interop.hhdspmcLib;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -138,10 +139,10 @@ public class QiHuaDouble : AbsWeight
            var vs= Encoding.ASCII.GetString(receivedBytes,0, receivedBytes.Length).Split(',');
            if(vs.Length>2)
             {
-                if(double.TryParse(vs[1].Replace("kg",""), out var weight))
+                if(double.TryParse(vs[1].Replace("kg",""), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var weight))
                 {
-                    // Kilograms to grams, truncated: "1.2345kg" gives 1234.
-                    _g= (int)(weight * 1000);
+                    // Kilograms to grams, rounded: "1.2346kg" gives 1235.
+                    _g= (int)Math.Round(weight * 1000);
                 }
             }
             if(vs.Length>5)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
@@ -103,11 +104,11 @@ public class QiHuaImpl : AbsWeight
                     case 2:
                         weightInfo.SetReading(s2);
                         string str = weightInfo.GetReading().Replace("kg", "");
-                        // Kilograms to grams, truncated; a weight that does not parse keeps the
+                        // Kilograms to grams, rounded; a weight that does not parse keeps the
                         // previous value.
-                        if (double.TryParse(str, out var kg))
+                        if (double.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var kg))
                         {
-                            _g = (int)(kg * 1000);
+                            _g = (int)Math.Round(kg * 1000);
                         }
                         
                         break;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO.Ports;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -136,8 +137,8 @@ namespace WinApp.Extern;
     {
         // Bytes 1 to 7 hold the weight text in kg; when it does not parse, the weight becomes 0 g.
         var str = Encoding.Default.GetString(bytes, 1, 7);
-        double.TryParse(str,out var weight);
-        _g = (int)(weight * 1000);
+        double.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var weight);
+        _g = (int)Math.Round(weight * 1000);
         // Here bit 0 of byte 0 set means stable.
         if ((bytes[0] & 0x01) != 0)
         {

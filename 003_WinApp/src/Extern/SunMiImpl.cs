@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
@@ -108,8 +109,8 @@ public class SunMiImpl : AbsWeight
             }
             // Bytes 1 to 7 hold the kg text; "0.500" gives 500 g, and unparsable text gives 0.
             _weightStr = Encoding.Default.GetString(rs, 1, 7);
-            double.TryParse(_weightStr, out var weight);
-            g = (int)(weight * 1000);
+            double.TryParse(_weightStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var weight);
+            g = (int)Math.Round(weight * 1000);
             
             return true;
         }

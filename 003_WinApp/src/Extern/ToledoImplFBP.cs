@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
@@ -113,8 +114,8 @@ public class ToledoImplFBP : AbsWeight
 
             // Bytes 1 to 7 hold the kg text; "1.250" gives 1250 g, and unparsable text gives 0.
             _weight = Encoding.Default.GetString(rs, 1, 7);
-            double.TryParse(_weight,out var weight);
-            g = (int)(weight * 1000);
+            double.TryParse(_weight, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var weight);
+            g = (int)Math.Round(weight * 1000);
             
             return true;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using NORVANOR.Common.Enums;
@@ -73,8 +74,8 @@ namespace WinApp.Extern
                 // below; unparsable text leaves weight at 0.
                 weightStr = Encoding.Default.GetString(data, 1, 7);
                 double weight;
-                double.TryParse(weightStr, out weight);
-                g = (int)(weight * 1000d);
+                double.TryParse(weightStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out weight);
+                g = (int)Math.Round(weight * 1000d);
                 return true;
             }
             catch (Exception ex)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using NORVANOR.Common.Enums;
@@ -62,8 +63,8 @@ namespace WinApp.Extern
                 weightStr = Encoding.UTF8.GetString(weightData).Replace("\0", "").Trim();
 
                 double weight;
-                double.TryParse(weightStr, out weight);
-                g = (int)(weight * 1000d);
+                double.TryParse(weightStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out weight);
+                g = (int)Math.Round(weight * 1000d);
                 // Bit 0x80 for overflow is checked before the stable bit 0x08, so overflow wins
                 // when both are set.
                 if ((max & 0x80) == 0x80)

@@ -1,5 +1,6 @@
 using Interop.hhdspmcLib;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -82,8 +83,8 @@ namespace WinApp.Extern
                     var weight = dataList.GetRange(2, 7).ToArray();
                     var weightStr = Encoding.ASCII.GetString(weight);
                     double weightValue;
-                    double.TryParse(weightStr, out weightValue);
-                    WeightValue = (int)(weightValue * 1000d);
+                    double.TryParse(weightStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out weightValue);
+                    WeightValue = (int)Math.Round(weightValue * 1000d);
                     // Byte 20 holds the status flags.
                     var status = dataList[20];
                     if ((status & 0x08) == 0x08)

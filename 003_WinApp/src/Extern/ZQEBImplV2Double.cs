@@ -1,6 +1,7 @@
 using Interop.hhdspmcLib;
 using Serilog;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using NORVANOR.Common.Enums;
@@ -125,10 +126,10 @@ namespace WinApp.Extern
                     var weights = data.GetRange(2, 7).ToArray();
                     // A parse failure leaves weight at 0, so a bad frame reports 0 grams rather
                     // than throwing.
-                    double.TryParse(System.Text.Encoding.ASCII.GetString(weights), out double weight);
+                    double.TryParse(System.Text.Encoding.ASCII.GetString(weights), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double weight);
                     // The seven ASCII bytes hold kilograms; for example "001.234" gives 1234
                     // grams.
-                    WeightValue = (int)(weight * 1000);
+                    WeightValue = (int)Math.Round(weight * 1000);
 
                     //状态字节
                     var statusByte = data[11];

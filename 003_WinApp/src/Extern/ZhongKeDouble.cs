@@ -1,5 +1,6 @@
 using Interop.hhdspmcLib;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using NORVANOR.Common.Enums;
@@ -79,7 +80,7 @@ namespace WinApp.Extern
             {
                 // The frame bytes are turned to text, and six characters from index 5 are read as
                 // kilograms and multiplied by 1000 to give grams.
-                var a = Convert.ToInt32(Convert.ToDouble(Utils.UnHex(Utils.ByteToHexStr(receivedBytes), "ascii").Substring(5, 6)) * 1000);
+                var a = Convert.ToInt32(Convert.ToDouble(Utils.UnHex(Utils.ByteToHexStr(receivedBytes), "ascii").Substring(5, 6), CultureInfo.InvariantCulture) * 1000);
                 WeightValue = a;
                 _state = NORVANOR.Common.Enums.WeightStatus.Stable;
             }

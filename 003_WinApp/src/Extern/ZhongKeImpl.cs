@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using NORVANOR.Common.Enums;
@@ -71,8 +72,8 @@ namespace WinApp.Extern
                 // grams.
                 weightStr = Encoding.Default.GetString(data, 1, 7);
                 double weight;
-                double.TryParse(weightStr, out weight);
-                g = (int)(weight * 1000d);
+                double.TryParse(weightStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out weight);
+                g = (int)Math.Round(weight * 1000d);
                 return true;
             }
             catch (Exception ex)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using NORVANOR.Common.Enums;
@@ -142,7 +143,7 @@ namespace WinApp.Extern
         {
             try
             {
-                var a = Convert.ToInt32(Convert.ToDouble(Utils.UnHex(Utils.ByteToHexStr(receivedBytes), "ascii").Substring(5, 6)) * 1000);
+                var a = Convert.ToInt32(Convert.ToDouble(Utils.UnHex(Utils.ByteToHexStr(receivedBytes), "ascii").Substring(5, 6), CultureInfo.InvariantCulture) * 1000);
                 WeightValue = a;
                 _state = NORVANOR.Common.Enums.WeightStatus.Stable;
             }

@@ -1,5 +1,6 @@
 using Interop.hhdspmcLib;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using NORVANOR.Common.Enums;
@@ -78,7 +79,7 @@ namespace WinApp.Extern
             {
                 // Six characters from index 5 of the decoded text are kilograms; "01.250" gives
                 // 1250 grams.
-                var a = Convert.ToInt32(Convert.ToDouble(Utils.UnHex(Utils.ByteToHexStr(receivedBytes), "ascii").Substring(5, 6)) * 1000);
+                var a = Convert.ToInt32(Convert.ToDouble(Utils.UnHex(Utils.ByteToHexStr(receivedBytes), "ascii").Substring(5, 6), CultureInfo.InvariantCulture) * 1000);
                 WeightValue = a;
                 _state = NORVANOR.Common.Enums.WeightStatus.Stable;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.NetworkInformation;
@@ -120,8 +121,8 @@ namespace ScaleProtocolB
                 byte[] bytes = Encoding.Default.GetBytes(ss);
                 // An unparseable value yields 0 g, because TryParse sets the out value to 0 on
                 // failure.
-                double.TryParse(System.Text.Encoding.ASCII.GetString(bytes), out double weightValue);
-                WeightValue = (int)(weightValue * 1000);
+                double.TryParse(System.Text.Encoding.ASCII.GetString(bytes), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double weightValue);
+                WeightValue = (int)Math.Round(weightValue * 1000);
 
                 if (true)
                 {

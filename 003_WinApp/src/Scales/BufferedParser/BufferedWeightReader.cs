@@ -125,9 +125,9 @@ namespace Scales.BufferedParser
                     byte[] temp2 = Encoding.Default.GetBytes(weight);
                     // On a parse failure the result is 0, so the weight reported becomes 0.
                     double.TryParse(Encoding.ASCII.GetString(temp2), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double result);
-                    // The int cast truncates. For example, "01.234" gives 1.234, which becomes
+                    // Rounded to the gram. For example, "01.234" gives 1.234, which becomes
                     // 1234, and "001234" gives 1234000.
-                    var _weight = (int)(result * 1000);
+                    var _weight = (int)Math.Round(result * 1000);
                     WeightValue = _weight;
                     // '@' marks a fault. A blank sign byte means Error, and any other sign byte
                     // means Overflow.

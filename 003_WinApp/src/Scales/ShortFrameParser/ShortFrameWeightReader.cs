@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -97,10 +98,10 @@ namespace Scales.ShortFrameParser
                 statusChar = ((char)s[2]).ToString() ?? "";
                 signChar = ((char)s[3]).ToString() ?? "";
                 byte[] bytes = Encoding.Default.GetBytes((((char)s[3] != '-') ? "" : "-") + ((char)s[4]).ToString() + ((char)s[5]).ToString() + ((char)s[6]).ToString() + ((char)s[7]).ToString() + ((char)s[8]).ToString() + ((char)s[9]).ToString());
-                double.TryParse(Encoding.ASCII.GetString(bytes), out var result);
-                // On a parse failure this is 0. Otherwise it is scaled by 1000 and truncated, so
-                // "-1.005" becomes -1005 (subject to double rounding).
-                WeightValue = (int)(result * 1000.0);
+                double.TryParse(Encoding.ASCII.GetString(bytes), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result);
+                // On a parse failure this is 0. Otherwise it is scaled by 1000 and rounded to the
+                // gram, so "-1.005" becomes -1005.
+                WeightValue = (int)Math.Round(result * 1000.0);
                 // '!' means Unstable and '0' means Stable. '@' means Error with a blank sign byte,
                 // otherwise Overflow. Anything else means Under.
                 if (!(statusChar == "@"))

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -106,9 +107,9 @@ namespace Scales.SyncParser
                 // The sign is prefixed only for '-'. The six chars at indices 4 to 9 form the
                 // number.
                 byte[] bytes = Encoding.Default.GetBytes((((char)s[3] != '-') ? "" : "-") + ((char)s[4]).ToString() + ((char)s[5]).ToString() + ((char)s[6]).ToString() + ((char)s[7]).ToString() + ((char)s[8]).ToString() + ((char)s[9]).ToString());
-                double.TryParse(Encoding.ASCII.GetString(bytes), out var result);
-                // A failed parse gives 0. The cast truncates, so "00.500" becomes 500.
-                WeightValue = (int)(result * 1000.0);
+                double.TryParse(Encoding.ASCII.GetString(bytes), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result);
+                // A failed parse gives 0. It is rounded to the gram, so "00.500" becomes 500.
+                WeightValue = (int)Math.Round(result * 1000.0);
                 // For '@', the sign byte decides the state: blank means Error, otherwise Overflow.
                 // Unknown status chars fall through to Under.
                 if (!(statusChar == "@"))
