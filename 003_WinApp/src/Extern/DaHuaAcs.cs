@@ -63,7 +63,7 @@ namespace WinApp.Extern
 		private void SerialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
 		{
 			SerialPort serialPort = (SerialPort)sender;
-			if (!this.serialPort.IsOpen)
+			if (!serialPort.IsOpen)
 			{
 				return;
 			}

@@ -117,8 +117,8 @@ namespace WinApp.Extern
         private void SerialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             SerialPort serialPort = (SerialPort)sender;
-            // This checks the field rather than the sender, and the field is set to null by Exit.
-            if (this.serialPort.IsOpen)
+            // This checks the sender, because Exit sets the field to null.
+            if (serialPort.IsOpen)
             {
                 try
                 {

@@ -39,6 +39,7 @@ namespace WinApp.Extern
         /// </summary>
         private void OnDataReceivedEvent(object sender, SerialDataReceivedEventArgs e)
         {
+            SerialPort serialPort = (SerialPort)sender;
             if (serialPort.IsOpen)     //如果端口开启
             {
 
