@@ -86,15 +86,13 @@ namespace WinApp.Extern
                 {
                     _state = WeightStatus.Unstable;
                 }
-                // Bytes 14-15 are a big-endian signed 16-bit magnitude. They are reversed for
+                // Bytes 14-15 are a big-endian unsigned 16-bit magnitude. They are reversed for
                 // little-endian BitConverter, so 0x01 0xF4 gives 500.
                 byte[] checkBytes = receivedBytes.Skip(14).Take(2).ToArray();
                 Array.Reverse(checkBytes);
-                var checkValue = BitConverter.ToInt16(checkBytes);
+                var checkValue = BitConverter.ToUInt16(checkBytes);
                 if (byteType == 0x07)
                 {
-                    // Prefixing "-" to a value that is already negative makes int.Parse throw, and
-                    // the catch then keeps the previous _g.
                     _g = int.Parse("-" + checkValue.ToString());
                 }
                 else

@@ -80,11 +80,11 @@ namespace WinApp.Extern
                 // negative marker.
                 _state = (byteType == 0x05) ? WeightStatus.Stable : WeightStatus.Unstable;
 
-                // Bytes 14-15 are big-endian and are byte-swapped before ToInt16. For example,
+                // Bytes 14-15 are big-endian and are byte-swapped before ToUInt16. For example,
                 // 0x00 0x64 gives 100, which becomes -100 when byte 11 is 0x07.
                 byte[] checkBytes = receivedBytes.Skip(14).Take(2).ToArray();
                 Array.Reverse(checkBytes);
-                var checkValue = BitConverter.ToInt16(checkBytes);
+                var checkValue = BitConverter.ToUInt16(checkBytes);
 
                 if (byteType == 0x07)
                 {

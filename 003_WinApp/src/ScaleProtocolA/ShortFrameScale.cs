@@ -91,7 +91,7 @@ namespace ScaleProtocolA
                 // BitConverter; e.g. 0x01 0xF4 gives 500.
                 byte[] weightBytes = receivedBytes.Skip(2).Take(2).ToArray();
                 Array.Reverse(weightBytes);
-                Int16 weightValue = BitConverter.ToInt16(weightBytes);
+                UInt16 weightValue = BitConverter.ToUInt16(weightBytes);
 
                 _state = WeightStatus.Stable;
                 WeightValue = weightValue;
