@@ -121,6 +121,10 @@ public partial class SyncUserControl
             await Utils.LoadAutoSyncInfoAsync();
         }
         
+        if (groupList.DialogResult != true)
+        {
+            return;
+        }
         if (ViewModel.IsAutoSyncEnable)
         {
             SettingViewModel.OpenDataSync(AutoSyncDataSyncRule.Duplex);
