@@ -68,7 +68,7 @@ namespace WinApp.View
         {
             try
             {
-                viewmodel.NextPage();
+                viewmodel.PreviousPage();
             }
             catch (Exception ex)
             {

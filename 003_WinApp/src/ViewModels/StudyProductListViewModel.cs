@@ -191,9 +191,8 @@ public partial class StudyProductListViewModel: ObservableObject
     /// <summary>
     /// 上一页 
     /// </summary>
-    internal void NextPage()
+    internal void PreviousPage()
     {
-        // Despite its name, this steps backward through the pages.
         CurrentDisplayProductcards = PageTurnUtils.GetPreviousPage<SelectProductModel>(Productlist, CurrentDisplayProductcards, PageSize, TotalProductsPageCount, ref productsPageIndex);
         CurProductsPageIndex = productsPageIndex;
     }
