@@ -248,8 +248,8 @@ namespace WinApp.Extern
         {
             try
             {
-                byte[] uselessSegment1 = receivedBytes.Skip(2).Take(5).ToArray();
-                double.TryParse(System.Text.Encoding.ASCII.GetString(uselessSegment1), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var v);
+                byte[] weightSegment = receivedBytes.Skip(2).Take(5).ToArray();
+                double.TryParse(System.Text.Encoding.ASCII.GetString(weightSegment), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var v);
                 _g = (int)v;
                 if (lastReadValue != _g)
                 {

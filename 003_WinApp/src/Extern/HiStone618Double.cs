@@ -88,16 +88,16 @@ namespace WinApp.Extern
                 }
                 // Bytes 14-15 are a big-endian unsigned 16-bit magnitude. They are reversed for
                 // little-endian BitConverter, so 0x01 0xF4 gives 500.
-                byte[] checkBytes = receivedBytes.Skip(14).Take(2).ToArray();
-                Array.Reverse(checkBytes);
-                var checkValue = BitConverter.ToUInt16(checkBytes);
+                byte[] weightBytes = receivedBytes.Skip(14).Take(2).ToArray();
+                Array.Reverse(weightBytes);
+                var weightValue = BitConverter.ToUInt16(weightBytes);
                 if (byteType == 0x07)
                 {
-                    _g = int.Parse("-" + checkValue.ToString());
+                    _g = int.Parse("-" + weightValue.ToString());
                 }
                 else
                 {
-                    _g = checkValue;
+                    _g = weightValue;
                 }
             }
             catch (Exception ex)

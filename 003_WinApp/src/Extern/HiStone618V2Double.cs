@@ -82,17 +82,17 @@ namespace WinApp.Extern
 
                 // Bytes 14-15 are big-endian and are byte-swapped before ToUInt16. For example,
                 // 0x00 0x64 gives 100, which becomes -100 when byte 11 is 0x07.
-                byte[] checkBytes = receivedBytes.Skip(14).Take(2).ToArray();
-                Array.Reverse(checkBytes);
-                var checkValue = BitConverter.ToUInt16(checkBytes);
+                byte[] weightBytes = receivedBytes.Skip(14).Take(2).ToArray();
+                Array.Reverse(weightBytes);
+                var weightValue = BitConverter.ToUInt16(weightBytes);
 
                 if (byteType == 0x07)
                 {
-                    _g = int.Parse("-" + checkValue.ToString());
+                    _g = int.Parse("-" + weightValue.ToString());
                 }
                 else
                 {
-                    _g = checkValue;
+                    _g = weightValue;
                 }
             }
             catch (Exception ex)

@@ -92,9 +92,9 @@ public class HiStoneWeightDouble : AbsWeight
 
             // Bytes 12..13 hold the weight as a little-endian signed 16-bit value, so the range is
             // -32768..32767.
-            var timeBytes = receivedBytes.Skip(12).Take(2).ToArray();
+            var weightBytes = receivedBytes.Skip(12).Take(2).ToArray();
             var status = receivedBytes[15];
-            WeightValue = BitConverter.ToInt16(timeBytes);
+            WeightValue = BitConverter.ToInt16(weightBytes);
             _state = WeightStatus.Stable;
             // A status byte of 0 at offset 15 means unstable; any other value means stable.
             if (status == 0)

@@ -70,13 +70,13 @@ public class JuLongDouble : AbsWeight
     {
         try
         {
-            var timeBytes = receivedBytes[4];
-            _state = (timeBytes & 0x00) != 0 ? WeightStatus.Stable : WeightStatus.Unstable;
+            var statusByte = receivedBytes[4];
+            _state = (statusByte & 0x00) != 0 ? WeightStatus.Stable : WeightStatus.Unstable;
             // Bytes 5..8 are reversed to big-endian order, and only the low two bytes, which were
             // bytes 7..8 of the frame, form the uint16.
-            var weightByts = receivedBytes.Skip(5).Take(4).ToArray();
-            Array.Reverse(weightByts);
-            var weight = BitConverter.ToUInt16(weightByts);
+            var weightBytes = receivedBytes.Skip(5).Take(4).ToArray();
+            Array.Reverse(weightBytes);
+            var weight = BitConverter.ToUInt16(weightBytes);
             // The top bit of byte 5 is the sign; the magnitude is then negated as text, e.g. 0x80
             // with 500 gives -500.
             WeightValue = (receivedBytes[5] & 0x80) == 0x80  ? int.Parse("-" + weight) : weight;

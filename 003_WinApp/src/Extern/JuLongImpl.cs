@@ -92,13 +92,13 @@ public class JuLongImpl : AbsWeight
     {
         try
         {
-            var timeBytes = receivedBytes[4];
-            _state = (timeBytes & 0x00) != 0 ? WeightStatus.Stable : WeightStatus.Unstable;
+            var statusByte = receivedBytes[4];
+            _state = (statusByte & 0x00) != 0 ? WeightStatus.Stable : WeightStatus.Unstable;
             // Bytes 5..8 are reversed; the uint16 uses the original bytes 8 (low) and 7 (high). For
             // example, 00 00 01 F4 gives 500.
-            var weightByts = receivedBytes.Skip(5).Take(4).ToArray();
-            Array.Reverse(weightByts);
-            var weight = BitConverter.ToUInt16(weightByts);
+            var weightBytes = receivedBytes.Skip(5).Take(4).ToArray();
+            Array.Reverse(weightBytes);
+            var weight = BitConverter.ToUInt16(weightBytes);
             // The sign comes from the top bit of byte 5, e.g. 80 00 01 F4 gives -500.
             WeightValue = (receivedBytes[5] & 0x80) == 0x80  ? int.Parse("-" + weight) : weight;
         }
