@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.Text.Json;
 using Microsoft.Data.Sqlite;
 using NORVANOR.Sqlitex;
-using SQLitePCL;
 
 namespace WinApp.Tests;
 
@@ -13,11 +12,6 @@ namespace WinApp.Tests;
 public class Sqlite1Tests : IDisposable {
     private readonly string dir = Directory.CreateTempSubdirectory("sqlite1").FullName;
     private readonly TestApi api = new();
-
-    static Sqlite1Tests() {
-        SQLite3Provider_dynamic_cdecl.Setup("sqlite3mc", new NativeLibraryAdapter(Path.Combine(AppContext.BaseDirectory, "sqlite3mc")));
-        raw.SetProvider(new SQLite3Provider_dynamic_cdecl());
-    }
 
     public void Dispose() {
         api.Dispose();

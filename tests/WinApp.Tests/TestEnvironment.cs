@@ -105,7 +105,7 @@ static class TestImports {
     private static SkuService Service => TestServices.Get<SkuService>();
     private static string marker = "";
     private static bool markerTaken;
-    private static TaskCompletionSource flushed = new();
+    private static TaskCompletionSource flushed = new(TaskCreationOptions.RunContinuationsAsynchronously);
 
     /// <summary>What ImportSku logs: the marker taken off the queue, then a failed flush.</summary>
     internal static void Logged(LogEvent logEvent) {
@@ -116,7 +116,7 @@ static class TestImports {
 
     internal static async Task Drain() {
         markerTaken = false;
-        flushed = new();
+        flushed = new(TaskCreationOptions.RunContinuationsAsynchronously);
         marker = Guid.NewGuid().ToString("N");
         SkuService.SkuSyncToDB(new SkuModel { SkuCode = marker });
         Assert.True(await Task.WhenAny(flushed.Task, Task.Delay(30000)) == flushed.Task, "no flush");
