@@ -1,6 +1,6 @@
 // Stand-in for the Qiniu storage SDK, with only what SkuIconSync calls:
 //   new UploadManager(10485760L, false).UploadFileAsync(filePath, key, token) -> HttpResult.Code
-// plus the namespace Qiniu.Util that SettingViewModel.2.cs imports (it holds UploadToken, below).
+// plus the namespace Qiniu.Util that SettingViewModel.SyncCameraPrinter.cs imports (it holds UploadToken, below).
 // It stores objects for real, over plain HTTP. The caller passes no host or bucket, only the upload
 // token that the cloud hands out, so both come from that token. Token format of this stand-in
 // (no signature is computed or checked): the part after the last ':' (or the whole token) is the

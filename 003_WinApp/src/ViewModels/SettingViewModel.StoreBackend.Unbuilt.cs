@@ -34,7 +34,7 @@ using Solvinix.JalsaDexPb;
 
 namespace WinApp.ViewModels
 {
-    // Moved out of SettingViewModel.2.cs: these members call a store backend (Api.UseApi,
+    // Moved out of SettingViewModel.SyncCameraPrinter.cs: these members call a store backend (Api.UseApi,
     // LocalSettings, StoreError, DataPos, ...) and window members (Top, Left, Dispatcher) that are
     // not part of this program, so this file stays out of the build (see README).
     public partial class SettingViewModel : ObservableObject
