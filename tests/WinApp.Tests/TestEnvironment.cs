@@ -69,8 +69,8 @@ static class TestEngine {
     }
 
     /// <summary>
-    /// The SDK's restart loop ends on its next pass, 100 ms after the engine is killed; a Run
-    /// before that would start a second loop, and the two would kill each other's engine.
+    /// The SDK's restart loop ends on its next pass, 100 ms after the engine is killed, or as
+    /// soon as the next Run starts its own loop.
     /// </summary>
     internal static void Stop() {
         AiGrpc.Instance.UnInit();
