@@ -70,7 +70,7 @@ namespace PointerStringHandles
         /// The span is writable, so writes through it change the memory at Value directly. A null
         /// pointer gives an empty span. The length is found by scanning again on every call.
         /// </summary>
-        internal System.Span<char> AsSpan() => this.Value is not null ? new System.Span<char>(this.Value, this.GetLength()) : default;
+        internal global::System.Span<char> AsSpan() => this.Value is not null ? new global::System.Span<char>(this.Value, this.GetLength()) : default;
 
         private string DebuggerDisplay() => this.ToString();
     }

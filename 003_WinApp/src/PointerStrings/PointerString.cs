@@ -62,6 +62,6 @@ namespace PointerStrings
         /// <summary>
         /// A null pointer gives an empty span, and the terminating zero is never included.
         /// </summary>
-        internal System.ReadOnlySpan<char> AsSpan() => this.Value is not null ? new System.ReadOnlySpan<char>(this.Value, this.GetLength()) : default;
+        internal global::System.ReadOnlySpan<char> AsSpan() => this.Value is not null ? new global::System.ReadOnlySpan<char>(this.Value, this.GetLength()) : default;
     }
 }
