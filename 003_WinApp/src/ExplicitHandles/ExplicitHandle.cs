@@ -1,13 +1,13 @@
-namespace ExplicitHandles
+namespace Windows.Win32.Foundation
 {
     /// <summary>
     /// Creating one from nint needs an explicit cast, while converting back to nint is implicit.
     /// The type has no Null or IsNull members, so test for zero with Value == 0 or by comparing
-    /// with default(ExplicitHandle). Equality and hashing compare the number only.
+    /// with default(LRESULT). Equality and hashing compare the number only.
     /// </summary>
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Windows.CsWin32", "0.3.106+a37a0b4b70")]
     [global::System.Diagnostics.DebuggerDisplayAttribute("{Value}")]
-    internal readonly struct ExplicitHandle : global::System.IEquatable<global::ExplicitHandles.ExplicitHandle>
+    internal readonly struct LRESULT : global::System.IEquatable<global::Windows.Win32.Foundation.LRESULT>
     {
         /// <summary>
         /// This is the only field. ToString prints it in hex with a "0x" prefix, so 4096 gives
@@ -16,18 +16,18 @@ namespace ExplicitHandles
         internal readonly nint Value;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="ExplicitHandle"/> struct.
+        /// Initializes a new instance of the <see cref="LRESULT"/> struct.
         /// </summary>
         /// <param name="value">The raw value of the struct.</param>
-        internal ExplicitHandle(nint value) => this.Value = value;
+        internal LRESULT(nint value) => this.Value = value;
 
         /// <summary>Gets the value as a <see cref="nint"/> value.</summary>
         /// <param name="value">The value to convert.</param>
-        public static implicit operator nint(ExplicitHandles.ExplicitHandle value) => value.Value;
+        public static implicit operator nint(Windows.Win32.Foundation.LRESULT value) => value.Value;
 
-        /// <summary>Gets the value as a <see cref="global::ExplicitHandles.ExplicitHandle"/> value.</summary>
+        /// <summary>Gets the value as a <see cref="global::Windows.Win32.Foundation.LRESULT"/> value.</summary>
         /// <param name="value">The value to convert.</param>
-        public static explicit operator ExplicitHandles.ExplicitHandle(nint value) => new ExplicitHandles.ExplicitHandle(value);
+        public static explicit operator Windows.Win32.Foundation.LRESULT(nint value) => new Windows.Win32.Foundation.LRESULT(value);
 
         /// <summary>
         /// Implements the operator ==.
@@ -35,7 +35,7 @@ namespace ExplicitHandles
         /// <param name="left">The value on the left of the operator.</param>
         /// <param name="right">The value on the right of the operator.</param>
         /// <returns><see langword="true"/> if the values are equal; <see langword="false"/>.</returns>
-        public static bool operator ==(ExplicitHandles.ExplicitHandle left, ExplicitHandles.ExplicitHandle right) => left.Value == right.Value;
+        public static bool operator ==(Windows.Win32.Foundation.LRESULT left, Windows.Win32.Foundation.LRESULT right) => left.Value == right.Value;
 
         /// <summary>
         /// Implements the operator !=.
@@ -43,13 +43,13 @@ namespace ExplicitHandles
         /// <param name="left">The value on the left of the operator.</param>
         /// <param name="right">The value on the right of the operator.</param>
         /// <returns><see langword="true"/> if the values are not equal; <see langword="false"/>.</returns>
-        public static bool operator !=(ExplicitHandles.ExplicitHandle left, ExplicitHandles.ExplicitHandle right) => !(left == right);
+        public static bool operator !=(Windows.Win32.Foundation.LRESULT left, Windows.Win32.Foundation.LRESULT right) => !(left == right);
 
         /// <inheritdoc/>
-        public bool Equals(ExplicitHandles.ExplicitHandle other) => this.Value == other.Value;
+        public bool Equals(Windows.Win32.Foundation.LRESULT other) => this.Value == other.Value;
 
         /// <inheritdoc/>
-        public override bool Equals(object? obj) => obj is ExplicitHandles.ExplicitHandle other && this.Equals(other);
+        public override bool Equals(object? obj) => obj is Windows.Win32.Foundation.LRESULT other && this.Equals(other);
 
         /// <inheritdoc/>
         public override int GetHashCode() => this.Value.GetHashCode();

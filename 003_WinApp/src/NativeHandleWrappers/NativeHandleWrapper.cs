@@ -1,7 +1,7 @@
 namespace NativeHandleWrappers
 {
     /// <summary>
-    /// This type mirrors NativeHandle and adds an implicit conversion to NativeHandleAlias.
+    /// This type mirrors HANDLE and adds an implicit conversion to NativeHandleAlias.
     /// NativeHandleAlias converts back implicitly, so a value passes between the two types without
     /// a cast and the number is kept unchanged. Equality only compares two values of the same type,
     /// so convert one side before comparing across the pair. Creating one from nint still needs an

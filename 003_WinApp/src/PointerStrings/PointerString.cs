@@ -1,10 +1,10 @@
-namespace PointerStrings
+namespace Windows.Win32.Foundation
 {
     /// <summary>
     /// A null-terminated string of 16-bit Unicode characters.
     /// </summary>
     [global::System.Diagnostics.DebuggerDisplayAttribute("{DebuggerDisplay}")]
-    internal readonly unsafe struct PointerString : global::System.IEquatable<global::PointerStrings.PointerString>
+    internal readonly unsafe struct PCWSTR : global::System.IEquatable<global::Windows.Win32.Foundation.PCWSTR>
     {
         /// <summary>
         /// The struct only holds the address and never copies or frees the characters. Equality and
@@ -13,24 +13,24 @@ namespace PointerStrings
         internal readonly char* Value;
 
         /// <summary>
-        /// Initializes an instance of the <see cref="PointerString"/> instance.
+        /// Initializes an instance of the <see cref="PCWSTR"/> instance.
         /// </summary>
         /// <param name="value">The pointer to wrap.</param>
-        internal PointerString(char* value) => this.Value = value;
+        internal PCWSTR(char* value) => this.Value = value;
 
         /// <summary>Gets the value as a <see cref="char*"/> value.</summary>
         /// <param name="value">The value to convert.</param>
-        public static explicit operator char*(PointerStrings.PointerString value) => value.Value;
+        public static explicit operator char*(Windows.Win32.Foundation.PCWSTR value) => value.Value;
 
-        /// <summary>Gets the value as a <see cref="global::PointerStrings.PointerString"/> value.</summary>
+        /// <summary>Gets the value as a <see cref="global::Windows.Win32.Foundation.PCWSTR"/> value.</summary>
         /// <param name="value">The value to convert.</param>
-        public static implicit operator PointerStrings.PointerString(char* value) => new PointerStrings.PointerString(value);
+        public static implicit operator Windows.Win32.Foundation.PCWSTR(char* value) => new Windows.Win32.Foundation.PCWSTR(value);
 
         /// <inheritdoc/>
-        public bool Equals(PointerStrings.PointerString other) => (nint)this.Value == (nint)other.Value;
+        public bool Equals(Windows.Win32.Foundation.PCWSTR other) => (nint)this.Value == (nint)other.Value;
 
         /// <inheritdoc/>
-        public override bool Equals(object? obj) => obj is PointerStrings.PointerString other && this.Equals(other);
+        public override bool Equals(object? obj) => obj is Windows.Win32.Foundation.PCWSTR other && this.Equals(other);
 
         /// <inheritdoc/>
         public override int GetHashCode() => (int)this.Value;

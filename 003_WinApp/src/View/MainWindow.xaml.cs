@@ -562,7 +562,7 @@ namespace WinApp.View
             }
 
             //只获取当前主进程的按钮
-            NativeHandleKinds.NativeHandleKind handle = Win32Interop.NativeMethods.GetForegroundWindow();
+            Windows.Win32.Foundation.HWND handle = Win32Interop.NativeMethods.GetForegroundWindow();
             Log.Debug($"KeyboardKeyPress:{handle} main:{AppVariables.mainWindowHandle} tip:{AppVariables.tipWindowHandle}");
             // Barcode buffering happens only while the main or tip window is in the foreground.
             if (AppVariables.mainWindowHandle != (nint)handle && AppVariables.tipWindowHandle != (nint)handle)
@@ -811,9 +811,9 @@ namespace WinApp.View
             // 注册全局热键  
             if (AppVariables.mainWindowHandle != IntPtr.Zero)
             {
-                _ = Win32Interop.NativeMethods.RegisterHotKey((NativeHandleKinds.NativeHandleKind)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF1)], rUyPYgiCanMk8rEGO0l.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F1);
-                _ = Win32Interop.NativeMethods.RegisterHotKey((NativeHandleKinds.NativeHandleKind)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF2)], rUyPYgiCanMk8rEGO0l.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F2);
-                _ = Win32Interop.NativeMethods.RegisterHotKey((NativeHandleKinds.NativeHandleKind)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF3)], rUyPYgiCanMk8rEGO0l.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F3);
+                _ = Win32Interop.NativeMethods.RegisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF1)], rUyPYgiCanMk8rEGO0l.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F1);
+                _ = Win32Interop.NativeMethods.RegisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF2)], rUyPYgiCanMk8rEGO0l.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F2);
+                _ = Win32Interop.NativeMethods.RegisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF3)], rUyPYgiCanMk8rEGO0l.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F3);
             }
         }
 
@@ -824,9 +824,9 @@ namespace WinApp.View
             // 取消指定发送窗口的热键 
             if (AppVariables.mainWindowHandle != IntPtr.Zero)
             {
-                _ = Win32Interop.NativeMethods.UnregisterHotKey((NativeHandleKinds.NativeHandleKind)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF1)]);
-                _ = Win32Interop.NativeMethods.UnregisterHotKey((NativeHandleKinds.NativeHandleKind)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF2)]);
-                _ = Win32Interop.NativeMethods.UnregisterHotKey((NativeHandleKinds.NativeHandleKind)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF3)]);
+                _ = Win32Interop.NativeMethods.UnregisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF1)]);
+                _ = Win32Interop.NativeMethods.UnregisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF2)]);
+                _ = Win32Interop.NativeMethods.UnregisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF3)]);
             }
         }
 

@@ -1,39 +1,39 @@
 using System.Runtime.InteropServices;
-using NativeHandleKinds;
+using Windows.Win32.Foundation;
 
 namespace Win32Interop
 {
     /// <summary>
-    /// user32/kernel32 调用，句柄用 NativeHandleKind（HWND）
+    /// user32/kernel32 调用，句柄用 HWND（HWND）
     /// </summary>
     internal static class NativeMethods
     {
         [DllImport("user32.dll", EntryPoint = "FindWindowW", CharSet = CharSet.Unicode)]
-        internal static extern NativeHandleKind FindWindow(string className, string windowName);
+        internal static extern HWND FindWindow(string className, string windowName);
 
         [DllImport("user32.dll")]
-        internal static extern NativeHandleKind GetParent(NativeHandleKind hwnd);
+        internal static extern HWND GetParent(HWND hwnd);
 
         [DllImport("user32.dll")]
-        internal static extern NativeHandleKind GetForegroundWindow();
+        internal static extern HWND GetForegroundWindow();
 
         [DllImport("user32.dll")]
         internal static extern int GetSystemMetrics(ScreenAxis.SystemMetric index);
 
         [DllImport("user32.dll")]
-        internal static extern bool IsWindowVisible(NativeHandleKind hwnd);
+        internal static extern bool IsWindowVisible(HWND hwnd);
 
         [DllImport("user32.dll")]
-        internal static extern bool SetWindowPos(NativeHandleKind hwnd, NativeHandleKind insertAfter, int x, int y, int cx, int cy, NativeWindowApi.WindowPosFlags flags);
+        internal static extern bool SetWindowPos(HWND hwnd, HWND insertAfter, int x, int y, int cx, int cy, NativeWindowApi.WindowPosFlags flags);
 
         [DllImport("kernel32.dll", EntryPoint = "GlobalAddAtomW", CharSet = CharSet.Unicode)]
         internal static extern ushort AddAtom(string name);
 
         [DllImport("user32.dll")]
-        internal static extern bool RegisterHotKey(NativeHandleKind hwnd, int id, WinApp.Common.Tools.rUyPYgiCanMk8rEGO0l.HotKeyModifiers modifiers, uint key);
+        internal static extern bool RegisterHotKey(HWND hwnd, int id, WinApp.Common.Tools.rUyPYgiCanMk8rEGO0l.HotKeyModifiers modifiers, uint key);
 
         [DllImport("user32.dll")]
-        internal static extern bool UnregisterHotKey(NativeHandleKind hwnd, int id);
+        internal static extern bool UnregisterHotKey(HWND hwnd, int id);
     }
 
     internal static class NativeWindowApi

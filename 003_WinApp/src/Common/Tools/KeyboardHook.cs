@@ -1,10 +1,8 @@
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using ExplicitHandles;
-using ImplicitHandles;
-using NativeInterop2;
-using NativeUnsignedHandles;
+using Windows.Win32.Foundation;
+using Windows.Win32.UI.WindowsAndMessaging;
 
 namespace WinApp.Common.Tools
 {
@@ -20,13 +18,13 @@ namespace WinApp.Common.Tools
         private const int LLKHF_INJECTED = 0x10;
 
         [DllImport("user32.dll", SetLastError = true)]
-        private static extern IntPtr SetWindowsHookEx(int hookId, HookProc proc, IntPtr module, uint threadId);
+        private static extern IntPtr SetWindowsHookEx(int hookId, HOOKPROC proc, IntPtr module, uint threadId);
 
         [DllImport("user32.dll", SetLastError = true)]
         private static extern bool UnhookWindowsHookEx(IntPtr hook);
 
         [DllImport("user32.dll")]
-        private static extern ExplicitHandle CallNextHookEx(IntPtr hook, int code, NativeUnsignedHandle wParam, ImplicitHandle lParam);
+        private static extern LRESULT CallNextHookEx(IntPtr hook, int code, WPARAM wParam, LPARAM lParam);
 
         [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
         private static extern IntPtr GetModuleHandle(string name);
@@ -36,7 +34,7 @@ namespace WinApp.Common.Tools
         private IntPtr hook = IntPtr.Zero;
 
         // Kept in a field so the delegate is not collected while the hook is installed.
-        private readonly HookProc proc;
+        private readonly HOOKPROC proc;
 
         public KeyboardHook()
         {
@@ -60,7 +58,7 @@ namespace WinApp.Common.Tools
             }
         }
 
-        private ExplicitHandle OnHook(int code, NativeUnsignedHandle wParam, ImplicitHandle lParam)
+        private LRESULT OnHook(int code, WPARAM wParam, LPARAM lParam)
         {
             var message = (int)(nuint)wParam;
             // KBDLLHOOKSTRUCT: vkCode, scanCode, flags. Only real key presses are raised: a key's
@@ -76,7 +74,7 @@ namespace WinApp.Common.Tools
                 }
                 if (handled)
                 {
-                    return (ExplicitHandle)(nint)1;
+                    return (LRESULT)(nint)1;
                 }
             }
             return CallNextHookEx(hook, code, wParam, lParam);

@@ -16,7 +16,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Win32;
-using NativeHandleKinds;
+using Windows.Win32.Foundation;
 using Serilog;
 using SpeechAnnouncer;
 using NORVANOR.SDK;
@@ -176,11 +176,11 @@ namespace WinApp.Common.Tools
 				{
 					uFlags |= NativeWindowApi.WindowPosFlags.SWP_NOACTIVATE;
 				}
-				if (!(bool)NativeMethods.IsWindowVisible((NativeHandleKind)handle))
+				if (!(bool)NativeMethods.IsWindowVisible((HWND)handle))
 				{
 					uFlags |= NativeWindowApi.WindowPosFlags.SWP_SHOWWINDOW;
 				}
-				NativeMethods.SetWindowPos((NativeHandleKind)handle, (NativeHandleKind)new IntPtr(-1), 0, 0, 0, 0, uFlags);
+				NativeMethods.SetWindowPos((HWND)handle, (HWND)new IntPtr(-1), 0, 0, 0, 0, uFlags);
 			}
 		}
 		public static string GetPinyinString(this string chinese)
