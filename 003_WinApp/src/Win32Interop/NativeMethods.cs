@@ -4,7 +4,7 @@ using Windows.Win32.Foundation;
 namespace Win32Interop
 {
     /// <summary>
-    /// user32/kernel32 调用，句柄用 HWND（HWND）
+    /// user32/kernel32 调用，句柄用 HWND
     /// </summary>
     internal static class NativeMethods
     {
