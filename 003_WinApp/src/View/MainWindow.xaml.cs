@@ -811,9 +811,9 @@ namespace WinApp.View
             // 注册全局热键  
             if (AppVariables.mainWindowHandle != IntPtr.Zero)
             {
-                _ = Win32Interop.NativeMethods.RegisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF1)], rUyPYgiCanMk8rEGO0l.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F1);
-                _ = Win32Interop.NativeMethods.RegisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF2)], rUyPYgiCanMk8rEGO0l.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F2);
-                _ = Win32Interop.NativeMethods.RegisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF3)], rUyPYgiCanMk8rEGO0l.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F3);
+                _ = Win32Interop.NativeMethods.RegisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF1)], HotKey.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F1);
+                _ = Win32Interop.NativeMethods.RegisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF2)], HotKey.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F2);
+                _ = Win32Interop.NativeMethods.RegisterHotKey((Windows.Win32.Foundation.HWND)AppVariables.mainWindowHandle, shortcutDict[nameof(Settings.Instance.ProductShortcutKeyF3)], HotKey.HotKeyModifiers.NoRepeat, (uint)System.Windows.Forms.Keys.F3);
             }
         }
 

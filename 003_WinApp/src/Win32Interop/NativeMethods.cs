@@ -30,7 +30,7 @@ namespace Win32Interop
         internal static extern ushort AddAtom(string name);
 
         [DllImport("user32.dll")]
-        internal static extern bool RegisterHotKey(HWND hwnd, int id, WinApp.Common.Tools.rUyPYgiCanMk8rEGO0l.HotKeyModifiers modifiers, uint key);
+        internal static extern bool RegisterHotKey(HWND hwnd, int id, WinApp.Common.Tools.HotKey.HotKeyModifiers modifiers, uint key);
 
         [DllImport("user32.dll")]
         internal static extern bool UnregisterHotKey(HWND hwnd, int id);
@@ -63,7 +63,7 @@ namespace WinApp.Common.Tools
     /// <summary>
     /// 热键修饰键
     /// </summary>
-    internal static class rUyPYgiCanMk8rEGO0l
+    internal static class HotKey
     {
         [Flags]
         internal enum HotKeyModifiers : uint
