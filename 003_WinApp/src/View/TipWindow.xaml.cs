@@ -37,13 +37,14 @@ namespace WinApp.View
         {
             // Stores the handle only if none is stored yet; the hook itself always uses this
             // window's own handle.
+            var handle = new WindowInteropHelper(this).Handle;
             if (AppVariables.tipWindowHandle == IntPtr.Zero)
             {
-                AppVariables.tipWindowHandle = new WindowInteropHelper(this).Handle;
+                AppVariables.tipWindowHandle = handle;
             }
 
             //设置窗口接收win32消息
-            var source = HwndSource.FromHwnd(new WindowInteropHelper(this).Handle);
+            var source = HwndSource.FromHwnd(handle);
             // The null-forgiving operator assumes this window's handle belongs to a live WPF window
             // in this process.
             source!.AddHook(WndProc);
