@@ -144,6 +144,22 @@ public sealed class WeighingTests : IDisposable {
     }
 
     [Fact]
+    public async Task JuLongReadsStableAndUnstableFrames() {
+        var driver = new JuLongImpl();
+        Assert.True(driver.Connect($"{dir}/app", 9600));
+        try {
+            // 10 bytes from 55 AA: status bit 0 of byte 4 (stable), sign bit of byte 5, grams in 7..8.
+            Send([0x55, 0xAA, 0, 0, 0x01, 0, 0, 0x01, 0xF4, 0]);
+            Assert.Equal((WeightStatus.Stable, 500), await ReadUntil(driver, 500));
+            Send([0x55, 0xAA, 0, 0, 0x00, 0x80, 0, 0, 0xFA, 0]);
+            Assert.Equal((WeightStatus.Unstable, -250), await ReadUntil(driver, -250));
+        }
+        finally {
+            driver.Exit();
+        }
+    }
+
+    [Fact]
     public void AclasFramesGiveStableUnstableAndOverloadAndABadHeaderGivesNoWeight() {
         // AclasOS2Compatible sets RtsEnable, which a pseudo-terminal refuses: the same 01 02
         // frames are read through its double-screen twin. It reports by WeightEvent.

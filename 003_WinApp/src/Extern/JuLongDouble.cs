@@ -71,7 +71,7 @@ public class JuLongDouble : AbsWeight
         try
         {
             var statusByte = receivedBytes[4];
-            _state = (statusByte & 0x00) != 0 ? WeightStatus.Stable : WeightStatus.Unstable;
+            _state = (statusByte & 0x01) != 0 ? WeightStatus.Stable : WeightStatus.Unstable;
             // Bytes 5..8 are reversed to big-endian order, and only the low two bytes, which were
             // bytes 7..8 of the frame, form the uint16.
             var weightBytes = receivedBytes.Skip(5).Take(4).ToArray();

@@ -93,7 +93,7 @@ public class JuLongImpl : AbsWeight
         try
         {
             var statusByte = receivedBytes[4];
-            _state = (statusByte & 0x00) != 0 ? WeightStatus.Stable : WeightStatus.Unstable;
+            _state = (statusByte & 0x01) != 0 ? WeightStatus.Stable : WeightStatus.Unstable;
             // Bytes 5..8 are reversed; the uint16 uses the original bytes 8 (low) and 7 (high). For
             // example, 00 00 01 F4 gives 500.
             var weightBytes = receivedBytes.Skip(5).Take(4).ToArray();
