@@ -329,10 +329,10 @@ namespace WinApp.ViewModels
             this.Dispatcher.Invoke(() =>
             {
                 // The support code is the six characters after the first 'b' in the hash of token
-                // plus name. If n is 3, it is characters 4 to 9. With no 'b', n is -1 and the code
-                // starts at index 0.
+                // plus name, or as many as follow it. If n is 3, it is characters 4 to 9. With no
+                // 'b', n is -1 and the code starts at index 0.
                 int n = $"{Common.LocalSettings.Token}{mess.name}".MD5().IndexOf('b');
-                string ss = "工作站编号为：" + mess.name + "  " + StringTable.StringLookup.Decode(463247096 ^ 1179724206 ^ -1516761135) + $"{Common.LocalSettings.Token}{mess.name}".MD5().Substring(n + 1, 6);
+                string ss = "工作站编号为：" + mess.name + "  " + StringTable.StringLookup.Decode(463247096 ^ 1179724206 ^ -1516761135) + string.Concat($"{Common.LocalSettings.Token}{mess.name}".MD5().Skip(n + 1).Take(6));
 
 
 
@@ -368,7 +368,7 @@ namespace WinApp.ViewModels
             this.Dispatcher.Invoke(() =>
             {
                 int n = $"{Common.LocalSettings.Token}{mess.name}".MD5().IndexOf('b');
-                string ss = "工作站编号为：" + mess.name + "  " + StringTable.StringLookup.Decode(1778871950 - -1957719254) + $"{Common.LocalSettings.Token}{mess.name}".MD5().Substring(n + 1, 6);
+                string ss = "工作站编号为：" + mess.name + "  " + StringTable.StringLookup.Decode(1778871950 - -1957719254) + string.Concat($"{Common.LocalSettings.Token}{mess.name}".MD5().Skip(n + 1).Take(6));
 
                 AduConfirmAndCancelBox msb = new AduConfirmAndCancelBox(new System.Windows.Point(this.Top, this.Left), new System.Windows.Point(10, 10),
                     $"诊断已完成{System.Environment.NewLine}{System.Environment.NewLine}{ss}{System.Environment.NewLine}{System.Environment.NewLine}请联系明远客服上送收集到的诊断问题{System.Environment.NewLine}{System.Environment.NewLine}如果需要远程协助，请把上面的信息提供给客服", MessageBoxButton.OKCancel);
@@ -402,7 +402,7 @@ namespace WinApp.ViewModels
             this.Dispatcher.Invoke(() =>
             {
                 int n = $"{Common.LocalSettings.Token}{mess.name}".MD5().IndexOf('b');
-                string ss = "工作站编号为：" + mess.name + "  " + StringTable.StringLookup.Decode(-(-1366987029) >> 4 ^ 125819012) + $"{Common.LocalSettings.Token}{mess.name}".MD5().Substring(n + 1, 6);
+                string ss = "工作站编号为：" + mess.name + "  " + StringTable.StringLookup.Decode(-(-1366987029) >> 4 ^ 125819012) + string.Concat($"{Common.LocalSettings.Token}{mess.name}".MD5().Skip(n + 1).Take(6));
 
                 AduConfirmAndCancelBox msb = new AduConfirmAndCancelBox(new System.Windows.Point(this.Top, this.Left), new System.Windows.Point(10, 10),
                     $"诊断已完成{System.Environment.NewLine}{System.Environment.NewLine}{ss}{System.Environment.NewLine}{System.Environment.NewLine}请联系明远客服上送收集到的诊断问题{System.Environment.NewLine}{System.Environment.NewLine}如果需要远程协助，请把上面的信息提供给客服", MessageBoxButton.OKCancel);
@@ -436,7 +436,7 @@ namespace WinApp.ViewModels
             this.Dispatcher.Invoke(() =>
             {
                 int n = $"{Common.LocalSettings.Token}{mess.name}".MD5().IndexOf('b');
-                string ss = "工作站编号为：" + mess.name + "  " + StringTable.StringLookup.Decode(-(-(-573713425)) ^ 456233877 ^ -1187958042) + $"{Common.LocalSettings.Token}{mess.name}".MD5().Substring(n + 1, 6);
+                string ss = "工作站编号为：" + mess.name + "  " + StringTable.StringLookup.Decode(-(-(-573713425)) ^ 456233877 ^ -1187958042) + string.Concat($"{Common.LocalSettings.Token}{mess.name}".MD5().Skip(n + 1).Take(6));
 
                 AduConfirmAndCancelBox msb = new AduConfirmAndCancelBox(new System.Windows.Point(this.Top, this.Left), new System.Windows.Point(10, 10),
                     $"诊断已完成{System.Environment.NewLine}{System.Environment.NewLine}{ss}{System.Environment.NewLine}{System.Environment.NewLine}请联系明远客服上送收集到的诊断问题{System.Environment.NewLine}{System.Environment.NewLine}如果需要远程协助，请把上面的信息提供给客服", MessageBoxButton.OKCancel);
